@@ -1,0 +1,442 @@
+namespace ColorToAlpha
+{
+	using PaintDotNet;
+	using PaintDotNet.Effects;
+	using System;
+	using System.Drawing;
+	using System.Drawing.Imaging;
+	using System.Windows.Forms;
+	using PaintDotNet.UnaryPixelOps;
+
+	/// <summary>
+	/// Paint.NET effect that sets each pixel's alpha from how well its hue, saturation and
+	/// intensity match the token's ranges. Colour channels are always copied from the source
+	/// unchanged; only alpha is computed.
+	/// </summary>
+	public class EffectPlugin : Effect
+	{
+		static public string StaticName
+		{
+			get
+			{
+				return "Color to Alpha";
+			}
+		}
+
+		static public Bitmap StaticImage
+		{
+			get
+			{
+				return new Bitmap(typeof(EffectPlugin), "EffectPluginIcon.png");
+			}
+		}
+
+		static public string StaticSubMenuName
+		{
+			get
+			{
+				return "Color";
+			}
+		}
+		private GaussianBlurEffect blurEffect;
+		private PropertyBasedEffectConfigToken blurToken;
+		private Surface tempSurface;
+		private RenderArgs temp;
+		/// <summary>
+		/// Set by OnSetRenderInfo so the next Render rebuilds the cached feather mask for the new
+		/// settings.
+		/// </summary>
+		private bool changed;
+		private Identity Nop = new Identity();
+		public EffectPlugin()
+			: base(EffectPlugin.StaticName, EffectPlugin.StaticImage, EffectPlugin.StaticSubMenuName, EffectFlags.Configurable)
+		{
+			this.blurEffect = new GaussianBlurEffect();
+		}
+
+		public override EffectConfigDialog CreateConfigDialog()
+		{
+			return new ColorToAlpha();
+		}
+
+		/// <summary>
+		/// Runs before Render whenever settings change. It prepares the blur token with the Feather
+		/// value as radius.
+		/// </summary>
+		protected override void OnSetRenderInfo(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs)
+		{
+			this.changed = true;
+			EffectPluginConfigToken token = (EffectPluginConfigToken)parameters;
+			var properties = blurEffect.CreatePropertyCollection();
+			this.blurToken = new PropertyBasedEffectConfigToken(properties);
+			blurToken.SetPropertyValue(GaussianBlurEffect.PropertyNames.Radius, token.Feather);
+			base.OnSetRenderInfo(parameters, dstArgs, srcArgs);
+		}
+
+		public override unsafe void Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length)
+		{
+			EffectPluginConfigToken token = (EffectPluginConfigToken)parameters;
+			var feather = token.Feather;
+			var Reverse = token.Invert;
+			var alpha = token.BaseAlpha;
+			var checkreview = token.checkreview;
+			Surface dst;
+			Surface src;
+			// With checkreview off, the Identity op copies source to destination, leaving the
+			// image unchanged.
+			if (!checkreview)
+			{
+				dst = dstArgs.Surface;
+				src = srcArgs.Surface;
+				this.Nop.Apply(dst, src, rois, startIndex, length);
+			}
+			else
+			{
+				if (feather > 0)
+				{
+					PdnRegion region = base.EnvironmentParameters.GetSelection(srcArgs.Bounds);
+					// A cached mask from earlier settings is discarded so the mask cannot go
+					// stale.
+					if (this.changed && this.tempSurface != null)
+					{
+						this.tempSurface.Dispose();
+						this.tempSurface = null;
+					}
+					if (this.tempSurface == null)
+					{
+						// The mask is built over every scan of the selection, not just this call's
+						// rois, because the blur reads neighbouring pixels outside each roi.
+						Rectangle[] rectangleArray = region.GetRegionScansInt();
+						this.tempSurface = new Surface(srcArgs.Size);
+						this.temp = new RenderArgs(this.tempSurface);
+						this.RenderAlpha(parameters, this.tempSurface, srcArgs, rectangleArray, 0, rectangleArray.Length);
+						this.changed = false;
+						// The blur reads the mask surface and writes into the destination, which
+						// the loop below then rewrites.
+						blurEffect.SetRenderInfo(blurToken, dstArgs, this.temp);
+					}
+					blurEffect.Render(rois, startIndex, length);
+					for (var i = startIndex; i < startIndex + length; i++)
+					{
+						var rectangle = rois[i];
+						for (var k = rectangle.Top; k < rectangle.Bottom; k++)
+						{
+							var pixelPtr = dstArgs.Surface.GetPointAddressUnchecked(rectangle.Left, k);
+							for (var j = rectangle.Left; j < rectangle.Right; j++)
+							{
+								var dstpixel = dstArgs.Surface[j, k];
+								// The mask is gray with R = G = B, so the blurred red channel is
+								// taken as the alpha value.
+								var A = dstpixel.R;
+								var b = srcArgs.Surface[j, k];
+								var R = b.R;
+								var G = b.G;
+								var B = b.B;
+								var alp = (byte)alpha;
+								// BaseAlpha acts as a lower bound on alpha, and zero disables it.
+								// The bound is applied after the blur so feathering cannot pull a
+								// pixel under it.
+								if (alp > 0 && A < alp)
+								{
+									A = alp;
+								}
+								// Inversion follows the bound, so the bound becomes a ceiling;
+								// BaseAlpha 50 caps alpha at 205.
+								if (Reverse == true)
+								{
+									A = (byte)(255 - A);
+								}
+								var Red = R;
+								var Blue = B;
+								var Green = G;
+								var Alpha = A;
+								dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+								*pixelPtr = dstpixel;
+								pixelPtr++;
+							}
+						}
+					}
+				}
+				else
+				{
+					var huefrom = token.huefrom;
+					var hueto = token.hueto;
+					var satfrom = token.satfrom;
+					var satto = token.satto;
+					var bnessfrom = token.bnessfrom;
+					var bnessto = token.bnessto;
+					var tolerance = token.Tolerance;
+					var hueck = token.Huebox;
+					var satck = token.Satbox;
+					var bnessck = token.Bnessbox;
+					var Override = token.Ovrride;
+					for (var i = startIndex; i < startIndex + length; i++)
+					{
+						var rectangle = rois[i];
+						for (var k = rectangle.Top; k < rectangle.Bottom; k++)
+						{
+							var pixelPtr = dstArgs.Surface.GetPointAddressUnchecked(rectangle.Left, k);
+							for (var j = rectangle.Left; j < rectangle.Right; j++)
+							{
+								var srcpixel = srcArgs.Surface[j, k];
+								var R = srcpixel.R;
+								var G = srcpixel.G;
+								var B = srcpixel.B;
+								var A = srcpixel.A;
+
+								// The floor for the match factor is 1 - itrance = BaseAlpha/255,
+								// and tolerance ramps are scaled by itrance. At BaseAlpha 255 the
+								// ramps are flat.
+								var itrance = 1f - alpha / 255f;
+								var dstpixel = dstArgs.Surface[j, k];
+								var hsvr = HsvColor.FromColor(srcpixel.ToColor());
+								var h = hsvr.Hue;
+								var s = hsvr.Saturation;
+								var v = srcpixel.GetIntensityByte();
+
+								// Hue is taken as 0..359, so a larger upper bound is pulled down
+								// to 359.
+								if (hueto > 359) hueto = 359;
+								float hdist = hueto - huefrom;
+								// The range may wrap past 0. For 300..60, hdist = -240 + 360 = 120
+								// degrees.
+								if (hueto < huefrom) hdist += 360; ;
+								float htolerance = tolerance;
+								// The hue tolerance (0..255 scale) is capped at half the hue gap
+								// outside the range. hdist 60 gives 150 degrees * 255/360 =
+								// 106.25, so the ramps on both sides of the range cannot overlap.
+								if (tolerance > (((360 - hdist) / 2) * 255 / 360)) htolerance = ((360 - hdist) / 2) * 255 / 360;
+								float Switch = 0;
+								if (huefrom > hueto) Switch = 1;
+								// In the wrapped case, hues are rotated so the range starts at 0.
+								// For 300..60, s1 = 60, the range becomes 0..120, h 30 becomes 90
+								// (inside) and h 200 becomes 260 (outside).
+								int s1 = (int)((360 - huefrom) * Switch);
+								var h1 = h;
+								h1 += s1;
+								while (h1 > 359) h1 = h1 - 360;
+								var xh1 = 360 - huefrom;
+								var xh2 = 360 - hueto;
+								var xh3 = 360 - h;
+								// Adding 0.9 and testing > 0 makes the comparison inclusive for
+								// integer values: x - y + 0.9 > 0 holds exactly when x >= y.
+								var hmin0 = hueto + s1 - h1 + (float)1 - (float)0.1;
+								float smin = 0;
+								if (hmin0 > 0) smin = 1;
+								// hmin1 and hmax1 are signed distances inside the upper and lower
+								// bounds, in degrees. In the wrapped case, xh1 - xh3 = h - huefrom
+								// and xh3 - xh2 = hueto - h.
+								var hmin1 = (hueto - h + (float)1 - (float)0.1) * (1 - Switch) + (xh1 - xh3 + (float)1 - (float)0.1) * Switch;
+								float hmin2 = 0;
+								if (hmin1 > 0) hmin2 = 1;
+								var hmax1 = (h - huefrom + (float)1 - (float)0.1) * (1 - Switch) + (xh3 - xh2 + (float)1 - (float)0.1) * Switch;
+								float hmax2 = 0;
+								if (hmax1 > 0) hmax2 = 1;
+								var hsvck1 = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+
+								var smin1 = satto - s + (float)1 - (float)0.1;
+								float smin2 = 0;
+								if (smin1 > 0) smin2 = 1;
+								var smax1 = s - satfrom + (float)1 - (float)0.1;
+								float smax2 = 0;
+								if (smax1 > 0) smax2 = 1;
+								var bnessmin1 = bnessto - v + (float)1 - (float)0.1;
+								float bnessmin2 = 0;
+								if (bnessmin1 > 0) bnessmin2 = 1;
+								var bnessmax1 = v - bnessfrom + (float)1 - (float)0.1;
+								float bnessmax2 = 0;
+								if (bnessmax1 > 0) bnessmax2 = 1;
+
+								var hsvck = hsvck1;
+								var sckmax = smin2 * smax2;
+								var bnessckmax = bnessmin2 * bnessmax2;
+								// The degree distance is rescaled to the 0..255 tolerance scale,
+								// wrapping around the hue circle when the tolerance band crosses 0
+								// or 359.
+								var Valueh1Min = hmin1 * 255 / 360;
+								if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + (float)0.1 - 360) * 255 / 360;
+								if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + (float)0.1 + 360) * 255 / 360;
+
+								// Outside the range, the distance is turned into a ramp of 1 -
+								// (distance / tolerance) * itrance. Inside, the 0/1 range test is
+								// used. The 0.01 keeps tolerance 0 from dividing by zero and makes
+								// any outside distance drop far below zero.
+								float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
+								var Valueh1Max = hmax1 * 255 / 360;
+								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
+								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (Valueh1Max - 1 + (float)0.1 + 360) * 255 / 360;
+
+								float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
+								var Openh1 = Math.Max(Openh1Min, Openh1Max);
+								// With the hue check off, hue puts no limit on the match.
+								if (!hueck) Openh1 = 1;
+
+								var Values1Max = smax1 * 255 / 100;
+								float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + (float)0.01); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
+								var Values1Min = smin1 * 255 / 100;
+								float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + (float)0.01); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
+								// The criteria are multiplied, so every enabled check has to
+								// match.
+								var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
+								if (!satck) Opens1 = Openh1;
+
+								float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + (float)0.01); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
+								float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + (float)0.01); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
+								var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
+								if (!bnessck) Opens0 = Opens1;
+
+								// Scores in (0, 1] pass through unchanged. A score of 0 or below
+								// ends at no less than the floor 1 - itrance; BaseAlpha 51 gives
+								// 0.2.
+								var O = (float)Math.Ceiling(Opens0);
+								var OH = Opens0 + (1 - itrance) * (1 - O);
+								if (OH < 1 - itrance) OH = 1 - itrance;
+								// The option to ignore existing transparency treats the source as
+								// fully opaque.
+								if (Override) A = 255;
+								var burn = A * OH;
+								var alp = (byte)alpha;
+								if (alp > 0 && burn < alp)
+								{
+									burn = alp;
+								}
+								if (Reverse) burn = 255 - burn;
+								var Red = R;
+								var Blue = B;
+								var Green = G;
+								var Alpha = Utils.XClampToByte(burn);
+								dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+								*pixelPtr = dstpixel;
+								pixelPtr++;
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes an opaque gray mask into the given surface, holding the unfeathered alpha in R, G
+		/// and B. The BaseAlpha bound and inversion are left to Render, which applies them after
+		/// the blur.
+		/// </summary>
+		private unsafe void RenderAlpha(EffectConfigToken parameters,
+			Surface surface, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length)
+		{
+			EffectPluginConfigToken token = (EffectPluginConfigToken)parameters;
+			var huefrom = token.huefrom;
+			var hueto = token.hueto;
+			var satfrom = token.satfrom;
+			var satto = token.satto;
+			var bnessfrom = token.bnessfrom;
+			var bnessto = token.bnessto;
+			var tolerance = token.Tolerance;
+			var alpha = token.BaseAlpha;
+			// The added one makes this mask's floor (BaseAlpha + 1)/255. With BaseAlpha 0 that is
+			// 1/255.
+			alpha = alpha + 1;
+			var hueck = token.Huebox;
+			var satck = token.Satbox;
+			var bnessck = token.Bnessbox;
+			var Override = token.Ovrride;
+			for (var i = startIndex; i < startIndex + length; i++)
+			{
+				var rectangle = rois[i];
+				for (var k = rectangle.Top; k < rectangle.Bottom; k++)
+				{
+					var pixelPtr = surface.GetPointAddressUnchecked(rectangle.Left, k);
+					for (var j = rectangle.Left; j < rectangle.Right; j++)
+					{
+						var srcpixel = srcArgs.Surface[j, k];
+						var A = srcpixel.A;
+						var itrance = 1f - alpha / 255f;
+						var hsvr = HsvColor.FromColor(srcpixel.ToColor());
+						var h = hsvr.Hue;
+						var s = hsvr.Saturation;
+						var v = srcpixel.GetIntensityByte();
+						if (hueto > 359) hueto = 359;
+						float hdist = hueto - huefrom;
+						if (hueto < huefrom) hdist += 360; ;
+						float htolerance = tolerance;
+						if (tolerance > (((360 - hdist) / 2) * 255 / 360)) htolerance = ((360 - hdist) / 2) * 255 / 360;
+						float Switch = 0;
+						if (huefrom > hueto) Switch = 1;
+						int s1 = (int)((360 - huefrom) * Switch);
+						var h1 = h;
+						h1 += s1;
+						while (h1 > 359) h1 = h1 - 360;
+						var xh1 = 360 - huefrom;
+						var xh2 = 360 - hueto;
+						var xh3 = 360 - h;
+						var hmin0 = hueto + s1 - h1 + (float)1 - (float)0.1;
+						float smin = 0;
+						if (hmin0 > 0) smin = 1;
+						var hmin1 = (hueto - h + (float)1 - (float)0.1) * (1 - Switch) + (xh1 - xh3 + (float)1 - (float)0.1) * Switch;
+						float hmin2 = 0;
+						if (hmin1 > 0) hmin2 = 1;
+						var hmax1 = (h - huefrom + (float)1 - (float)0.1) * (1 - Switch) + (xh3 - xh2 + (float)1 - (float)0.1) * Switch;
+						float hmax2 = 0;
+						if (hmax1 > 0) hmax2 = 1;
+						var hsvck1 = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+
+						var smin1 = satto - s + (float)1 - (float)0.1;
+						float smin2 = 0;
+						if (smin1 > 0) smin2 = 1;
+						var smax1 = s - satfrom + (float)1 - (float)0.1;
+						float smax2 = 0;
+						if (smax1 > 0) smax2 = 1;
+						var bnessmin1 = bnessto - v + (float)1 - (float)0.1;
+						float bnessmin2 = 0;
+						if (bnessmin1 > 0) bnessmin2 = 1;
+						var bnessmax1 = v - bnessfrom + (float)1 - (float)0.1;
+						float bnessmax2 = 0;
+						if (bnessmax1 > 0) bnessmax2 = 1;
+
+						var hsvck = hsvck1;
+						var sckmax = smin2 * smax2;
+						var bnessckmax = bnessmin2 * bnessmax2;
+						var Valueh1Min = hmin1 * 255 / 360;
+						if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + (float)0.1 - 360) * 255 / 360;
+						if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + (float)0.1 + 360) * 255 / 360;
+
+						float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
+						var Valueh1Max = hmax1 * 255 / 360;
+						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
+						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (Valueh1Max - 1 + (float)0.1 + 360) * 255 / 360;
+
+						float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
+						var Openh1 = Math.Max(Openh1Min, Openh1Max);
+						if (!hueck) Openh1 = 1;
+						var Values1Max = smax1 * 255 / 100;
+
+						float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + (float)0.01); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
+						var Values1Min = smin1 * 255 / 100;
+						float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + (float)0.01); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
+						var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
+						if (!satck) Opens1 = Openh1;
+
+						float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + (float)0.01); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
+						float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + (float)0.01); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
+						var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
+						if (!bnessck) Opens0 = Opens1;
+
+						var O = (float)Math.Ceiling(Opens0);
+						var OH = Opens0 + (1 - itrance) * (1 - O);
+						if (OH < 1 - itrance) OH = 1 - itrance;
+						if (Override) A = 255;
+						var burn = A * OH;
+
+						var Red = Utils.XClampToByte(burn);
+						var Blue = Red;
+						var Green = Red;
+						byte Alpha = 255;
+						var dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+						*pixelPtr = dstpixel;
+						pixelPtr++;
+
+					}
+				}
+			}
+		}
+	}
+}

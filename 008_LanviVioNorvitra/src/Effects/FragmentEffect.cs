@@ -1,0 +1,81 @@
+using PaintDotNet;
+using PaintDotNet.Effects;
+using System;
+using System.Drawing;
+
+namespace LanviVio.Norvitra.Effects {
+    [EffectCategory(EffectCategory.Effect)]
+    public class FragmentEffect : Effect {
+
+        public FragmentEffect()
+            : base("Fragment", null, SubmenuNames.Blurs, EffectDirectives.None, true) {
+        }
+
+        public override EffectConfigDialog CreateConfigDialog() {
+            return new FragmentEffectConfigDialog();
+        }
+
+        /// <summary>
+        /// Each output pixel is the mean of src at (k - p.X, j - p.Y) for every offset in
+        /// PointOffsets. Offsets that fall outside the image are left out of the mean.
+        /// </summary>
+        public unsafe override void Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length) {
+            FragmentEffectConfigToken etoken = parameters as FragmentEffectConfigToken;
+            
+            Surface dst = dstArgs.Surface;
+            Surface src = srcArgs.Surface;
+            Point[] pts = etoken.PointOffsets;
+            
+            for (int i = startIndex; i < startIndex + length; i++) {
+                Rectangle rect2 = rois[i];
+                
+                for (int j = rect2.Top; j < rect2.Bottom; j++) {
+                    ColorBgra* pF;
+                    pF = dst.GetPointAddressUnchecked(rect2.Left, j);
+                    
+                    for (int k = rect2.Left; k < rect2.Right; k++) {
+                        
+                        int blue = 0;
+                        int green = 0;
+                        int red = 0;
+                        int alpha = 0;
+                        
+                        int num = 0;
+                        
+                        double num2 = 0.0;
+                        
+                        foreach (Point p in pts) {
+                            
+                            int x = k - p.X;
+                            int y = j - p.Y;
+                            
+                            if (x >= 0 && x < src.Bounds.Width && y >= 0 && y < src.Bounds.Height) {
+                                ColorBgra pixel = *src.GetPointAddress(x, y);
+
+                                blue += pixel.B;
+                                green += pixel.G;
+                                red += pixel.R;
+                                alpha += pixel.A;
+                                num++;
+                            }
+                        }
+                        
+                        // If no offset lands inside the image, or PointOffsets is empty, the
+                        // source pixel is copied unchanged.
+                        if (num > 0) {
+                            // Rounds away from zero: a sum of 3 over 2 samples gives 1.5, stored
+                            // as 2. A mean never exceeds 255, so the byte cast fits.
+                            num2 = 1.0 / (double)num;
+                            *(pF++) = ColorBgra.FromBgra((byte)Math.Round((double)blue * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)green * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)red * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)alpha * num2, MidpointRounding.AwayFromZero));
+                        }
+                        else {
+                            (*pF).Bgra = src.GetPoint(k, j).Bgra;
+                            // The pointer advances in both branches so it stays aligned with k.
+                            pF++;
+                        }
+                    }// for k
+                }// for j
+            }// for i
+        }
+    }
+}
