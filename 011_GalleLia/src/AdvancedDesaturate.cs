@@ -74,8 +74,9 @@ namespace GalleLia
 
         protected unsafe override void OnRender(Rectangle[] renderRects, int startIndex, int length)
         {
-            foreach (Rectangle rect in renderRects)
+            for (int i = startIndex; i < startIndex + length; ++i)
             {
+                Rectangle rect = renderRects[i];
                 for (int y = rect.Top; y < rect.Bottom; y++)
                 {
                     ColorBgra* src = SrcArgs.Surface.GetPointAddressUnchecked(rect.Left, y);

@@ -152,7 +152,7 @@ namespace BlackandAlphaEffect
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
 
-        protected override void OnCustomizeConfigUIWindowProperties(PropertySystem.PropertyCollection props)
+        protected override void OnCustomizeConfigUIWindowProperties(PropertyCollection props)
         {
             // フォーム タイトルの変更
             props[ControlInfoPropertyNames.WindowTitle].Value = "Black and Alpha+ v1.1";

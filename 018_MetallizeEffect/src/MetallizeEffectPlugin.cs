@@ -120,7 +120,7 @@ namespace MetallizeEffect
         {
          // The selection is fetched but every pixel in rect is written; the host passes rectangles
          // within the selection.
-         Rectangle selection = EnvironmentParameters.GetSelection(src.Bounds);
+         Rectangle selection = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
                       {
                          for (int y = rect.Top; y < rect.Bottom; ++y)
                        {

@@ -51,6 +51,10 @@ namespace jalbevio.effects.stitch
             if (angle1 % 90 != 0 || angle2 % 90 != 0)
                 distance++;
 
+            // The angles are in degrees; Math.Tan and Math.Cos below take radians.
+            angle1 *= Math.PI / 180;
+            angle2 *= Math.PI / 180;
+
 
             // The table is sized to the longer side of the selection, so one table serves both the
             // row shift and the column shift.

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Drawing;
+using EffectHost;
+using PaintDotNet;
+
+namespace Effects.Tests
+{
+    /// <summary>Small surfaces made in the tests, and a render through the host's runner.</summary>
+    internal static class TestImage
+    {
+        /// <summary>A w x h surface filled with one colour.</summary>
+        public static Surface Solid(int w, int h, ColorBgra c)
+        {
+            var s = new Surface(w, h);
+            s.Clear(c);
+            return s;
+        }
+
+        /// <summary>Red rising along x, green along y, blue 100, opaque.</summary>
+        public static Surface Gradient(int w, int h)
+        {
+            var s = new Surface(w, h);
+            for (int y = 0; y < h; ++y)
+                for (int x = 0; x < w; ++x)
+                    s[x, y] = ColorBgra.FromBgra(100, (byte)(y * 255 / (h - 1)), (byte)(x * 255 / (w - 1)), 255);
+            return s;
+        }
+
+        public static Surface Render(string effect, Surface src, Rectangle? selection = null, ColorBgra? primary = null, params string[] settings)
+        {
+            var values = new Dictionary<string, string>();
+            foreach (string s in settings)
+            {
+                int eq = s.IndexOf('=');
+                values[s.Substring(0, eq)] = s.Substring(eq + 1);
+            }
+            return EffectRunner.Run(EffectCatalog.Create(effect), src, values, selection, primary);
+        }
+    }
+}
