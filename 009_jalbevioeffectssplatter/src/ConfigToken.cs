@@ -2,7 +2,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using PaintDotNet.Data;
 
 namespace jalbevio.effects.splatter
 {

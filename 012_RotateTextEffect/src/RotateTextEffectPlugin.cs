@@ -216,8 +216,8 @@ namespace RotateTextEffect
             // = 300.
             double percent1_X = (Amount14.First + 1.0) / 2.0;
             double percent1_Y = (Amount14.Second + 1.0) / 2.0;
-            int x0 = (int)Math.Round(percent1_X * (double)width);
-            int y0 = (int)Math.Round(percent1_Y * (double)height);
+            int x0 = selection.Left + (int)Math.Round(percent1_X * (double)width);
+            int y0 = selection.Top + (int)Math.Round(percent1_Y * (double)height);
 
             // The graphics object draws into the destination surface, so the text must go on after
             // the source pixels are copied.
@@ -273,13 +273,12 @@ namespace RotateTextEffect
             // start at offsets 0, 24, 48 and 72.
             int line_h = Amount10 + Amount11;
 
-            // These coordinates are in the translated and rotated frame, so the selection's offset
-            // adds on top of the centre point. An empty string draws nothing, but its line still
-            // keeps its slot.
-            g.DrawString(Amount1, font, brush, selection.Left + (int)Amount2, selection.Top);
-            g.DrawString(Amount3, font, brush, selection.Left + Amount4, selection.Top + line_h);
-            g.DrawString(Amount5, font, brush, selection.Left + Amount6, selection.Top + 2 * line_h);
-            g.DrawString(Amount7, font, brush, selection.Left + Amount8, selection.Top + 3 * line_h);
+            // These coordinates are in the translated and rotated frame, measured from the centre
+            // point. An empty string draws nothing, but its line still keeps its slot.
+            g.DrawString(Amount1, font, brush, (int)Amount2, 0);
+            g.DrawString(Amount3, font, brush, Amount4, line_h);
+            g.DrawString(Amount5, font, brush, Amount6, 2 * line_h);
+            g.DrawString(Amount7, font, brush, Amount8, 3 * line_h);
         }
     }
 }

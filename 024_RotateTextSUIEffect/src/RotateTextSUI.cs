@@ -244,10 +244,9 @@ namespace RotateTextSUIEffect
             // an X of 0.5 puts the pivot 300 pixels from the selection's left edge.
             double calcWidth = (Amount12.First + 1) / 2;
             double calcHeight = (Amount12.Second + 1) / 2;
-            // The offset is relative to the selection's size but is applied from the canvas
-            // origin, not from selected.Left or selected.Top.
-            int offsetFromLeft = (int)Math.Round(calcWidth * width);
-            int offsetFromTop = (int)Math.Round(calcHeight * height);
+            // The offset is relative to the selection's size and measured from its corner.
+            int offsetFromLeft = selected.Left + (int)Math.Round(calcWidth * width);
+            int offsetFromTop = selected.Top + (int)Math.Round(calcHeight * height);
 
             Graphics g = new RenderArgs(dst).Graphics;
             g.TextRenderingHint = TextRenderingHint.AntiAlias;
@@ -310,11 +309,11 @@ namespace RotateTextSUIEffect
             // step is used as pixels, so the gap follows the size only roughly.
             interval = Amount8 + Amount9;
 
-            // Text positions are in the rotated and translated space, so the selection's corner
-            // and each line's move are measured from the pivot, not from the canvas.
-            g.DrawString(Amount1, font, brush, selected.Left + Amount2, selected.Top);
-            g.DrawString(Amount3, font, brush, selected.Left + Amount4, selected.Top + interval);
-            g.DrawString(Amount5, font, brush, selected.Left + Amount6, selected.Top + (2 * interval));
+            // Text positions are in the rotated and translated space, so each line's move is
+            // measured from the pivot, not from the canvas.
+            g.DrawString(Amount1, font, brush, Amount2, 0);
+            g.DrawString(Amount3, font, brush, Amount4, interval);
+            g.DrawString(Amount5, font, brush, Amount6, (2 * interval));
 
         }
 

@@ -10,6 +10,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using PaintDotNet;
 using PaintDotNet.Effects;
+using PaintDotNet.IndirectUI;
 using PaintDotNet.PropertySystem;
 
 namespace EffectHost
@@ -41,11 +42,12 @@ namespace EffectHost
             if (effect is PropertyBasedEffect pbe)
             {
                 PropertyCollection props = pbe.CreatePropertyCollection() ?? new PropertyCollection(new Property[0]);
+                ControlInfo ui = values.Count == 0 ? null : pbe.CreateConfigUI(props);
                 foreach (var kv in values)
                 {
                     Property p = props.FirstOrDefault(q => string.Equals(q.Name, kv.Key, StringComparison.OrdinalIgnoreCase))
                         ?? throw new ArgumentException($"{effect.Name} has no setting {kv.Key}; it has: {string.Join(", ", props.PropertyNames)}");
-                    p.Value = p is StaticListChoiceProperty list ? Choice(list, kv.Value) : Parse(kv.Value, p.ValueType);
+                    p.Value = p is StaticListChoiceProperty list ? Choice(list, ui?.FindControlForPropertyName(p.Name), kv.Value) : Parse(kv.Value, p.ValueType);
                 }
                 return new PropertyBasedEffectConfigToken(props);
             }
@@ -105,8 +107,10 @@ namespace EffectHost
             return dst;
         }
 
-        private static object Choice(StaticListChoiceProperty list, string text) =>
+        /// <summary>The list's choice named text, by its value or by the name its settings UI shows.</summary>
+        private static object Choice(StaticListChoiceProperty list, PropertyControlInfo control, string text) =>
             list.ValueChoices.FirstOrDefault(c => string.Equals(c.ToString(), text, StringComparison.OrdinalIgnoreCase))
+            ?? list.ValueChoices.FirstOrDefault(c => string.Equals(control?.GetValueDisplayName(c), text, StringComparison.OrdinalIgnoreCase))
             ?? throw new ArgumentException($"{list.Name}: {text} is not one of {string.Join(", ", list.ValueChoices)}");
 
         /// <summary>Reads a setting's text as type: numbers, booleans, enum names, "#rrggbb" colours,
@@ -145,9 +149,17 @@ namespace EffectHost
             using (Bitmap b = new Bitmap(path)) return Surface.CopyFromBitmap(b);
         }
 
-        public static void SavePng(Surface surface, string path)
+        /// <summary>Saves the surface's straight (not premultiplied) pixels, alpha kept.</summary>
+        public static unsafe void SavePng(Surface surface, string path)
         {
-            using (Bitmap b = surface.CreateAliasedBitmap()) b.Save(path, ImageFormat.Png);
+            using (Bitmap b = new Bitmap(surface.Width, surface.Height, PixelFormat.Format32bppArgb))
+            {
+                BitmapData data = b.LockBits(surface.Bounds, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+                for (int y = 0; y < surface.Height; ++y)
+                    Buffer.MemoryCopy(surface.GetPointAddressUnchecked(0, y), (byte*)data.Scan0 + (long)y * data.Stride, data.Stride, surface.Stride);
+                b.UnlockBits(data);
+                b.Save(path, ImageFormat.Png);
+            }
         }
     }
 }

@@ -53,6 +53,7 @@ namespace EffectHost
         private static void Show(Effect effect)
         {
             Console.WriteLine($"{effect.Name} ({EffectCatalog.Kind(effect)}, {effect.GetType().FullName})");
+            effect.EnvironmentParameters = new EffectEnvironmentParameters(ColorBgra.Black, ColorBgra.White, null, new Surface(1, 1));
             if (effect is PropertyBasedEffect pbe)
             {
                 PropertyCollection props = pbe.CreatePropertyCollection();
@@ -68,7 +69,6 @@ namespace EffectHost
                 }
                 return;
             }
-            effect.EnvironmentParameters = new EffectEnvironmentParameters(ColorBgra.Black, ColorBgra.White, null, new Surface(1, 1));
             EffectConfigToken token = EffectRunner.MakeToken(effect, null, null, null);
             if (token == null) { Console.WriteLine("  (no settings)"); return; }
             foreach (MemberInfo m in EffectRunner.SettableMembers(token.GetType()))

@@ -182,3 +182,28 @@ namespace PaintDotNet.PropertySystem
         }
     }
 }
+
+namespace PaintDotNet.PropertySystem
+{
+    /// <summary>A point (x, y), each coordinate within its own range.</summary>
+    public sealed class DoubleVectorProperty : Property<Pair<double, double>>
+    {
+        public DoubleVectorProperty(object name, Pair<double, double> defaultValue, Pair<double, double> minValues, Pair<double, double> maxValues)
+            : base(name, defaultValue, false)
+        {
+            MinValue = minValues;
+            MaxValue = maxValues;
+        }
+
+        public Pair<double, double> MinValue { get; }
+        public Pair<double, double> MaxValue { get; }
+
+        protected override object Validate(object newValue)
+        {
+            var v = (Pair<double, double>)base.Validate(newValue);
+            if (v.First < MinValue.First || v.First > MaxValue.First || v.Second < MinValue.Second || v.Second > MaxValue.Second)
+                throw new ArgumentOutOfRangeException(Name, $"{Name}: ({v}) is not in ({MinValue})..({MaxValue})");
+            return v;
+        }
+    }
+}
