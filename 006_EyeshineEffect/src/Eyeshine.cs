@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using PaintDotNet.Drawing;
 using PaintDotNet.PropertySystem;
 using PaintDotNet.IndirectUI;
 

@@ -166,10 +166,9 @@ namespace jalbevio.effects.jitter {
                     } else {
                         switch (Edge) {
                             case Jitter.EdgeMode.Wrap:
-                                // Adds one width or height before the modulo for coordinates below
-                                // the size, so small negative coordinates such as -3 with width
-                                // 100 map to 97.
-                                srcPixel = src[Math.Abs((x + (x < src.Width ? src.Width : 0)) % src.Width), Math.Abs((y + (y < src.Height ? src.Height : 0)) % src.Height)];
+                                // Wraps by the size, for negative coordinates too: with width
+                                // 100, -3 maps to 97 and -103 also maps to 97.
+                                srcPixel = src[((x % src.Width) + src.Width) % src.Width, ((y % src.Height) + src.Height) % src.Height];
                                 break;
                             case Jitter.EdgeMode.Reflect:
                                 // Mirrors around both edges; with width 100, x of 102 maps to 96
@@ -214,7 +213,7 @@ namespace jalbevio.effects.jitter {
                         } else {
                             switch (Edge) {
                                 case Jitter.EdgeMode.Wrap:
-                                    basePixel = src[Math.Abs((x2 + (x2 < src.Width ? src.Width : 0)) % src.Width), Math.Abs((y2 + (y2 < src.Height ? src.Height : 0)) % src.Height)];
+                                    basePixel = src[((x2 % src.Width) + src.Width) % src.Width, ((y2 % src.Height) + src.Height) % src.Height];
                                     break;
                                 case Jitter.EdgeMode.Reflect:
                                     basePixel = src[Math.Abs(src.Width - 1 - Math.Abs(x2 - (src.Width - 1))), Math.Abs(src.Height - 1 - Math.Abs(y2 - (src.Height - 1)))];

@@ -128,10 +128,9 @@ namespace LandscapeEffect {
 			ColorBgra red = ColorBgra.FromBgr(255, 128, 0);
 			ColorBgra green = ColorBgra.FromBgr(0, 128, 0);
 
-			// Amount1.Second runs from -1 to 1 and maps to 0..roi height; for a 400-pixel
-			// selection, 0.0 gives horizonY 200. It is measured from zero rather than roi.Top, so
-			// a selection not at the top edge shifts the horizon.
-			int horizonY = (int)Math.Round(((Amount1.Second + 1) / 2) * (roi.Bottom - roi.Top));
+			// Amount1.Second runs from -1 to 1 and maps to roi.Top..roi.Bottom; for a 400-pixel
+			// selection at the top edge, 0.0 gives horizonY 200.
+			int horizonY = roi.Top + (int)Math.Round(((Amount1.Second + 1) / 2) * (roi.Bottom - roi.Top));
 			// Saturation runs from 100 (unchanged) at Amount5 = 0 up to 400 at 100; the default 50
 			// gives 250.
 			saturationOp = new UnaryPixelOps.HueSaturationLightness(0, 100 + (Amount5 * 3), 0);
@@ -149,12 +148,11 @@ namespace LandscapeEffect {
 				ColorBgra* srcPtr = src.GetPointAddressUnchecked(rect.Left, y);
 				ColorBgra* dstPtr = dst.GetPointAddressUnchecked(rect.Left, y);
 				for (int x = rect.Left; x < rect.Right; x++) {
-					// Sky tint alpha fades linearly from full at the top to zero at the horizon,
-					// scaled by Amount2; at y = horizonY/2 with Amount2 = 50 that is 127.5 * 0.5,
-					// truncated to 63. The y < horizonY test also keeps horizonY = 0 from dividing
-					// by zero.
+					// Sky tint alpha fades linearly from full at roi.Top to zero at the horizon,
+					// scaled by Amount2; half way down with Amount2 = 50 that is 127.5 * 0.5,
+					// truncated to 63. The y < horizonY test also keeps the divisor from being zero.
 					if (y < horizonY)
-						red.A = (byte)(int)((255 - (255 * (double)y) / horizonY) * ((double)Amount2 / 100));
+						red.A = (byte)(int)((255 - (255 * (double)(y - roi.Top)) / (horizonY - roi.Top)) * ((double)Amount2 / 100));
 					else
 						red.A = 0;
 

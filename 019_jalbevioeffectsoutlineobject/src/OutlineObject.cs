@@ -175,14 +175,14 @@ namespace jalbevio.effects.outlineobject
             // The outline width is used directly as the Gaussian radius. Width is limited to
             // 1..100, so the radius is never zero.
             gbeToken.SetPropertyValue(GaussianBlurEffect.PropertyNames.Radius, Width);
-            gbe.SetRenderInfo(gbeToken, DstArgs, SrcArgs);
+            gbe.SetRenderInfo(gbeToken, dstArgs, srcArgs);
             mbeToken.SetPropertyValue(MotionBlurEffect.PropertyNames.Angle, Angle);
             mbeToken.SetPropertyValue(MotionBlurEffect.PropertyNames.Centered, CenteredAngle);
             // A centered motion blur spreads in both directions, so its distance is doubled to
             // give each side roughly Width pixels. For example, a Width of 5 gives a distance of
             // 10.
             mbeToken.SetPropertyValue(MotionBlurEffect.PropertyNames.Distance, (CenteredAngle ? 2:  1)*  Width   );
-            mbe.SetRenderInfo(mbeToken, DstArgs, SrcArgs);
+            mbe.SetRenderInfo(mbeToken, dstArgs, srcArgs);
 
             // The stored value is updated only after the comparison above, so each click triggers
             // a single launch.

@@ -6,8 +6,8 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Collections.Generic;
-using PaintDotNet.UnaryPixelOps;
-using PaintDotNet.UserBlendOps;
+using static PaintDotNet.UnaryPixelOps;
+using static PaintDotNet.UserBlendOps;
 
 namespace PhotoAdjustmentsEffect
 {

@@ -93,10 +93,9 @@ namespace jalbevio.effects.stitch
                     }
                     else if (Wrap)
                     {
-                        // When the coordinate is below the size, the size is added before the
-                        // modulo, so a negative value wraps to the far edge. For example, with
-                        // width 100, -3 maps to 97 and 105 maps to 5.
-                        dst[x, y] = src[Math.Abs((xpos + (xpos < src.Width ? src.Width : 0)) % src.Width), Math.Abs((ypos + (ypos < src.Height ? src.Height : 0)) % src.Height)];
+                        // A negative value wraps to the far edge, however far out it is. For
+                        // example, with width 100, -3 and -103 map to 97 and 105 maps to 5.
+                        dst[x, y] = src[((xpos % src.Width) + src.Width) % src.Width, ((ypos % src.Height) + src.Height) % src.Height];
 
                     }
                     else

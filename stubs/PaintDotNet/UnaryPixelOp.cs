@@ -47,5 +47,54 @@ namespace PaintDotNet
         {
             public override ColorBgra Apply(ColorBgra color) => color;
         }
+
+        /// <summary>Sets red, green and blue to the pixel's intensity; alpha is kept.</summary>
+        public class Desaturate : UnaryPixelOp
+        {
+            public override ColorBgra Apply(ColorBgra color)
+            {
+                byte i = color.GetIntensityByte();
+                return ColorBgra.FromBgra(i, i, i, color.A);
+            }
+        }
+
+        /// <summary>
+        /// Turns the hue by hueDelta degrees, scales the saturation by saturation percent (100 keeps
+        /// it, 0 is gray) and moves the lightness toward white (positive, up to 100) or black
+        /// (negative, down to -100).
+        /// </summary>
+        public class HueSaturationLightness : UnaryPixelOp
+        {
+            private readonly int hueDelta;
+            private readonly int satFactor;
+            private readonly int lightness;
+
+            public HueSaturationLightness(int hueDelta, int satDelta, int lightness)
+            {
+                this.hueDelta = hueDelta;
+                this.satFactor = satDelta;
+                this.lightness = lightness;
+            }
+
+            public override ColorBgra Apply(ColorBgra color)
+            {
+                ColorBgra c = color;
+                if (hueDelta != 0)
+                {
+                    HsvColor hsv = HsvColor.FromColor(c.ToColor());
+                    hsv.Hue = ((hsv.Hue + hueDelta) % 360 + 360) % 360;
+                    c = ColorBgra.FromColor(hsv.ToColor()).NewAlpha(color.A);
+                }
+                int i = c.GetIntensityByte();
+                c = ColorBgra.FromBgra(
+                    Utility.ClampToByte(i + (c.B - i) * satFactor / 100),
+                    Utility.ClampToByte(i + (c.G - i) * satFactor / 100),
+                    Utility.ClampToByte(i + (c.R - i) * satFactor / 100),
+                    color.A);
+                if (lightness > 0) c = ColorBgra.Lerp(c, ColorBgra.White.NewAlpha(color.A), lightness / 100.0);
+                else if (lightness < 0) c = ColorBgra.Lerp(c, ColorBgra.Black.NewAlpha(color.A), -lightness / 100.0);
+                return c;
+            }
+        }
     }
 }

@@ -28,3 +28,18 @@ namespace PaintDotNet
         }
     }
 }
+
+namespace PaintDotNet
+{
+    public static class DoubleUtil
+    {
+        public static double Clamp(this double x, double min, double max) => x < min ? min : x > max ? max : x;
+    }
+
+    public static class Int32Util
+    {
+        public static int Clamp(this int x, int min, int max) => x < min ? min : x > max ? max : x;
+
+        public static byte ClampToByte(this int x) => Utility.ClampToByte(x);
+    }
+}

@@ -3,6 +3,19 @@
 using System;
 using System.Drawing;
 
+namespace PaintDotNet
+{
+    public static class SubmenuNames
+    {
+        public const string Photo = "Photo";
+        public const string Blurs = "Blurs";
+        public const string Distort = "Distort";
+        public const string Render = "Render";
+        public const string Stylize = "Stylize";
+        public const string Object = "Object";
+    }
+}
+
 namespace PaintDotNet.Effects
 {
     [Flags]
@@ -16,16 +29,6 @@ namespace PaintDotNet.Effects
     public enum EffectDirectives
     {
         None = 0,
-    }
-
-    public static class SubmenuNames
-    {
-        public const string Photo = "Photo";
-        public const string Blurs = "Blurs";
-        public const string Distort = "Distort";
-        public const string Render = "Render";
-        public const string Stylize = "Stylize";
-        public const string Object = "Object";
     }
 
     public enum EffectCategory
@@ -96,6 +99,9 @@ namespace PaintDotNet.Effects
 
         public EffectEnvironmentParameters EnvironmentParameters { get; set; }
 
+        /// <summary>The host's services an effect may ask for (IShellService).</summary>
+        public EffectServices Services { get; } = new EffectServices();
+
         public bool SetRenderInfoCalled { get; private set; }
 
         /// <summary>The effect's own settings dialog; null when it has none.</summary>
@@ -125,5 +131,11 @@ namespace PaintDotNet.Effects
         }
 
         public abstract object Clone();
+    }
+
+    public sealed class EffectServices
+    {
+        public T GetService<T>() where T : class =>
+            typeof(T) == typeof(AppModel.IShellService) ? (T)(object)new AppModel.ShellService() : null;
     }
 }

@@ -9,9 +9,10 @@ namespace PaintDotNet.Effects
 {
     public class PropertyBasedEffectConfigToken : EffectConfigToken
     {
+        /// <summary>A token holds its own copy of the settings: later changes to props do not reach it.</summary>
         public PropertyBasedEffectConfigToken(PropertyCollection props)
         {
-            Properties = props;
+            Properties = props.Clone();
         }
 
         protected PropertyBasedEffectConfigToken(PropertyBasedEffectConfigToken copyMe)

@@ -40,3 +40,52 @@ namespace PaintDotNet.PropertySystem
         }
     }
 }
+
+namespace PaintDotNet.PropertySystem
+{
+    /// <summary>The target is read-only while the boolean property is true (false when inverse).</summary>
+    public sealed class ReadOnlyBoundToBooleanRule : PropertyCollectionRule
+    {
+        private readonly object targetPropertyName;
+        private readonly object sourcePropertyName;
+        private readonly bool inverse;
+
+        public ReadOnlyBoundToBooleanRule(object targetPropertyName, object sourceBooleanPropertyName, bool inverse)
+        {
+            this.targetPropertyName = targetPropertyName;
+            this.sourcePropertyName = sourceBooleanPropertyName;
+            this.inverse = inverse;
+        }
+
+        protected override void OnInitialized()
+        {
+            Property source = Owner[sourcePropertyName];
+            void Sync() => Owner[targetPropertyName].ReadOnly = ((BooleanProperty)source).Value != inverse;
+            source.ValueChanged += (s, e) => Sync();
+            Sync();
+        }
+    }
+
+    /// <summary>Keeps min at or below max: raising min past max raises max, lowering max below min lowers min.</summary>
+    public sealed class SoftMutuallyBoundMinMaxRule<TValue, TProperty> : PropertyCollectionRule
+        where TValue : struct, IComparable<TValue>
+        where TProperty : ScalarProperty<TValue>
+    {
+        private readonly object minPropertyName;
+        private readonly object maxPropertyName;
+
+        public SoftMutuallyBoundMinMaxRule(object minPropertyName, object maxPropertyName)
+        {
+            this.minPropertyName = minPropertyName;
+            this.maxPropertyName = maxPropertyName;
+        }
+
+        protected override void OnInitialized()
+        {
+            var min = (TProperty)Owner[minPropertyName];
+            var max = (TProperty)Owner[maxPropertyName];
+            min.ValueChanged += (s, e) => { if (min.Value.CompareTo(max.Value) > 0) max.Value = min.Value; };
+            max.ValueChanged += (s, e) => { if (max.Value.CompareTo(min.Value) < 0) min.Value = max.Value; };
+        }
+    }
+}
