@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using System.Web;
-using System.Web.UI.WebControls;
+using ListItem = System.Web.UI.WebControls.ListItem;
 
 using PaintDotNet;
 using PaintDotNet.Effects;
@@ -58,7 +58,9 @@ namespace BlendModesPlus
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
-            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
+            // Setting the controls below fires their handlers, which write the dialog back into
+            // the token; the values are read from a copy taken first.
+            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
 
             ClipboardRB.Checked = token.FromClipboard;
             FilePathTextbox.Text = token.FilePath;

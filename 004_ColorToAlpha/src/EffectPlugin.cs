@@ -6,7 +6,7 @@ namespace ColorToAlpha
 	using System.Drawing;
 	using System.Drawing.Imaging;
 	using System.Windows.Forms;
-	using PaintDotNet.UnaryPixelOps;
+	using static PaintDotNet.UnaryPixelOps;
 
 	/// <summary>
 	/// Paint.NET effect that sets each pixel's alpha from how well its hue, saturation and
@@ -264,7 +264,7 @@ namespace ColorToAlpha
 								float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
 								var Valueh1Max = hmax1 * 255 / 360;
 								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
-								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (Valueh1Max - 1 + (float)0.1 + 360) * 255 / 360;
+								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + (float)0.1 + 360) * 255 / 360;
 
 								float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
 								var Openh1 = Math.Max(Openh1Min, Openh1Max);
@@ -304,7 +304,7 @@ namespace ColorToAlpha
 								var Red = R;
 								var Blue = B;
 								var Green = G;
-								var Alpha = Utils.XClampToByte(burn);
+								var Alpha = Utility.ClampToByte(burn);
 								dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
 								*pixelPtr = dstpixel;
 								pixelPtr++;
@@ -402,7 +402,7 @@ namespace ColorToAlpha
 						float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
 						var Valueh1Max = hmax1 * 255 / 360;
 						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
-						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (Valueh1Max - 1 + (float)0.1 + 360) * 255 / 360;
+						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + (float)0.1 + 360) * 255 / 360;
 
 						float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
 						var Openh1 = Math.Max(Openh1Min, Openh1Max);
@@ -426,7 +426,7 @@ namespace ColorToAlpha
 						if (Override) A = 255;
 						var burn = A * OH;
 
-						var Red = Utils.XClampToByte(burn);
+						var Red = Utility.ClampToByte(burn);
 						var Blue = Red;
 						var Green = Red;
 						byte Alpha = 255;

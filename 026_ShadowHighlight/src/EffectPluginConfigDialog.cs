@@ -125,7 +125,9 @@ namespace ShadowHighlight
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
-            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
+            // Setting each control fires its handler, which writes the whole dialog back into the
+            // token; the values are read from a copy taken first.
+            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
             this.RadiusUpDown.Value = token.Radius;
             this.RedUpDown.Value = token.Redvalue;
             this.GreenUpDown.Value = token.Greenvalue;
@@ -902,7 +904,7 @@ namespace ShadowHighlight
             this.Bshadows.TabIndex = 45;
             this.Bshadows.TickFrequency = 10;
             this.Bshadows.Value = 100;
-            this.Bshadows.ValueChanged += new System.EventHandler(this.BsmoothingUpDown_ValueChanged);
+            this.Bshadows.ValueChanged += new System.EventHandler(this.Bshadows_Scroll);
             this.Bshadows.Scroll += new System.EventHandler(this.Bshadows_Scroll);
             // 
             // label9
@@ -923,7 +925,7 @@ namespace ShadowHighlight
             this.Bhighlights.Size = new System.Drawing.Size(227, 42);
             this.Bhighlights.TabIndex = 46;
             this.Bhighlights.TickFrequency = 10;
-            this.Bhighlights.ValueChanged += new System.EventHandler(this.BsmoothingUpDown_ValueChanged);
+            this.Bhighlights.ValueChanged += new System.EventHandler(this.Bhighlights_Scroll);
             this.Bhighlights.Scroll += new System.EventHandler(this.Bhighlights_Scroll);
             // 
             // Bsmoothing
