@@ -1,6 +1,5 @@
 using System.Drawing;
 using PaintDotNet;
-using PaintDotNet.Data;
 using PaintDotNet.Effects;
 using PaintDotNet.IndirectUI;
 using PaintDotNet.PropertySystem;
