@@ -2,7 +2,6 @@ using System.Drawing;
 using PaintDotNet.Effects;
 using LanviVio.Norvitra;
 using LanviVio.Norvitra.PixelOps;
-using LanviVio.Norvitra.PixelOps.CompoundOps;
 
 namespace LanviVio.Norvitra
 {

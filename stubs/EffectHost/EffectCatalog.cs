@@ -10,30 +10,28 @@ namespace EffectHost
 {
     public static class EffectCatalog
     {
-        private static List<Type> effectTypes;
+        private static readonly Lazy<List<Type>> effectTypes = new Lazy<List<Type>>(FindEffectTypes);
 
         /// <summary>Every non-abstract Effect subclass, public or not, with a public parameterless
         /// constructor, in the DLLs beside this program that reference the plug-in API.</summary>
-        public static IReadOnlyList<Type> EffectTypes
+        public static IReadOnlyList<Type> EffectTypes => effectTypes.Value;
+
+        private static List<Type> FindEffectTypes()
         {
-            get
+            var found = new List<Type>();
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string path in Directory.GetFiles(dir, "*.dll").OrderBy(p => p, StringComparer.Ordinal))
             {
-                if (effectTypes != null) return effectTypes;
-                var found = new List<Type>();
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                foreach (string path in Directory.GetFiles(dir, "*.dll").OrderBy(p => p, StringComparer.Ordinal))
-                {
-                    Assembly asm;
-                    try { asm = Assembly.LoadFrom(path); }
-                    catch (BadImageFormatException) { continue; }
-                    if (!asm.GetReferencedAssemblies().Any(n => n.Name == "PaintDotNet")) continue;
-                    Type[] types;
-                    try { types = asm.GetTypes(); }
-                    catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                    found.AddRange(types.Where(t => typeof(Effect).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null));
-                }
-                return effectTypes = found;
+                Assembly asm;
+                try { asm = Assembly.LoadFrom(path); }
+                catch (BadImageFormatException) { continue; }
+                if (!asm.GetReferencedAssemblies().Any(n => n.Name == "PaintDotNet")) continue;
+                Type[] types;
+                try { types = asm.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                found.AddRange(types.Where(t => typeof(Effect).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null));
             }
+            return found;
         }
 
         public static IEnumerable<Effect> CreateAll() => EffectTypes.Select(t => (Effect)Activator.CreateInstance(t));

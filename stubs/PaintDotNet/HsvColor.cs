@@ -51,3 +51,21 @@ namespace PaintDotNet
         }
     }
 }
+
+namespace PaintDotNet
+{
+    /// <summary>A colour as red, green and blue levels 0-255.</summary>
+    public struct RgbColor
+    {
+        public int Red;
+        public int Green;
+        public int Blue;
+
+        public RgbColor(int red, int green, int blue)
+        {
+            Red = red;
+            Green = green;
+            Blue = blue;
+        }
+    }
+}

@@ -3,6 +3,9 @@ using System.Drawing;
 using EffectHost;
 using PaintDotNet;
 
+// The effects keep state between calls (and dialogs are WinForms): tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Effects.Tests
 {
     /// <summary>Small surfaces made in the tests, and a render through the host's runner.</summary>

@@ -3,10 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 using PaintDotNet;
 using PaintDotNet.Effects;
+using LanviVio.Norvitra.Effects;
 using PaintDotNet.IndirectUI;
 using PaintDotNet.PropertySystem;
 
-using LanviVio.Norvitra.Common;
 
 namespace LanviVio.Norvitra.DitherOps
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using PaintDotNet;
+using LanviVio.Norvitra.Effects;
 
 namespace LanviVio.Norvitra.DitherOps
 {

@@ -2,6 +2,7 @@ using System;
 using PaintDotNet;
 using System.Drawing;
 using PaintDotNet.Effects;
+using LanviVio.Norvitra.Effects;
 
 namespace LanviVio.Norvitra.DitherOps
 {

@@ -1,4 +1,5 @@
 using PaintDotNet;
+using LanviVio.Norvitra.Effects;
 using System;
 using System.Drawing;
 

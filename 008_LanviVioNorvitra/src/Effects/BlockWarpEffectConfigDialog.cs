@@ -2,7 +2,6 @@ using System;
 
 using System.ComponentModel;
 using System.Windows.Forms;
-using LanviVio.Norvitra.Common;
 using PaintDotNet.Effects;
 using LanviVio.UI;
 

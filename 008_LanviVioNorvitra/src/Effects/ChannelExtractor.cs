@@ -8,7 +8,6 @@ using PaintDotNet;
 using PaintDotNet.Effects;
 using PaintDotNet.PropertySystem;
 using PaintDotNet.IndirectUI;
-using PaintDotNet.SystemLayer;
 using LanviVio.Norvitra;
 using LanviVio.Norvitra.UI;
 using LanviVio.Norvitra.PixelOps;
@@ -191,10 +190,9 @@ namespace LanviVio.Norvitra.Effects
 
             // update name to display in plugin list
             string name = "Extract Channel - ";
-            // Entries come only from SetEnumDescriptions, which runs when the config UI is built,
-            // so every Channel must have an entry by then or this lookup throws
-            // KeyNotFoundException.
-            name += shortDescriptions[channel];
+            // Entries come only from SetEnumDescriptions, which runs when the config UI is built;
+            // before that (a run without the UI) the channel's own name stands in.
+            name += shortDescriptions.TryGetValue(channel, out string shortDescription) ? shortDescription : channel.ToString();
             // Only channels whose op takes the monochrome flag set hsv, so the grayscale suffix
             // never appears for ops that have no colour mode.
             if (hsv)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using PaintDotNet;
 using PaintDotNet.Effects;
 using LanviVio.Norvitra;
-using LanviVio.Norvitra.PixelOps.CompoundOps;
 
 namespace LanviVio.Norvitra.Effects
 {

@@ -1,5 +1,4 @@
 using LanviVio.UI;
-using LanviVio.UI.Converters;
 using System;
 using System.ComponentModel;
 using System.Drawing;

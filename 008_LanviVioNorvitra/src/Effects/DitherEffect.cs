@@ -5,7 +5,6 @@ using PaintDotNet;
 using PaintDotNet.AppModel;
 using PaintDotNet.Effects;
 
-using LanviVio.Norvitra.Common;
 using LanviVio.Norvitra.DitherOps;
 
 namespace LanviVio.Norvitra.Effects

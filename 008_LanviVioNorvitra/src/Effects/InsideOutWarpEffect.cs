@@ -16,7 +16,7 @@ namespace LanviVio.Norvitra.Effects
                    EffectFlags.None)
         {
             this.offset = new Pair<double, double>(0, 0);
-            this.edgeBehaviour = WarpEffectBase2.WarpEdgeBehaviour.Transparent;
+            this.edgeBehaviour = WarpEdgeBehaviour.Transparent;
         }
 
         protected override PaintDotNet.PropertySystem.PropertyCollection OnCreatePropertyCollection()

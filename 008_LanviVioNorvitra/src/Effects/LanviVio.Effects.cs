@@ -63,7 +63,7 @@ namespace LanviVio.Norvitra.Effects
             // Phase is a fraction of one cycle, from 0 to 1, and is turned into radians later.
             props.Add(new DoubleProperty(PropertyName.Phase, 0, 0, 1));
             props.Add(new DoubleProperty(PropertyName.Angle, 0, -180, 180));
-            props.Add(StaticListChoiceProperty.CreateForEnum(typeof(WarpEffectBase2.WarpEdgeBehaviour), PropertyName.EdgeBehaviour, WarpEdgeBehaviour.Reflect, false));
+            props.Add(StaticListChoiceProperty.CreateForEnum(typeof(WarpEdgeBehaviour), PropertyName.EdgeBehaviour, WarpEdgeBehaviour.Reflect, false));
             props.Add(new Int32Property(PropertyName.Quality, 2, 1, 5));
             return new PropertyCollection(props);
         }
@@ -112,7 +112,7 @@ namespace LanviVio.Norvitra.Effects
 
             quality = newToken.GetProperty<Int32Property>(PropertyName.Quality).Value;
 
-            edgeBehaviour = (WarpEffectBase2.WarpEdgeBehaviour)newToken.GetProperty<StaticListChoiceProperty>(PropertyName.EdgeBehaviour).Value;
+            edgeBehaviour = (WarpEdgeBehaviour)newToken.GetProperty<StaticListChoiceProperty>(PropertyName.EdgeBehaviour).Value;
 
             // Every value derived below uses baseRadius, so it is computed only after the base
             // call.

@@ -3,7 +3,6 @@ using System.Drawing;
 using LanviVio.Norvitra;
 using PaintDotNet.Effects;
 using PaintDotNet.PropertySystem;
-using PaintDotNet.Rendering;
 using PaintDotNet;
 using PaintDotNet.IndirectUI;
 

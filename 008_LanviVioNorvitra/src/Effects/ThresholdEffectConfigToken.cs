@@ -2,7 +2,6 @@ using System;
 
 using PaintDotNet.Effects;
 using PaintDotNet;
-using LanviVio.Norvitra.Common;
 using LanviVio.Norvitra.PixelOps;
 
 namespace LanviVio.Norvitra.Effects

@@ -1,4 +1,3 @@
-using LanviVio.Norvitra.Common.Interfaces;
 using PaintDotNet;
 using PaintDotNet.Effects;
 using PaintDotNet.IndirectUI;

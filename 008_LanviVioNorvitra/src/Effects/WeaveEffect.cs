@@ -1,4 +1,3 @@
-using LanviVio.Norvitra.Common;
 using LanviVio.Norvitra.Properties;
 using PaintDotNet;
 using PaintDotNet.Effects;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using PaintDotNet;
 using PaintDotNet.Effects;
-using LanviVio.Norvitra.Common;
 using LanviVio.Norvitra.PixelOps;
 
 namespace LanviVio.Norvitra.Effects

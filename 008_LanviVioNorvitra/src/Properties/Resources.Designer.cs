@@ -61,6 +61,13 @@ namespace LanviVio.Norvitra.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap CrossProcessing_bitmap {
+            get {
+                object obj = ResourceManager.GetObject("CrossProcessing_bitmap", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap CrossBlurEffect_Bitmap {
             get {
                 object obj = ResourceManager.GetObject("CrossBlurEffect_Bitmap", resourceCulture);
@@ -164,6 +171,13 @@ namespace LanviVio.Norvitra.Properties {
         internal static System.Drawing.Bitmap GeometricInverse {
             get {
                 object obj = ResourceManager.GetObject("GeometricInverse", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap HalftoneEffect_Bitmap {
+            get {
+                object obj = ResourceManager.GetObject("HalftoneEffect_Bitmap", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -29,6 +29,7 @@ namespace PaintDotNet.IndirectUI
         UpperLabel,
         MiddleLabel,
         LowerLabel,
+        Increment,
     }
 
     public enum PropertyControlType

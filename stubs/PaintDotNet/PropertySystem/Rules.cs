@@ -66,6 +66,33 @@ namespace PaintDotNet.PropertySystem
         }
     }
 
+    /// <summary>The target is read-only while the source holds one of values (while it holds none
+    /// of them, when inverse).</summary>
+    public sealed class ReadOnlyBoundToValueRule<TValue, TProperty> : PropertyCollectionRule
+        where TProperty : Property
+    {
+        private readonly object targetPropertyName;
+        private readonly object sourcePropertyName;
+        private readonly TValue[] values;
+        private readonly bool inverse;
+
+        public ReadOnlyBoundToValueRule(object targetPropertyName, object sourcePropertyName, TValue[] values, bool inverse)
+        {
+            this.targetPropertyName = targetPropertyName;
+            this.sourcePropertyName = sourcePropertyName;
+            this.values = values;
+            this.inverse = inverse;
+        }
+
+        protected override void OnInitialized()
+        {
+            Property source = Owner[sourcePropertyName];
+            void Sync() => Owner[targetPropertyName].ReadOnly = values.Contains((TValue)source.Value) != inverse;
+            source.ValueChanged += (s, e) => Sync();
+            Sync();
+        }
+    }
+
     /// <summary>Keeps min at or below max: raising min past max raises max, lowering max below min lowers min.</summary>
     public sealed class SoftMutuallyBoundMinMaxRule<TValue, TProperty> : PropertyCollectionRule
         where TValue : struct, IComparable<TValue>
