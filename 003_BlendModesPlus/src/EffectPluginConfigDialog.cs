@@ -58,9 +58,7 @@ namespace BlendModesPlus
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
-            // Setting the controls below fires their handlers, which write the dialog back into
-            // the token; the values are read from a copy taken first.
-            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
+            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
 
             ClipboardRB.Checked = token.FromClipboard;
             FilePathTextbox.Text = token.FilePath;

@@ -89,9 +89,7 @@ namespace ColorToAlpha
     /// </summary>
     protected override void InitDialogFromToken(EffectConfigToken effectToken)
     {
-      // Setting each control fires its handler, which writes the whole dialog back into the
-      // token; the values are read from a copy taken first.
-      EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
+      EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
       this.huefromUpDown.Value = (decimal)token.huefrom;
       this.huetoUpDown.Value = (decimal)token.hueto;
       this.satfromUpDown.Value = (decimal)token.satfrom;
@@ -832,9 +830,8 @@ namespace ColorToAlpha
     private void huefrom_Load(object sender, EventArgs e) 
     {
       // The dialog is seeded from the primary colour only until OK has set Loaded. After that, the
-      // restored token values are kept. The controls' Load runs before the dialog shows its token,
-      // so the token's own flag is read as well as the box.
-      if (Loaded.Checked == false && !((EffectPluginConfigToken)EffectToken).Loaded)
+      // restored token values are kept.
+      if (Loaded.Checked == false)
       {
         ColorBgra P = Effect.EnvironmentParameters.PrimaryColor;
         SyncHsvFromRgb(P);

@@ -125,9 +125,7 @@ namespace ShadowHighlight
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
-            // Setting each control fires its handler, which writes the whole dialog back into the
-            // token; the values are read from a copy taken first.
-            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
+            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
             this.RadiusUpDown.Value = token.Radius;
             this.RedUpDown.Value = token.Redvalue;
             this.GreenUpDown.Value = token.Greenvalue;

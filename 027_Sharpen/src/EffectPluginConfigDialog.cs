@@ -47,9 +47,7 @@ namespace Sharpen_
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
-            // Each control's handler writes the dialog back into the token, so the values are
-            // read from a copy taken first.
-            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken.Clone();
+            EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
             this.RadiusUpDown.Value = token.Radius;
             this.AmountUpDown.Value = token.Amount;
             this.ThresholdUpDown.Value = token.Threshold;

@@ -1,8 +1,7 @@
 // Stand-in for the host's plug-in API: the base of an effect's own settings dialog, a real Form.
-// It makes its first token when created, shows the token once loaded, and reads it back on
-// FinishTokenUpdate.
+// It makes its first token when created, shows a copy of its token once loaded (after the
+// dialog's own Load handlers), and reads the controls back into the token on FinishTokenUpdate.
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace PaintDotNet.Effects
@@ -10,6 +9,7 @@ namespace PaintDotNet.Effects
     public class EffectConfigDialog : Form
     {
         protected EffectConfigToken theEffectToken;
+        private EffectConfigToken handedToken;
         private bool loaded;
 
         public EffectConfigDialog()
@@ -23,13 +23,16 @@ namespace PaintDotNet.Effects
         public Surface EffectSourceSurface { get; set; }
         public PdnRegion Selection { get; set; }
 
+        /// <summary>The token the dialog edits. A token handed to it (a reopened dialog) is shown
+        /// as it was handed over, whatever the controls write into it meanwhile.</summary>
         public EffectConfigToken EffectToken
         {
             get { return theEffectToken; }
             set
             {
                 theEffectToken = value;
-                if (loaded) InitDialogFromToken(value);
+                handedToken = (EffectConfigToken)value.Clone();
+                if (loaded) InitDialogFromToken((EffectConfigToken)handedToken.Clone());
             }
         }
 
@@ -37,7 +40,8 @@ namespace PaintDotNet.Effects
         {
         }
 
-        protected virtual void InitDialogFromToken(EffectConfigToken effectToken)
+        /// <summary>Sets the controls from a copy of the token; edits go to theEffectToken.</summary>
+        protected virtual void InitDialogFromToken(EffectConfigToken effectTokenCopy)
         {
         }
 
@@ -56,7 +60,7 @@ namespace PaintDotNet.Effects
         {
             base.OnLoad(e);
             loaded = true;
-            if (theEffectToken != null) InitDialogFromToken(theEffectToken);
+            if (theEffectToken != null) InitDialogFromToken((EffectConfigToken)(handedToken ?? theEffectToken).Clone());
         }
     }
 }
