@@ -58,7 +58,7 @@ namespace LanviVio.Norvitra.Effects
         {
             get
             {
-                return (int)(pointAngleOffset * 100.0);
+                return (int)Math.Round(pointAngleOffset * 100.0);
             }
 
             set

@@ -164,6 +164,8 @@ namespace LanviVio.Norvitra.Effects
 
         private void distanceUpDown_ValueChanged(object sender, System.EventArgs e)
         {
+            // The track bar follows the spin box's whole part (1 at least, its minimum).
+            this.radiusTrackBar.Value = Math.Max(this.radiusTrackBar.Minimum, (int)this.radiusUpDown.Value);
             this.UpdateLevels();
             // Repaints the dialog at once rather than waiting for the message queue.
             this.Update();
@@ -171,8 +173,8 @@ namespace LanviVio.Norvitra.Effects
 
         private void distanceTrackBar_ValueChanged(object sender, System.EventArgs e)
         {
-            // Any track bar move replaces a fractional spin value, so 4.25 becomes a whole number.
-            if (this.radiusUpDown.Value != radiusTrackBar.Value)
+            // A track bar move to another whole number replaces the spin value, so 4.25 becomes 5.
+            if (Math.Max(this.radiusTrackBar.Minimum, (int)this.radiusUpDown.Value) != radiusTrackBar.Value)
             {
                 this.radiusUpDown.Value = (decimal)this.radiusTrackBar.Value;
                 this.Update();

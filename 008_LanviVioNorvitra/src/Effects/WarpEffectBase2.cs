@@ -73,7 +73,6 @@ namespace LanviVio.Norvitra.Effects
 
       ColorBgra primaryColor = EnvironmentParameters.PrimaryColor;
       ColorBgra secondaryColor = EnvironmentParameters.SecondaryColor;
-      ColorBgra transparentColor = ColorBgra.Transparent;
 
       // The sample pattern depends only on quality, so it is built once per call rather than once
       // per pixel.
@@ -109,52 +108,7 @@ namespace LanviVio.Norvitra.Effects
               tr.X = tr.X + xCenterOffset;
               tr.Y = tr.Y + yCenterOffset;
 
-              // This stays the primary color only when edgeBehaviour matches none of the cases
-              // below.
-              ColorBgra srcColor = primaryColor;
-
-              // The bounds are inclusive, so a position between Width - 1 and Width counts as off
-              // the surface and goes through the edge mode.
-              if (IsOnSurface(srcSurface, (float)tr.X, (float)tr.Y))
-              {
-                srcColor = srcSurface.GetBilinearSampleClamped((float)tr.X, (float)tr.Y); //SRC CLAMPED
-              }
-              else
-              {
-                switch (edgeBehaviour)
-                {
-                  case WarpEdgeBehaviour.Clamp:
-                    srcColor = srcSurface.GetBilinearSampleClamped((float)tr.X, (float)tr.Y); //SRC CLAMPED
-                    break;
-
-                  case WarpEdgeBehaviour.Wrap:
-                    srcColor = srcSurface.GetBilinearSampleWrapped((float)tr.X, (float)tr.Y);
-                    break;
-
-                  case WarpEdgeBehaviour.Reflect:
-                    srcColor = srcSurface.GetBilinearSampleClamped(ReflectCoord(tr.X, srcSurface.Width),
-                                                                  ReflectCoord(tr.Y, srcSurface.Height)); //SRC CLAMPED
-                    break;
-
-                  case WarpEdgeBehaviour.Primary:
-                    srcColor = primaryColor;
-                    break;
-
-                  case WarpEdgeBehaviour.Secondary:
-                    srcColor = secondaryColor;
-                    break;
-
-                  case WarpEdgeBehaviour.Transparent:
-                    srcColor = transparentColor;
-                    break;
-
-                  case WarpEdgeBehaviour.Original:
-                    // Takes the unwarped pixel at this output position instead of the warped
-                    // source position.
-                    srcColor = srcSurface.GetBilinearSampleClamped(x, y); //SRC CLAMPED
-                    break;
-                }
-              }
+              ColorBgra srcColor = Sample(srcSurface, tr.X, tr.Y, x, y, edgeBehaviour, primaryColor, secondaryColor);
 
               // At most 25 samples of 255 each, so the int totals cannot overflow; the byte casts
               // below truncate the average.
@@ -175,11 +129,67 @@ namespace LanviVio.Norvitra.Effects
     #endregion Overrides
 
     /// <summary>
+    /// The source colour at (trX, trY), or what the edge behaviour gives where that falls off the
+    /// surface; (x, y) is the output pixel, which Original samples.
+    /// </summary>
+    internal static ColorBgra Sample(Surface srcSurface, double trX, double trY, int x, int y, WarpEdgeBehaviour edgeBehaviour, ColorBgra primaryColor, ColorBgra secondaryColor)
+    {
+      // This stays the primary color only when edgeBehaviour matches none of the cases
+      // below.
+      ColorBgra srcColor = primaryColor;
+
+      // The bounds are inclusive, so a position between Width - 1 and Width counts as off
+      // the surface and goes through the edge mode.
+      if (IsOnSurface(srcSurface, (float)trX, (float)trY))
+      {
+        srcColor = srcSurface.GetBilinearSampleClamped((float)trX, (float)trY); //SRC CLAMPED
+      }
+      else
+      {
+        switch (edgeBehaviour)
+        {
+          case WarpEdgeBehaviour.Clamp:
+            srcColor = srcSurface.GetBilinearSampleClamped((float)trX, (float)trY); //SRC CLAMPED
+            break;
+
+          case WarpEdgeBehaviour.Wrap:
+            srcColor = srcSurface.GetBilinearSampleWrapped((float)trX, (float)trY);
+            break;
+
+          case WarpEdgeBehaviour.Reflect:
+            srcColor = srcSurface.GetBilinearSampleClamped(ReflectCoord(trX, srcSurface.Width),
+                                                          ReflectCoord(trY, srcSurface.Height)); //SRC CLAMPED
+            break;
+
+          case WarpEdgeBehaviour.Primary:
+            srcColor = primaryColor;
+            break;
+
+          case WarpEdgeBehaviour.Secondary:
+            srcColor = secondaryColor;
+            break;
+
+          case WarpEdgeBehaviour.Transparent:
+            srcColor = ColorBgra.Transparent;
+            break;
+
+          case WarpEdgeBehaviour.Original:
+            // Takes the unwarped pixel at this output position instead of the warped
+            // source position.
+            srcColor = srcSurface.GetBilinearSampleClamped(x, y); //SRC CLAMPED
+            break;
+        }
+      }
+
+      return srcColor;
+    }
+
+    /// <summary>
     /// Creates the AntiAliasing Points(Super-Sampling-Supersampling).
     /// </summary>
     /// <param name="aaLevel">The anti aliasing level.</param>
     /// <returns></returns>
-    List<PointF> GetAAPoints(int aaLevel)
+    internal static List<PointF> GetAAPoints(int aaLevel)
     {
       //Just a basic grid that corresponds to the desired AA level.
       if (aaLevel == 1)
@@ -216,7 +226,7 @@ namespace LanviVio.Norvitra.Effects
     /// <param name="u">The u.</param>
     /// <param name="v">The v.</param>
     /// <returns></returns>
-    bool IsOnSurface(Surface src, float u, float v)
+    static bool IsOnSurface(Surface src, float u, float v)
     {
       if (u < 0 || u > src.Width - 1 || v < 0 || v > src.Height - 1) return false;
       return true;

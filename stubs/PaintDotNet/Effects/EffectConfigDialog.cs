@@ -23,6 +23,9 @@ namespace PaintDotNet.Effects
         public Surface EffectSourceSurface { get; set; }
         public PdnRegion Selection { get; set; }
 
+        /// <summary>Whether the host may fade the dialog; the stand-in keeps it opaque.</summary>
+        public bool EnableInstanceOpacity { get; set; } = true;
+
         /// <summary>The token the dialog edits. A token handed to it (a reopened dialog) is shown
         /// as it was handed over, whatever the controls write into it meanwhile.</summary>
         public EffectConfigToken EffectToken

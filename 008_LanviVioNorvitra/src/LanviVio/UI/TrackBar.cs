@@ -1,0 +1,7 @@
+namespace LanviVio.UI
+{
+    /// <summary>The part's slider: a WinForms track bar.</summary>
+    public class TrackBar : System.Windows.Forms.TrackBar
+    {
+    }
+}
