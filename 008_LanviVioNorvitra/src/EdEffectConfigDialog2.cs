@@ -14,6 +14,7 @@ namespace LanviVio.Norvitra
     {// Base class for dialogs where token copied directly into control for editing and back using setter
         private IContainer components;
         protected BindingSource dialogBindingSource;
+        private bool resetting;
 
         // public default constructor for Paint.NET interface
         public EdEffectConfigDialog2()
@@ -51,6 +52,15 @@ namespace LanviVio.Norvitra
             // CurrentItemChanged triggered by EndCurrentEdit, EndEdit and EndCurrentItem
             dialogBindingSource.DataSource = this.theEffectToken;
             dialogBindingSource.CurrentItemChanged += dialogBindingSource_CurrentItemChanged;
+            // Under Mono, ResetCurrentItem neither makes the bound controls reread the token nor
+            // raises CurrentItemChanged; ResetBindings does both.
+            dialogBindingSource.ListChanged += (s, e) =>
+            {
+                if (e.ListChangedType != ListChangedType.ItemChanged || resetting) return;
+                resetting = true;
+                dialogBindingSource.ResetBindings(false);
+                resetting = false;
+            };
         }
 
         // attempt to add a binding between the dialog and the token
@@ -61,7 +71,11 @@ namespace LanviVio.Norvitra
         {
             // With OnPropertyChanged, each control change reaches the token at once, not on
             // validation, so the preview follows a drag or spin as it happens.
-            control.DataBindings.Add(new Binding(propertyName, dialogBindingSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged));
+            Binding binding = new Binding(propertyName, dialogBindingSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged);
+            // Mono's bindings do not refresh the other controls bound to the same token property
+            // when a control writes the token: the current item is reset once the write is done.
+            binding.Parse += (s, e) => { if (IsHandleCreated) BeginInvoke(new Action(dialogBindingSource.ResetCurrentItem)); };
+            control.DataBindings.Add(binding);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace LanviVio.Norvitra
 	partial class HueSatConfigDialogBase : EdEffectConfigDialog2
 	{
 
-		protected UI.HeaderLabel headerLabel1;
+		protected LanviVio.UI.HeaderLabel headerLabel1;
 		protected HeaderLabel headerLabel2;
 
 		public HueSatConfigDialogBase( )
@@ -190,16 +190,16 @@ namespace LanviVio.Norvitra
 			}
 		}
 
-		private UI.ColorWheel colorWheel1;
-		private UI.ColorGradientControl hueGradientControl;
-		private UI.NumericSpin hueNumericSpin;
-		private UI.ColorGradientControl saturationGradientControl;
-		private UI.NumericSpin saturationNumericSpin;
+		private LanviVio.UI.ColorWheel colorWheel1;
+		private LanviVio.UI.ColorGradientControl hueGradientControl;
+		private LanviVio.UI.NumericSpin hueNumericSpin;
+		private LanviVio.UI.ColorGradientControl saturationGradientControl;
+		private LanviVio.UI.NumericSpin saturationNumericSpin;
 		private Button btnOK;
 		private Button btnCancel;
 		protected ImageList imageList1;
-		private UI.ColorRectangleControl primaryColorRectangle;
-		private UI.ColorRectangleControl secondaryColorRectangle;
+		private LanviVio.UI.ColorRectangleControl primaryColorRectangle;
+		private LanviVio.UI.ColorRectangleControl secondaryColorRectangle;
 		protected ToolTip toolTip1;
 		private Button btnResetHue;
 		private Button btnResetSaturation;

@@ -34,20 +34,8 @@ namespace PaintDotNet
 
         public Color ToColor()
         {
-            double s = Saturation / 100.0, v = Value / 100.0 * 255, h = ((Hue % 360) + 360) % 360 / 60.0;
-            int i = (int)Math.Floor(h);
-            double f = h - i, p = v * (1 - s), q = v * (1 - s * f), t = v * (1 - s * (1 - f));
-            double r, g, b;
-            switch (i)
-            {
-                case 0: r = v; g = t; b = p; break;
-                case 1: r = q; g = v; b = p; break;
-                case 2: r = p; g = v; b = t; break;
-                case 3: r = p; g = q; b = v; break;
-                case 4: r = t; g = p; b = v; break;
-                default: r = v; g = p; b = q; break;
-            }
-            return Color.FromArgb((int)Math.Round(r), (int)Math.Round(g), (int)Math.Round(b));
+            RgbColorF c = new HsvColorF(Hue, Saturation, Value).ToRgbColorF();
+            return Color.FromArgb((int)Math.Round(c.Red * 255), (int)Math.Round(c.Green * 255), (int)Math.Round(c.Blue * 255));
         }
     }
 }
@@ -66,6 +54,55 @@ namespace PaintDotNet
             Red = red;
             Green = green;
             Blue = blue;
+        }
+    }
+}
+
+namespace PaintDotNet
+{
+    /// <summary>A colour as red, green and blue, each 0..1.</summary>
+    public struct RgbColorF
+    {
+        public double Red;
+        public double Green;
+        public double Blue;
+
+        public RgbColorF(double red, double green, double blue)
+        {
+            Red = red;
+            Green = green;
+            Blue = blue;
+        }
+    }
+
+    /// <summary>A colour as hue (degrees 0-360), saturation and value (0-100), in doubles.</summary>
+    public struct HsvColorF
+    {
+        public double Hue;
+        public double Saturation;
+        public double Value;
+
+        public HsvColorF(double hue, double saturation, double value)
+        {
+            Hue = hue;
+            Saturation = saturation;
+            Value = value;
+        }
+
+        public RgbColorF ToRgbColorF()
+        {
+            double s = Saturation / 100, v = Value / 100, h = ((Hue % 360) + 360) % 360 / 60;
+            int i = (int)Math.Floor(h);
+            double f = h - i, p = v * (1 - s), q = v * (1 - s * f), t = v * (1 - s * (1 - f));
+            switch (i)
+            {
+                case 0: return new RgbColorF(v, t, p);
+                case 1: return new RgbColorF(q, v, p);
+                case 2: return new RgbColorF(p, v, t);
+                case 3: return new RgbColorF(p, q, v);
+                case 4: return new RgbColorF(t, p, v);
+                default: return new RgbColorF(v, p, q);
+            }
         }
     }
 }

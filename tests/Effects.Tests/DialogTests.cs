@@ -28,8 +28,16 @@ namespace Effects.Tests
             return dlg;
         }
 
-        internal static T Control<T>(EffectConfigDialog dlg, string name) =>
-            (T)dlg.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(dlg);
+        /// <summary>The dialog's control field of that name, declared in its class or a base class.</summary>
+        internal static T Control<T>(EffectConfigDialog dlg, string name)
+        {
+            for (Type t = dlg.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (f != null) return (T)f.GetValue(dlg);
+            }
+            throw new ArgumentException(name);
+        }
 
         /// <summary>Clicks OK and returns the token the dialog hands the host.</summary>
         internal static T Ok<T>(EffectConfigDialog dlg, string okButton = "buttonOK")

@@ -5,7 +5,7 @@ namespace LanviVio.Norvitra.Effects
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.ComboBox comboEffectChannel;
-		private LanviVio.Norvitra.UI.ThresholdHistogramControl histogramControl1;
+		private LanviVio.Norvitra.Controls.ThresholdHistogramControl histogramControl1;
 		private System.Windows.Forms.Button btnCancel;
 		private System.Windows.Forms.Button btnOK;
 		private LanviVio.UI.ColorGradientControl gradientStartEndLevel;
@@ -53,7 +53,7 @@ namespace LanviVio.Norvitra.Effects
 			this.btnAuto = new LanviVio.Norvitra.Controls.SplitButton();
 			this.gradientStartEndLevel = new LanviVio.UI.ColorGradientControl();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-			this.histogramControl1 = new LanviVio.Norvitra.UI.ThresholdHistogramControl();
+			this.histogramControl1 = new LanviVio.Norvitra.Controls.ThresholdHistogramControl();
 			((System.ComponentModel.ISupportInitialize)(this.inputStartUpDown)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.inputEndUpDown)).BeginInit();
 			this.contextMenuStrip1.SuspendLayout();
@@ -229,12 +229,12 @@ namespace LanviVio.Norvitra.Effects
 			this.histogramControl1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
 			this.histogramControl1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.histogramControl1.DisplayChannel = 0;
-			this.histogramControl1.DisplayType = LanviVio.Norvitra.UI.HistogramDisplayType.Histogram;
+			this.histogramControl1.DisplayType = LanviVio.Norvitra.Controls.HistogramDisplayType.Histogram;
 			this.histogramControl1.EndLevel = 255;
 			this.histogramControl1.Histogram = null;
 			this.histogramControl1.Location = new System.Drawing.Point(12, 41);
 			this.histogramControl1.Name = "histogramControl1";
-			this.histogramControl1.ScaleType = LanviVio.Norvitra.UI.HistogramScaleType.Linear;
+			this.histogramControl1.ScaleType = LanviVio.Norvitra.Controls.HistogramScaleType.Linear;
 			this.histogramControl1.Size = new System.Drawing.Size(260, 130);
 			this.histogramControl1.StartLevel = 128;
 			this.histogramControl1.TabIndex = 0;

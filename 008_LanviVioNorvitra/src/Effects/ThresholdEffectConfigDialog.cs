@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 using PaintDotNet;
 using PaintDotNet.Effects;
-using LanviVio.Norvitra.UI;
+using LanviVio.Norvitra.Controls;
 
 namespace LanviVio.Norvitra.Effects
 {

@@ -24,12 +24,11 @@ namespace LanviVio.Norvitra.PixelOps
 
         double startLevel;
         double endLevel;
-        private HiResHsvColor3 hsv;
 
         public override ColorBgra Apply(ColorBgra color)
         {
             byte value = 0;
-            hsv = HiResHsvColor3.ToHsv(color.R, color.G, color.B);
+            HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(color.R, color.G, color.B);
             double hue = (double)hsv.Hue;
             // Greys get hue 0, so they turn white whenever startLevel is 0.
             if (hue >= startLevel && hue <= endLevel)
@@ -47,7 +46,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                hsv = HiResHsvColor3.ToHsv(ptr->R, ptr->G, ptr->B);
+                HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(ptr->R, ptr->G, ptr->B);
                 double hue = (double)hsv.Hue;
                 if (hue >= startLevel && hue <= endLevel)
                     value = 255;
@@ -65,7 +64,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                hsv = HiResHsvColor3.ToHsv(src->R, src->G, src->B);
+                HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(src->R, src->G, src->B);
                 double hue = (double)hsv.Hue;
                 if (hue >= startLevel && hue <= endLevel)
                     value = 255;

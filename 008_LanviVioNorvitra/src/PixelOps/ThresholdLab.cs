@@ -18,7 +18,6 @@ namespace LanviVio.Norvitra.PixelOps
             this.endLevel = endLevel * factor;
         }
 
-        private ColorLab lab;
 
         private const double factor = (1 / 255.0) * 100;
 
@@ -28,7 +27,7 @@ namespace LanviVio.Norvitra.PixelOps
         public override ColorBgra Apply(ColorBgra color)
         {
             byte value = 0;
-            lab = ColorLab.FromColorBgra(color);
+            ColorLab lab = ColorLab.FromColorBgra(color);
             double L = (double)lab.L;
             if (L >= startLevel && L <= endLevel)
                 value = 255;
@@ -45,7 +44,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*ptr);
+                ColorLab lab = ColorLab.FromColorBgra(*ptr);
                 double L = (double)lab.L;
                 if (L >= startLevel && L <= endLevel)
                     value = 255;
@@ -63,7 +62,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*src);
+                ColorLab lab = ColorLab.FromColorBgra(*src);
                 double L = (double)lab.L;
                 if (L >= startLevel && L <= endLevel)
                     value = 255;
@@ -94,7 +93,6 @@ namespace LanviVio.Norvitra.PixelOps
             this.endLevel = (endLevel - 128) * factor;
         }
 
-        private ColorLab lab;
 
         /// <summary>
         /// With a divisor of 256, the bottom level lands exactly on -100, but the top level stops
@@ -108,7 +106,7 @@ namespace LanviVio.Norvitra.PixelOps
         public override ColorBgra Apply(ColorBgra color)
         {
             byte value = 0;
-            lab = ColorLab.FromColorBgra(color);
+            ColorLab lab = ColorLab.FromColorBgra(color);
             double a = (double)lab.a;
             // The test is inclusive on both ends, so a range of 128 to 128 whitens only pixels
             // whose a is exactly 0.
@@ -123,7 +121,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*ptr);
+                ColorLab lab = ColorLab.FromColorBgra(*ptr);
                 double a = (double)lab.a;
                 if (a >= startLevel && a <= endLevel)
                     value = 255;
@@ -141,7 +139,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*src);
+                ColorLab lab = ColorLab.FromColorBgra(*src);
                 double a = (double)lab.a;
                 if (a >= startLevel && a <= endLevel)
                     value = 255;
@@ -169,7 +167,6 @@ namespace LanviVio.Norvitra.PixelOps
             this.endLevel = (endLevel - 128) * factor;
         }
 
-        private ColorLab lab;
 
         private const double factor = (1 / 256.0) * 200;
 
@@ -179,7 +176,7 @@ namespace LanviVio.Norvitra.PixelOps
         public override ColorBgra Apply(ColorBgra color)
         {
             byte value = 0;
-            lab = ColorLab.FromColorBgra(color);
+            ColorLab lab = ColorLab.FromColorBgra(color);
             double b = (double)lab.b;
             if (b >= startLevel && b <= endLevel)
                 value = 255;
@@ -192,7 +189,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*ptr);
+                ColorLab lab = ColorLab.FromColorBgra(*ptr);
                 double b = (double)lab.b;
                 if (b >= startLevel && b <= endLevel)
                     value = 255;
@@ -210,7 +207,7 @@ namespace LanviVio.Norvitra.PixelOps
             while (length > 0)
             {
                 byte value = 0;
-                lab = ColorLab.FromColorBgra(*src);
+                ColorLab lab = ColorLab.FromColorBgra(*src);
                 double b = (double)lab.b;
                 if (b >= startLevel && b <= endLevel)
                     value = 255;

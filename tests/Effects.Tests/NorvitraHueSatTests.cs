@@ -1,0 +1,102 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using LanviVio.Norvitra;
+using PaintDotNet;
+using PaintDotNet.Effects;
+using Xunit;
+
+namespace Effects.Tests
+{
+    /// <summary>008: the hue/saturation dialogs' effects (Color Tint, White Balance, Filtered Black
+    /// and White), Threshold and Solarize.</summary>
+    public class NorvitraHueSatTests
+    {
+        [Fact]
+        public void ColorTintTintsTheGrays()
+        {
+            ColorBgra d = TestImage.Render("Color Tint", TestImage.Solid(4, 4, ColorBgra.FromBgr(128, 128, 128)), null, null, "Hue=30", "Saturation=255")[1, 1];
+            Assert.True(d.R > d.G && d.G > d.B, d.ToString());
+            ColorBgra gray = TestImage.Render("Color Tint", TestImage.Solid(4, 4, ColorBgra.FromBgr(40, 140, 230)), null, null, "Saturation=0")[1, 1];
+            Assert.True(Math.Abs(gray.R - gray.B) <= 1, gray.ToString());
+        }
+
+        [Fact]
+        public void WhiteBalanceShiftsWhiteToTheChosenColour()
+        {
+            // White is adapted toward the chosen colour; with no colour chosen it stays white.
+            ColorBgra d = TestImage.Render("White Balance", TestImage.Solid(4, 4, ColorBgra.White), null, null, "Hue=30", "Saturation=128")[1, 1];
+            Assert.True(d.R == 255 && d.G < 255 && d.B < d.G, d.ToString()); // toward the orange of hue 30
+            Assert.Equal(ColorBgra.White, TestImage.Render("White Balance", TestImage.Solid(4, 4, ColorBgra.White))[1, 1]);
+        }
+
+        [Fact]
+        public void FilteredBlackAndWhiteLightensTheFiltersColour()
+        {
+            var src = new Surface(2, 1);
+            src[0, 0] = ColorBgra.FromBgr(0, 0, 255);
+            src[1, 0] = ColorBgra.FromBgr(0, 255, 0);
+            Surface d = TestImage.Render("Filtered Black and White", src, null, null, "Hue=0", "Saturation=255");
+            Assert.True(d[0, 0].R == d[0, 0].G && d[0, 0].G == d[0, 0].B, d[0, 0].ToString());
+            Assert.True(d[0, 0].R > d[1, 0].R, $"{d[0, 0]} {d[1, 0]}");
+        }
+
+        [Fact]
+        public void ThresholdSplitsAChannel()
+        {
+            var src = new Surface(2, 1);
+            src[0, 0] = ColorBgra.FromBgra(0, 0, 150, 200);
+            src[1, 0] = ColorBgra.FromBgra(255, 255, 50, 255);
+            Surface d = TestImage.Render("Threshold", src, null, null, "EffectChannel=Red", "StartLevel=100", "EndLevel=255");
+            Assert.Equal(ColorBgra.FromBgra(255, 255, 255, 200), d[0, 0]);
+            Assert.Equal(ColorBgra.FromBgra(0, 0, 0, 255), d[1, 0]);
+        }
+
+        [Fact]
+        public void SolarizeFoldsTheBrightHalf()
+        {
+            ColorBgra d = TestImage.Render("Solarize", TestImage.Solid(2, 2, ColorBgra.FromBgr(100, 200, 0)))[0, 0];
+            Assert.Equal(ColorBgra.FromBgr(200, 111, 0), d);
+        }
+
+        [Fact]
+        public void HueSatTokenWrapsTheHueAndResetsByName()
+        {
+            var token = new HueSatConfigTokenBase { Hue = 300, Saturation = 51 };
+            token.HueDouble += 3.0; // the complement, as a right click on a colour swatch asks
+            Assert.Equal(120, token.Hue);
+            Assert.InRange(token.HueDouble, 0, 6);
+            Assert.Equal(0.2, token.SaturationDouble, 3);
+            TypeDescriptor.GetProperties(token)["Saturation"].ResetValue(token);
+            Assert.Equal(0, token.Saturation);
+        }
+
+        [Fact]
+        public void ColorTintDialogFollowsItsHueControls()
+        {
+            using (EffectConfigDialog dlg = DialogTests.Open("Color Tint"))
+            {
+                DialogTests.Control<NumericUpDown>(dlg, "hueNumericSpin").Value = 200;
+                Application.DoEvents();
+                Assert.Equal(200, DialogTests.Control<LanviVio.UI.ColorWheel>(dlg, "colorWheel1").Hue);
+                DialogTests.Control<NumericUpDown>(dlg, "saturationNumericSpin").Value = 90;
+                var token = DialogTests.Ok<HueSatConfigTokenBase>(dlg, "btnOK");
+                Assert.Equal(200, token.Hue);
+                Assert.Equal(90, token.Saturation);
+            }
+        }
+
+        [Fact]
+        public void ThresholdDialogReadsItsLevels()
+        {
+            using (EffectConfigDialog dlg = DialogTests.Open("Threshold"))
+            {
+                DialogTests.Control<NumericUpDown>(dlg, "inputStartUpDown").Value = 40;
+                DialogTests.Control<ComboBox>(dlg, "comboEffectChannel").SelectedIndex = 2; // Blue
+                EffectConfigToken token = DialogTests.Ok<EffectConfigToken>(dlg, "btnOK");
+                Assert.Equal(40, token.GetType().GetProperty("StartLevel").GetValue(token));
+                Assert.Equal("Blue", token.GetType().GetProperty("EffectChannel").GetValue(token).ToString());
+            }
+        }
+    }
+}
