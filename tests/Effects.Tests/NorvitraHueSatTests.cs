@@ -100,3 +100,42 @@ namespace Effects.Tests
         }
     }
 }
+
+namespace Effects.Tests
+{
+    /// <summary>008: Color Flip/Rotate and Surface Blur.</summary>
+    public class NorvitraFlipAndSurfaceBlurTests
+    {
+        [Fact]
+        public void ColorFlipRotateMapsAndInvertsChannels()
+        {
+            // Mapping 1 takes green, blue, red; invert 2 inverts the red source ("G+ B+ R-").
+            ColorBgra d = TestImage.Render("Color Flip/Rotate", TestImage.Solid(2, 2, ColorBgra.FromBgr(30, 20, 10)), null, null, "Mapping=1", "Invert=2")[0, 0];
+            Assert.Equal(ColorBgra.FromBgr(245, 30, 20), d);
+        }
+
+        [Fact]
+        public void ColorFlipRotateDialogLabelsItsChoiceFromTheStart()
+        {
+            using (EffectConfigDialog dlg = DialogTests.Open("Color Flip/Rotate"))
+                Assert.Equal("R+ G+ B+ ", DialogTests.Control<Label>(dlg, "label1").Text);
+        }
+
+        [Fact]
+        public void SurfaceBlurSmoothsButKeepsEdges()
+        {
+            var src = new Surface(20, 10);
+            for (int y = 0; y < 10; ++y)
+                for (int x = 0; x < 20; ++x)
+                {
+                    byte v = x < 10 ? (byte)(60 + (x + y) % 3 * 6) : (byte)220;
+                    src[x, y] = ColorBgra.FromBgr(v, v, v);
+                }
+            Surface d = TestImage.Render("Surface Blur", src, null, null, "Radius=3", "Threshold=20");
+            Assert.InRange(d[4, 5].R, 64, 68);          // the noise averaged out
+            Assert.InRange(d[5, 5].R, 64, 68);
+            Assert.InRange(d[9, 5].R, 60, 72);          // the dark side keeps to itself at the edge
+            Assert.Equal(220, d[10, 5].R);
+        }
+    }
+}

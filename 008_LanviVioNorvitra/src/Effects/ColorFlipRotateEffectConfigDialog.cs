@@ -45,6 +45,7 @@ namespace LanviVio.Norvitra.Effects
             ColorFlipRotateEffectConfigToken token = effectToken as ColorFlipRotateEffectConfigToken;
             flipRotateSelector1.SelectedColumn = token.Invert;
             flipRotateSelector1.SelectedRow = token.Mapping;
+            label1.Text = token.ToString();
         }
 
         protected override void InitTokenFromDialog()
