@@ -30,13 +30,13 @@ namespace EffectHost
         {
             PdnRegion region = selection.HasValue ? new PdnRegion(Rectangle.Intersect(selection.Value, src.Bounds)) : null;
             effect.EnvironmentParameters = new EffectEnvironmentParameters(primary ?? ColorBgra.Black, secondary ?? ColorBgra.White, region, src);
-            EffectConfigToken token = dialog ? ShowDialog(effect, src, region) : MakeToken(effect, src, region, values);
+            EffectConfigToken token = dialog ? ShowDialog(effect, src) : MakeToken(effect, values);
             if (dialog && token == null) return null;
             return Render(effect, token, src);
         }
 
         /// <summary>The token the effect starts with, with values set on it.</summary>
-        public static EffectConfigToken MakeToken(Effect effect, Surface src, PdnRegion region, IDictionary<string, string> values)
+        public static EffectConfigToken MakeToken(Effect effect, IDictionary<string, string> values)
         {
             values = values ?? new Dictionary<string, string>();
             if (effect is PropertyBasedEffect pbe)
@@ -73,7 +73,7 @@ namespace EffectHost
                 .Concat(tokenType.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.CanWrite && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0));
 
         /// <summary>Shows the effect's own dialog (modal) and returns its token on OK, null on Cancel.</summary>
-        public static EffectConfigToken ShowDialog(Effect effect, Surface src, PdnRegion region)
+        public static EffectConfigToken ShowDialog(Effect effect, Surface src)
         {
             using (EffectConfigDialog dlg = effect.CreateConfigDialog())
             {

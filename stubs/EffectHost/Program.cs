@@ -69,7 +69,7 @@ namespace EffectHost
                 }
                 return;
             }
-            EffectConfigToken token = EffectRunner.MakeToken(effect, null, null, null);
+            EffectConfigToken token = EffectRunner.MakeToken(effect, null);
             if (token == null) { Console.WriteLine("  (no settings)"); return; }
             foreach (MemberInfo m in EffectRunner.SettableMembers(token.GetType()))
             {

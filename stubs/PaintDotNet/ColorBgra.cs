@@ -39,9 +39,6 @@ namespace PaintDotNet
         public static ColorBgra FromBgraClamped(int b, int g, int r, int a) =>
             FromBgra(Utility.ClampToByte(b), Utility.ClampToByte(g), Utility.ClampToByte(r), Utility.ClampToByte(a));
 
-        public static ColorBgra FromBgraClamped(float b, float g, float r, float a) =>
-            FromBgra(Utility.ClampToByte(b), Utility.ClampToByte(g), Utility.ClampToByte(r), Utility.ClampToByte(a));
-
 
         public static ColorBgra FromColor(Color c) => FromBgra(c.B, c.G, c.R, c.A);
 

@@ -56,8 +56,6 @@ namespace PaintDotNet
             return false;
         }
 
-        public bool IsVisible(Point pt) => IsVisible(pt.X, pt.Y);
-
         public Rectangle GetBoundsInt()
         {
             if (scans.Length == 0) return Rectangle.Empty;

@@ -41,7 +41,6 @@ namespace PaintDotNet.Effects
 
         public RenderArgs DstArgs { get; private set; }
         public RenderArgs SrcArgs { get; private set; }
-        protected PropertyBasedEffectConfigToken Token { get; private set; }
 
         /// <summary>The stand-in host renders to the end once started.</summary>
         protected bool IsCancelRequested => false;
@@ -76,7 +75,6 @@ namespace PaintDotNet.Effects
 
         protected virtual void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
         {
-            Token = newToken;
             DstArgs = dstArgs;
             SrcArgs = srcArgs;
         }

@@ -61,8 +61,6 @@ namespace PaintDotNet.IndirectUI
             foreach (Property p in properties) controls.Add(new PropertyControlInfo(p));
         }
 
-        public IEnumerable<PropertyControlInfo> Controls => controls;
-
         public PropertyControlInfo FindControlForPropertyName(object propertyName) =>
             controls.FirstOrDefault(c => c.Property.Name == propertyName.ToString());
 

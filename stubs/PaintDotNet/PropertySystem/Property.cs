@@ -9,7 +9,6 @@ namespace PaintDotNet.PropertySystem
     public abstract class Property
     {
         private object value;
-        private bool readOnly;
 
         protected Property(object name, Type valueType, object defaultValue, bool readOnly)
         {
@@ -17,7 +16,7 @@ namespace PaintDotNet.PropertySystem
             ValueType = valueType;
             DefaultValue = defaultValue;
             value = defaultValue;
-            this.readOnly = readOnly;
+            ReadOnly = readOnly;
         }
 
         public string Name { get; }
@@ -36,19 +35,10 @@ namespace PaintDotNet.PropertySystem
             }
         }
 
-        public bool ReadOnly
-        {
-            get { return readOnly; }
-            set
-            {
-                if (readOnly == value) return;
-                readOnly = value;
-                ReadOnlyChanged?.Invoke(this, EventArgs.Empty);
-            }
-        }
+        /// <summary>Whether the settings dialog lets the value be changed (rules switch it).</summary>
+        public bool ReadOnly { get; set; }
 
         public event EventHandler ValueChanged;
-        public event EventHandler ReadOnlyChanged;
 
         /// <summary>Checks a new value (type and range) and returns it in the property's type.</summary>
         protected virtual object Validate(object newValue)
@@ -63,7 +53,6 @@ namespace PaintDotNet.PropertySystem
         {
             Property p = (Property)MemberwiseClone();
             p.ValueChanged = null;
-            p.ReadOnlyChanged = null;
             return p;
         }
 

@@ -28,9 +28,7 @@ namespace PaintDotNet.PropertySystem
             properties.FirstOrDefault(p => p.Name == propertyName.ToString())
             ?? throw new KeyNotFoundException($"no property named {propertyName}");
 
-        public IEnumerable<Property> Properties => properties;
         public IEnumerable<string> PropertyNames => properties.Select(p => p.Name);
-        public int Count => properties.Count;
 
         /// <summary>A copy of every property with the same values, and the rules bound to the copies.</summary>
         public PropertyCollection Clone() =>
