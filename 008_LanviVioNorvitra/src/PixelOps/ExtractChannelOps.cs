@@ -16,15 +16,6 @@ namespace LanviVio.Norvitra.PixelOps
             return ColorBgra.FromBgra(v, v, v, alpha);
         }
 
-        /// <summary>The cyan, magenta, yellow and key inks of the pixel, each 0..255.</summary>
-        protected static double[] Cmyk(ColorBgra c)
-        {
-            double cyan = 1 - c.R / 255.0, magenta = 1 - c.G / 255.0, yellow = 1 - c.B / 255.0;
-            double key = Math.Min(cyan, Math.Min(magenta, yellow));
-            double rest = key >= 1 ? 1 : 1 - key;
-            return new[] { 255 * (cyan - key) / rest, 255 * (magenta - key) / rest, 255 * (yellow - key) / rest, 255 * key };
-        }
-
         /// <summary>An angle in degrees (-180..180) as a gray level 0..255.</summary>
         protected static double AngleLevel(double y, double x) => (Math.Atan2(y, x) * 180 / Math.PI + 360) % 360 * 255 / 360;
     }
@@ -70,11 +61,11 @@ namespace LanviVio.Norvitra.PixelOps
 
         public override ColorBgra Apply(ColorBgra color)
         {
-            double amount = Cmyk(color)[ink];
+            int amount = ChannelLevels.Cmyk(color)[ink];
             if (monochrome) return Gray(255 - amount, color.A);
             // Cyan ink takes away red, magenta green, yellow blue.
             ColorBgra c = ColorBgra.FromBgra(255, 255, 255, color.A);
-            c[2 - ink] = Utility.ClampToByte(255 - amount + 0.5);
+            c[2 - ink] = (byte)(255 - amount);
             return c;
         }
     }
@@ -87,7 +78,7 @@ namespace LanviVio.Norvitra.PixelOps
 
     public class ExtractKey : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(255 - Cmyk(color)[3], color.A);
+        public override ColorBgra Apply(ColorBgra color) => Gray(255 - ChannelLevels.Cmyk(color)[3], color.A);
     }
 
     /// <summary>The hue: as a gray level round the colour circle, or as the pure colour.</summary>
