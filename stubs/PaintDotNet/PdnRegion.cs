@@ -1,6 +1,5 @@
-// Stand-in for the host's plug-in API: a region (the selection) held as non-overlapping rectangles.
+// Stand-in for the host's plug-in API: a region (the selection), held as its rectangles.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 
 namespace PaintDotNet
@@ -12,34 +11,6 @@ namespace PaintDotNet
         public PdnRegion(Rectangle rect)
         {
             scans = rect.IsEmpty ? new Rectangle[0] : new[] { rect };
-        }
-
-        public PdnRegion(IEnumerable<Rectangle> rects)
-        {
-            // Cut each rectangle into rows not already covered, so the scans never overlap.
-            var list = new List<Rectangle>();
-            foreach (Rectangle r in rects)
-            {
-                for (int y = r.Top; y < r.Bottom; ++y)
-                {
-                    int left = r.Left;
-                    foreach (Rectangle s in Sorted(list, y))
-                    {
-                        if (s.Right <= left || s.Left >= r.Right) continue;
-                        if (s.Left > left) list.Add(new Rectangle(left, y, s.Left - left, 1));
-                        left = Math.Max(left, s.Right);
-                    }
-                    if (left < r.Right) list.Add(new Rectangle(left, y, r.Right - left, 1));
-                }
-            }
-            scans = list.ToArray();
-        }
-
-        private static List<Rectangle> Sorted(List<Rectangle> list, int y)
-        {
-            List<Rectangle> row = list.FindAll(s => s.Top <= y && y < s.Bottom);
-            row.Sort((a, b) => a.Left.CompareTo(b.Left));
-            return row;
         }
 
         public bool IsVisible(int x, int y)
