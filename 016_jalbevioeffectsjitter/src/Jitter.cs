@@ -171,9 +171,9 @@ namespace jalbevio.effects.jitter {
                                 srcPixel = src[((x % src.Width) + src.Width) % src.Width, ((y % src.Height) + src.Height) % src.Height];
                                 break;
                             case Jitter.EdgeMode.Reflect:
-                                // Mirrors around both edges; with width 100, x of 102 maps to 96
-                                // and x of -2 maps to 2.
-                                srcPixel = src[Math.Abs(src.Width - 1 - Math.Abs(x - (src.Width - 1))), Math.Abs(src.Height - 1 - Math.Abs(y - (src.Height - 1)))];
+                                // Mirrors around both edges, as often as needed; with width 100, x
+                                // of 102 maps to 96, x of -2 maps to 2 and x of 300 maps to 96.
+                                srcPixel = src[Reflect(x, src.Width), Reflect(y, src.Height)];
                                 break;
                             case Jitter.EdgeMode.Primary:
                                 srcPixel = EnvironmentParameters.PrimaryColor;
@@ -216,7 +216,7 @@ namespace jalbevio.effects.jitter {
                                     basePixel = src[((x2 % src.Width) + src.Width) % src.Width, ((y2 % src.Height) + src.Height) % src.Height];
                                     break;
                                 case Jitter.EdgeMode.Reflect:
-                                    basePixel = src[Math.Abs(src.Width - 1 - Math.Abs(x2 - (src.Width - 1))), Math.Abs(src.Height - 1 - Math.Abs(y2 - (src.Height - 1)))];
+                                    basePixel = src[Reflect(x2, src.Width), Reflect(y2, src.Height)];
                                     break;
                                 case Jitter.EdgeMode.Primary:
                                     basePixel = EnvironmentParameters.PrimaryColor;
@@ -238,6 +238,13 @@ namespace jalbevio.effects.jitter {
                     ++dstPtr;
                 }
             }
+        }
+        /// <summary>
+        /// Mirrors a coordinate into 0..size-1; the mirror image repeats every 2 * (size - 1).
+        /// </summary>
+        private static int Reflect(int v, int size) {
+            int period = 2 * (size - 1);
+            return size - 1 - Math.Abs((v % period + period) % period - (size - 1));
         }
         /// <summary>
         /// Each rectangle in the given slice is rendered independently, reading only the shared

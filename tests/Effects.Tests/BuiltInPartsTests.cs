@@ -47,6 +47,32 @@ namespace Effects.Tests
         }
 
         [Fact]
+        public void JitterReflectsDistancesLongerThanTheImage()
+        {
+            // Each row is shifted by -150, 0 or 150 (drawn at random), mirrored back and forth
+            // over 0..39 with period 78.
+            Surface src = TestImage.Gradient(40, 20);
+            Surface d = TestImage.Render("Jitter", src, null, null, "MaxDistance=150", "MinDistance=150", "Edge=Reflect", "AA=false");
+            int shiftedRows = 0;
+            for (int y = 0; y < 20; ++y)
+            {
+                int matches = 0;
+                foreach (int shift in new[] { -150, 0, 150 })
+                {
+                    bool all = true;
+                    for (int x = 0; x < 40; ++x)
+                    {
+                        int m = ((x + shift) % 78 + 78) % 78;
+                        all &= src[39 - System.Math.Abs(m - 39), y] == d[x, y];
+                    }
+                    if (all) { ++matches; if (shift != 0) ++shiftedRows; }
+                }
+                Assert.True(matches > 0, "row " + y);
+            }
+            Assert.True(shiftedRows > 0);
+        }
+
+        [Fact]
         public void LandscapeHorizonFollowsTheSelection()
         {
             // Only the sky tint acts; the horizon sits half way down the selection (rows 20-59): at row 40.

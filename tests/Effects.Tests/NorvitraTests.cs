@@ -101,13 +101,28 @@ namespace Effects.Tests
             Assert.Equal(ColorBgra.FromBgr(219, 209, 199), d);
         }
 
-        [Theory]
-        [InlineData("Pixelate (Hexagon)")]
-        [InlineData("Pixelate (Cairo Pentagonal)")]
-        public void PixelateShapesAreFlat(string effect)
+        [Fact]
+        public void HexagonPixelateFillsEachHexagonWithItsCentre()
         {
-            Surface d = TestImage.Render(effect, TestImage.Gradient(60, 60), null, null, "Size=20", "Quality=1");
-            Assert.InRange(DistinctColours(d), 4, 40);
+            // Size 20: the hexagon round the lattice point (20, 0) takes the colour there.
+            Surface src = TestImage.Gradient(60, 60);
+            Surface d = TestImage.Render("Pixelate (Hexagon)", src, null, null, "Size=20", "Quality=1");
+            for (int x = 14; x <= 26; ++x)
+                Assert.Equal(src[20, 0], d[x, 2]);
+        }
+
+        [Fact]
+        public void CairoPentagonStraddlingACellBorderIsOneColour()
+        {
+            // Size 10, skew 0.33: cell 0's seed (1, 0.33) lies on its border with the mirrored
+            // cell 1, at (10, 3.3); the pentagon round it spans columns 9 and 10 and takes the
+            // colour there (red 10 * 255 / 39 = 65).
+            Surface d = TestImage.Render("Pixelate (Cairo Pentagonal)", TestImage.Gradient(40, 20), null, null, "Size=10", "Quality=1");
+            for (int y = 2; y <= 4; ++y)
+            {
+                Assert.Equal(d[10, y], d[9, y]);
+                Assert.InRange(d[9, y].R, 64, 66);
+            }
         }
 
         [Theory]
@@ -154,10 +169,21 @@ namespace Effects.Tests
         [Fact]
         public void TextileWeavesPrimaryAndSecondary()
         {
-            Surface d = TestImage.Render("Textile", TestImage.Solid(30, 30, Orange));
-            for (int x = 0; x < 30; ++x)
-                Assert.True(d[x, 5].R == d[x, 5].G && d[x, 5].G == d[x, 5].B, d[x, 5].ToString()); // black to white
-            Assert.InRange(DistinctColours(d), 10, 900);
+            // Every pixel lies between the primary (red) and the secondary (blue); the weave
+            // reaches both, and where both sines are 0, at (0, 0), it mixes them half and half (rounding down).
+            Surface src = TestImage.Solid(30, 30, Orange);
+            ColorBgra red = ColorBgra.FromBgr(0, 0, 255), blue = ColorBgra.FromBgr(255, 0, 0);
+            Surface d = EffectHost.EffectRunner.Run(EffectHost.EffectCatalog.Create("Textile"), src, null, null, red, blue);
+            var seen = new HashSet<uint>();
+            for (int y = 0; y < 30; ++y)
+                for (int x = 0; x < 30; ++x)
+                {
+                    Assert.True(d[x, y].G == 0 && d[x, y].R + d[x, y].B >= 254, d[x, y].ToString());
+                    seen.Add(d[x, y].Bgra);
+                }
+            Assert.Contains(red.Bgra, seen);
+            Assert.Contains(blue.Bgra, seen);
+            Assert.Equal(ColorBgra.FromBgr(127, 0, 127), d[0, 0]);
         }
 
         [Fact]

@@ -110,14 +110,14 @@ namespace LanviVio.Norvitra.Effects
 			}
 
 			// Picks the nearest of four edge seeds placed by skew. For example, 0.33 puts them at
-			// (0.33,0), (0,0.33), (0,0.67) and (0.67,1).
+			// (0.33,0), (1,0.33), (0,0.67) and (0.67,1).
 			double mx = skew;
 			double my = 0.0;
 			double d = (x2 - skew) * (x2 - skew) + y2 * y2;
 
 			double d1 = (x2 - 1.0) * (x2 - 1.0) + (y2 - skew) * (y2 - skew);
 			if (d1 < d) {
-				mx = 0.0;
+				mx = 1.0;
 				my = skew;
 				d = d1;
 			}
