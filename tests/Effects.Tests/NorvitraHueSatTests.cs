@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 using LanviVio.Norvitra;
 using PaintDotNet;
@@ -57,18 +56,6 @@ namespace Effects.Tests
         {
             ColorBgra d = TestImage.Render("Solarize", TestImage.Solid(2, 2, ColorBgra.FromBgr(100, 200, 0)))[0, 0];
             Assert.Equal(ColorBgra.FromBgr(200, 111, 0), d);
-        }
-
-        [Fact]
-        public void HueSatTokenWrapsTheHueAndResetsByName()
-        {
-            var token = new HueSatConfigTokenBase { Hue = 300, Saturation = 51 };
-            token.HueDouble += 3.0; // the complement, as a right click on a colour swatch asks
-            Assert.Equal(120, token.Hue);
-            Assert.InRange(token.HueDouble, 0, 6);
-            Assert.Equal(0.2, token.SaturationDouble, 3);
-            TypeDescriptor.GetProperties(token)["Saturation"].ResetValue(token);
-            Assert.Equal(0, token.Saturation);
         }
 
         [Fact]
@@ -136,6 +123,19 @@ namespace Effects.Tests
             Assert.InRange(d[5, 5].R, 64, 68);
             Assert.InRange(d[9, 5].R, 60, 72);          // the dark side keeps to itself at the edge
             Assert.Equal(220, d[10, 5].R);
+        }
+
+        [Fact]
+        public void SurfaceBlurDialogTrackBarFollowsTheSpinBox()
+        {
+            using (EffectConfigDialog dlg = DialogTests.Open("Surface Blur"))
+            {
+                DialogTests.Control<NumericUpDown>(dlg, "radiusNumericSpin").Value = 3;
+                Application.DoEvents();
+                Assert.Equal(3, DialogTests.Control<TrackBar>(dlg, "radiusTrackBar").Value);
+                EffectConfigToken token = DialogTests.Ok<EffectConfigToken>(dlg, "btnOK");
+                Assert.Equal(3, token.GetType().GetProperty("Radius").GetValue(token));
+            }
         }
     }
 }

@@ -53,7 +53,8 @@ namespace LanviVio.Norvitra.Effects
                                 weights += w;
                             }
                         }
-                        // The centre pixel always weighs 255, so weights is never 0.
+                        // The dialog keeps Radius at 0 or more and Threshold at 2 or more, so the
+                        // centre pixel is counted with weight 255 and weights is not 0.
                         dstArgs.Surface[x, y] = a == 0
                             ? ColorBgra.FromBgra(0, 0, 0, 0)
                             : ColorBgra.FromBgra((byte)(b / a), (byte)(g / a), (byte)(r / a), (byte)(a / weights));
