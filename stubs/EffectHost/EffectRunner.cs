@@ -28,11 +28,17 @@ namespace EffectHost
         public static Surface Run(Effect effect, Surface src, IDictionary<string, string> values = null, Rectangle? selection = null,
             ColorBgra? primary = null, ColorBgra? secondary = null, bool dialog = false)
         {
-            PdnRegion region = selection.HasValue ? new PdnRegion(Rectangle.Intersect(selection.Value, src.Bounds)) : null;
-            effect.EnvironmentParameters = new EffectEnvironmentParameters(primary ?? ColorBgra.Black, secondary ?? ColorBgra.White, region, src);
+            SetEnvironment(effect, src, selection, primary, secondary);
             EffectConfigToken token = dialog ? ShowDialog(effect, src) : MakeToken(effect, values);
             if (dialog && token == null) return null;
             return Render(effect, token, src);
+        }
+
+        /// <summary>The colours and selection (default: black, white, the whole image) the effect renders with.</summary>
+        public static void SetEnvironment(Effect effect, Surface src, Rectangle? selection = null, ColorBgra? primary = null, ColorBgra? secondary = null)
+        {
+            PdnRegion region = selection.HasValue ? new PdnRegion(Rectangle.Intersect(selection.Value, src.Bounds)) : null;
+            effect.EnvironmentParameters = new EffectEnvironmentParameters(primary ?? ColorBgra.Black, secondary ?? ColorBgra.White, region, src);
         }
 
         /// <summary>The token the effect starts with, with values set on it.</summary>
@@ -75,14 +81,21 @@ namespace EffectHost
         /// <summary>Shows the effect's own dialog (modal) and returns its token on OK, null on Cancel.</summary>
         public static EffectConfigToken ShowDialog(Effect effect, Surface src)
         {
-            using (EffectConfigDialog dlg = effect.CreateConfigDialog())
+            using (EffectConfigDialog dlg = CreateDialog(effect, src))
             {
-                if (dlg == null) throw new ArgumentException($"{effect.Name} has no dialog of its own");
-                dlg.Effect = effect;
-                dlg.EffectSourceSurface = src;
-                dlg.Selection = effect.EnvironmentParameters.GetSelection(src.Bounds);
                 return dlg.ShowDialog() == DialogResult.OK ? dlg.EffectToken : null;
             }
+        }
+
+        /// <summary>The effect's own dialog, handed the effect, the source and the selection, not yet shown.</summary>
+        public static EffectConfigDialog CreateDialog(Effect effect, Surface src)
+        {
+            EffectConfigDialog dlg = effect.CreateConfigDialog();
+            if (dlg == null) throw new ArgumentException($"{effect.Name} has no dialog of its own");
+            dlg.Effect = effect;
+            dlg.EffectSourceSurface = src;
+            dlg.Selection = effect.EnvironmentParameters.GetSelection(src.Bounds);
+            return dlg;
         }
 
         /// <summary>Calls SetRenderInfo, then Render over the selection's scans cut into bands.</summary>

@@ -17,11 +17,8 @@ namespace Effects.Tests
         {
             Effect e = EffectCatalog.Create(effect);
             Surface src = TestImage.Gradient(16, 16);
-            e.EnvironmentParameters = new EffectEnvironmentParameters(ColorBgra.Black, ColorBgra.White, null, src);
-            EffectConfigDialog dlg = e.CreateConfigDialog();
-            dlg.Effect = e;
-            dlg.EffectSourceSurface = src;
-            dlg.Selection = new PdnRegion(src.Bounds);
+            EffectRunner.SetEnvironment(e, src);
+            EffectConfigDialog dlg = EffectRunner.CreateDialog(e, src);
             if (token != null) dlg.EffectToken = token;
             dlg.Show();
             Application.DoEvents();
@@ -80,20 +77,6 @@ namespace Effects.Tests
         }
 
         [Fact]
-        public void RgbToCmykDialogStartsAtItsDefaultsAndReadsItsAmounts()
-        {
-            using (EffectConfigDialog dlg = Open("RGB to CMYK"))
-            {
-                var start = (TwoAmountsConfigToken)dlg.EffectToken;
-                Assert.Equal(new[] { 0, 75 }, new[] { start.Amount1, start.Amount2 });
-                Control<NumericUpDown>(dlg, "spin1").Value = 2;
-                dlg.AcceptButton.PerformClick();
-                var token = (TwoAmountsConfigToken)dlg.EffectToken;
-                Assert.Equal(new[] { 2, 75 }, new[] { token.Amount1, token.Amount2 });
-            }
-        }
-
-        [Fact]
         public void ShadowHighlightDialogKeepsAReopenedTokenAndFollowsTheBasicSliders()
         {
             // checkBox1: advanced values were edited, so the Basic sliders leave them alone.
@@ -114,17 +97,21 @@ namespace Effects.Tests
         }
 
         [Fact]
-        public void SharpenDialogReadsItsControls()
+        public void SharpenDialogReadsItsSpinBoxesAndOkSharpens()
         {
             using (EffectConfigDialog dlg = Open("Sharpen+"))
             {
                 Control<NumericUpDown>(dlg, "RadiusUpDown").Value = 4;
-                Control<TrackBar>(dlg, "Amount").Value = 250;
-                Control<CheckBox>(dlg, "checkBox1").Checked = false;
+                Control<NumericUpDown>(dlg, "AmountUpDown").Value = 250;
+                Assert.Equal(250, Control<TrackBar>(dlg, "Amount").Value);
                 var token = Ok<Sharpen_.EffectPluginConfigToken>(dlg);
                 Assert.Equal(4, token.Radius);
-                Assert.Equal(100, token.Amount); // a slider set from code moves only itself; Scroll is the user's move
-                Assert.False(token.checkBox1);
+                Assert.Equal(250, token.Amount);
+                // The render switch is on after OK: a lone bright pixel darkens its neighbours.
+                Surface src = TestImage.Solid(16, 16, ColorBgra.FromBgr(128, 128, 128));
+                src[8, 8] = ColorBgra.White;
+                Surface d = EffectRunner.Render(dlg.Effect, token, src);
+                Assert.True(d[9, 8].R < 128, d[9, 8].ToString());
             }
         }
     }

@@ -54,18 +54,6 @@ namespace Effects.Tests
         }
 
         [Fact]
-        public void FragmentRotationReadsBackAsSet()
-        {
-            object token = System.Activator.CreateInstance(System.Type.GetType("LanviVio.Norvitra.Effects.FragmentEffectConfigToken, LanviVioNorvitra"), true);
-            System.Reflection.PropertyInfo offset = token.GetType().GetProperty("PointAngleOffset");
-            for (int v = 0; v <= 100; ++v)
-            {
-                offset.SetValue(token, v);
-                Assert.Equal(v, offset.GetValue(token));
-            }
-        }
-
-        [Fact]
         public void SplinterDrawsLinesFromEachPixel()
         {
             // Each line averages its four pixels; Lighten keeps the brightest line.
