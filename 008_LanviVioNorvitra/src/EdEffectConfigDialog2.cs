@@ -52,15 +52,18 @@ namespace LanviVio.Norvitra
             // CurrentItemChanged triggered by EndCurrentEdit, EndEdit and EndCurrentItem
             dialogBindingSource.DataSource = this.theEffectToken;
             dialogBindingSource.CurrentItemChanged += dialogBindingSource_CurrentItemChanged;
-            // Under Mono, ResetCurrentItem neither makes the bound controls reread the token nor
-            // raises CurrentItemChanged; ResetBindings does both.
-            dialogBindingSource.ListChanged += (s, e) =>
-            {
-                if (e.ListChangedType != ListChangedType.ItemChanged || resetting) return;
-                resetting = true;
-                dialogBindingSource.ResetBindings(false);
-                resetting = false;
-            };
+            dialogBindingSource.ListChanged += dialogBindingSource_ListChanged;
+        }
+
+        // Under Mono, ResetCurrentItem neither makes the bound controls reread the token nor
+        // raises CurrentItemChanged; ResetBindings does both.
+        private void dialogBindingSource_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType != ListChangedType.ItemChanged || resetting)
+                return;
+            resetting = true;
+            dialogBindingSource.ResetBindings(false);
+            resetting = false;
         }
 
         // attempt to add a binding between the dialog and the token
@@ -74,8 +77,14 @@ namespace LanviVio.Norvitra
             Binding binding = new Binding(propertyName, dialogBindingSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged);
             // Mono's bindings do not refresh the other controls bound to the same token property
             // when a control writes the token: the current item is reset once the write is done.
-            binding.Parse += (s, e) => { if (IsHandleCreated) BeginInvoke(new Action(dialogBindingSource.ResetCurrentItem)); };
+            binding.Parse += binding_Parse;
             control.DataBindings.Add(binding);
+        }
+
+        private void binding_Parse(object sender, ConvertEventArgs e)
+        {
+            if (IsHandleCreated)
+                BeginInvoke(new Action(dialogBindingSource.ResetCurrentItem));
         }
 
         /// <summary>
