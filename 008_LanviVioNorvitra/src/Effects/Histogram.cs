@@ -11,58 +11,98 @@ namespace LanviVio.Norvitra.Effects
     /// </summary>
     public abstract class Histogram
     {
+        private readonly int channels;
+        private readonly int entries;
+        private readonly long[][] histogramValues;
+        private readonly long[][] cumulativeValues;
+
         protected Histogram(int channels, int entries)
         {
-            Channels = channels;
-            Entries = entries;
-            HistogramValues = new long[channels][];
-            CumulativeValues = new long[channels][];
+            this.channels = channels;
+            this.entries = entries;
+            this.histogramValues = new long[channels][];
+            this.cumulativeValues = new long[channels][];
             for (int c = 0; c < channels; ++c)
             {
-                HistogramValues[c] = new long[entries];
-                CumulativeValues[c] = new long[entries];
+                this.histogramValues[c] = new long[entries];
+                this.cumulativeValues[c] = new long[entries];
             }
         }
 
         public event EventHandler HistogramChanged;
 
-        public int Channels { get; }
-        public int Entries { get; }
-        public long[][] HistogramValues { get; }
-        public long[][] CumulativeValues { get; }
+        public int Channels
+        {
+            get { return channels; }
+        }
 
-        /// <summary>The channel's level of each entry of a pixel, written into levels.</summary>
+        public int Entries
+        {
+            get { return entries; }
+        }
+
+        public long[][] HistogramValues
+        {
+            get { return histogramValues; }
+        }
+
+        public long[][] CumulativeValues
+        {
+            get { return cumulativeValues; }
+        }
+
+        /// <summary>
+        /// The channel's level of each entry of a pixel, written into levels.
+        /// </summary>
         protected abstract void GetLevels(ColorBgra color, int[] levels);
 
-        /// <summary>The colour the channel is drawn in.</summary>
+        /// <summary>
+        /// The colour the channel is drawn in.
+        /// </summary>
         public abstract ColorBgra GetVisualColor(int channel);
 
         public long GetMax()
         {
             long max = 0;
-            for (int c = 0; c < Channels; ++c) max = Math.Max(max, GetMax(c));
+            for (int c = 0; c < Channels; ++c)
+            {
+                max = Math.Max(max, GetMax(c));
+            }
             return max;
         }
 
         public long GetMax(int channel)
         {
             long max = 0;
-            foreach (long v in HistogramValues[channel]) max = Math.Max(max, v);
+            foreach (long v in HistogramValues[channel])
+            {
+                max = Math.Max(max, v);
+            }
             return max;
         }
 
-        /// <summary>The number of pixels counted.</summary>
-        public long GetSum() => CumulativeValues[0][Entries - 1];
+        /// <summary>
+        /// The number of pixels counted.
+        /// </summary>
+        public long GetSum()
+        {
+            return CumulativeValues[0][Entries - 1];
+        }
 
-        /// <summary>For each channel, the lowest level at or below which fraction of the pixels lie.</summary>
+        /// <summary>
+        /// For each channel, the lowest level at or below which fraction of the pixels lie.
+        /// </summary>
         public int[] GetPercentile(float fraction)
         {
-            var result = new int[Channels];
+            int[] result = new int[Channels];
             long target = (long)Math.Ceiling(fraction * GetSum());
             for (int c = 0; c < Channels; ++c)
             {
                 int level = 0;
-                while (level < Entries - 1 && CumulativeValues[c][level] < target) ++level;
+                while (level < Entries - 1 && CumulativeValues[c][level] < target)
+                {
+                    ++level;
+                }
                 result[c] = level;
             }
             return result;
@@ -70,24 +110,37 @@ namespace LanviVio.Norvitra.Effects
 
         public void UpdateHistogram(Surface surface, PdnRegion roi)
         {
-            foreach (long[] values in HistogramValues) Array.Clear(values, 0, values.Length);
-            var levels = new int[Channels];
+            foreach (long[] values in HistogramValues)
+            {
+                Array.Clear(values, 0, values.Length);
+            }
+            int[] levels = new int[Channels];
             foreach (Rectangle scan in roi.GetRegionScansInt())
             {
                 Rectangle r = Rectangle.Intersect(scan, surface.Bounds);
                 for (int y = r.Top; y < r.Bottom; ++y)
+                {
                     for (int x = r.Left; x < r.Right; ++x)
                     {
                         GetLevels(surface.GetPointUnchecked(x, y), levels);
-                        for (int c = 0; c < Channels; ++c) HistogramValues[c][levels[c]]++;
+                        for (int c = 0; c < Channels; ++c)
+                        {
+                            HistogramValues[c][levels[c]]++;
+                        }
                     }
+                }
             }
             for (int c = 0; c < Channels; ++c)
             {
                 long sum = 0;
-                for (int i = 0; i < Entries; ++i) CumulativeValues[c][i] = sum += HistogramValues[c][i];
+                for (int i = 0; i < Entries; ++i)
+                {
+                    sum += HistogramValues[c][i];
+                    CumulativeValues[c][i] = sum;
+                }
             }
-            HistogramChanged?.Invoke(this, EventArgs.Empty);
+            if (HistogramChanged != null)
+                HistogramChanged(this, EventArgs.Empty);
         }
     }
 
@@ -111,7 +164,10 @@ namespace LanviVio.Norvitra.Effects
         {
         }
 
-        public override ColorBgra GetVisualColor(int channel) => visualColors[channel];
+        public override ColorBgra GetVisualColor(int channel)
+        {
+            return visualColors[channel];
+        }
 
         protected override void GetLevels(ColorBgra c, int[] levels)
         {
@@ -136,6 +192,9 @@ namespace LanviVio.Norvitra.Effects
             levels[14] = cmyk[3];
         }
 
-        private static int Level(double v) => Math.Max(0, Math.Min(255, (int)Math.Round(v)));
+        private static int Level(double v)
+        {
+            return Math.Max(0, Math.Min(255, (int)Math.Round(v)));
+        }
     }
 }

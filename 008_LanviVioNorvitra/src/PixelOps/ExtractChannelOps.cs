@@ -16,11 +16,18 @@ namespace LanviVio.Norvitra.PixelOps
             return ColorBgra.FromBgra(v, v, v, alpha);
         }
 
-        /// <summary>An angle in degrees (-180..180) as a gray level 0..255.</summary>
-        protected static double AngleLevel(double y, double x) => (Math.Atan2(y, x) * 180 / Math.PI + 360) % 360 * 255 / 360;
+        /// <summary>
+        /// An angle in degrees (-180..180) as a gray level 0..255.
+        /// </summary>
+        protected static double AngleLevel(double y, double x)
+        {
+            return (Math.Atan2(y, x) * 180 / Math.PI + 360) % 360 * 255 / 360;
+        }
     }
 
-    /// <summary>One of red, green or blue: gray, or that channel alone.</summary>
+    /// <summary>
+    /// One of red, green or blue: gray, or that channel alone.
+    /// </summary>
     public abstract class ExtractRgbChannel : ExtractChannel
     {
         private readonly bool monochrome;
@@ -34,20 +41,42 @@ namespace LanviVio.Norvitra.PixelOps
 
         public override ColorBgra Apply(ColorBgra color)
         {
-            if (monochrome) return Gray(color[channel], color.A);
+            if (monochrome)
+                return Gray(color[channel], color.A);
+
             ColorBgra c = ColorBgra.FromBgra(0, 0, 0, color.A);
             c[channel] = color[channel];
             return c;
         }
     }
 
-    public class ExtractRed : ExtractRgbChannel { public ExtractRed(bool monochrome) : base(monochrome, 2) { } }
+    public class ExtractRed : ExtractRgbChannel
+    {
+        public ExtractRed(bool monochrome)
+            : base(monochrome, 2)
+        {
+        }
+    }
 
-    public class ExtractGreen : ExtractRgbChannel { public ExtractGreen(bool monochrome) : base(monochrome, 1) { } }
+    public class ExtractGreen : ExtractRgbChannel
+    {
+        public ExtractGreen(bool monochrome)
+            : base(monochrome, 1)
+        {
+        }
+    }
 
-    public class ExtractBlue : ExtractRgbChannel { public ExtractBlue(bool monochrome) : base(monochrome, 0) { } }
+    public class ExtractBlue : ExtractRgbChannel
+    {
+        public ExtractBlue(bool monochrome)
+            : base(monochrome, 0)
+        {
+        }
+    }
 
-    /// <summary>One CMYK ink: dark gray where there is ink, or the ink's colour on white.</summary>
+    /// <summary>
+    /// One CMYK ink: dark gray where there is ink, or the ink's colour on white.
+    /// </summary>
     public abstract class ExtractInk : ExtractChannel
     {
         private readonly bool monochrome;
@@ -62,7 +91,9 @@ namespace LanviVio.Norvitra.PixelOps
         public override ColorBgra Apply(ColorBgra color)
         {
             int amount = ChannelLevels.Cmyk(color)[ink];
-            if (monochrome) return Gray(255 - amount, color.A);
+            if (monochrome)
+                return Gray(255 - amount, color.A);
+
             // Cyan ink takes away red, magenta green, yellow blue.
             ColorBgra c = ColorBgra.FromBgra(255, 255, 255, color.A);
             c[2 - ink] = (byte)(255 - amount);
@@ -70,18 +101,41 @@ namespace LanviVio.Norvitra.PixelOps
         }
     }
 
-    public class ExtractCyan : ExtractInk { public ExtractCyan(bool monochrome) : base(monochrome, 0) { } }
+    public class ExtractCyan : ExtractInk
+    {
+        public ExtractCyan(bool monochrome)
+            : base(monochrome, 0)
+        {
+        }
+    }
 
-    public class ExtractMagenta : ExtractInk { public ExtractMagenta(bool monochrome) : base(monochrome, 1) { } }
+    public class ExtractMagenta : ExtractInk
+    {
+        public ExtractMagenta(bool monochrome)
+            : base(monochrome, 1)
+        {
+        }
+    }
 
-    public class ExtractYellow : ExtractInk { public ExtractYellow(bool monochrome) : base(monochrome, 2) { } }
+    public class ExtractYellow : ExtractInk
+    {
+        public ExtractYellow(bool monochrome)
+            : base(monochrome, 2)
+        {
+        }
+    }
 
     public class ExtractKey : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(255 - ChannelLevels.Cmyk(color)[3], color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(255 - ChannelLevels.Cmyk(color)[3], color.A);
+        }
     }
 
-    /// <summary>The hue: as a gray level round the colour circle, or as the pure colour.</summary>
+    /// <summary>
+    /// The hue: as a gray level round the colour circle, or as the pure colour.
+    /// </summary>
     public class ExtractHue : ExtractChannel
     {
         private readonly bool monochrome;
@@ -94,64 +148,106 @@ namespace LanviVio.Norvitra.PixelOps
         public override ColorBgra Apply(ColorBgra color)
         {
             HiResHsvColor hsv = HiResHsvColor.ToHsv(color);
-            if (monochrome) return Gray(255.0 * hsv.Hue / HiResHsvColor.MaxHue, color.A);
+            if (monochrome)
+                return Gray(255.0 * hsv.Hue / HiResHsvColor.MaxHue, color.A);
+
             return new HiResHsvColor(hsv.Hue, HiResHsvColor.MaxSaturation, HiResHsvColor.MaxValue).ToColorBgra().NewAlpha(color.A);
         }
     }
 
     public class ExtractSaturation : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(HiResHsvColor.ToHsv(color).Saturation, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(HiResHsvColor.ToHsv(color).Saturation, color.A);
+        }
     }
 
     public class ExtractValue : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(HiResHsvColor.ToHsv(color).Value, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(HiResHsvColor.ToHsv(color).Value, color.A);
+        }
     }
 
-    /// <summary>Highest channel less lowest.</summary>
+    /// <summary>
+    /// Highest channel less lowest.
+    /// </summary>
     public class ExtractChroma : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) =>
-            Gray(Math.Max(color.R, Math.Max(color.G, color.B)) - Math.Min(color.R, Math.Min(color.G, color.B)), color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(Math.Max(color.R, Math.Max(color.G, color.B)) - Math.Min(color.R, Math.Min(color.G, color.B)), color.A);
+        }
     }
 
     public class ExtractLuminosity : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(LuminosityCalcs.GetLuminosityByte(color), color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(LuminosityCalcs.GetLuminosityByte(color), color.A);
+        }
     }
 
-    /// <summary>Intensity (luma) as the host weighs it.</summary>
+    /// <summary>
+    /// Intensity (luma) as the host weighs it.
+    /// </summary>
     public class ExtractLuma : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(color.GetIntensityByte(), color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(color.GetIntensityByte(), color.A);
+        }
     }
 
-    /// <summary>Alpha as an opaque gray level.</summary>
+    /// <summary>
+    /// Alpha as an opaque gray level.
+    /// </summary>
     public class ExtractAlpha : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(color.A, 255);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(color.A, 255);
+        }
     }
 
-    /// <summary>CIELAB lightness, 0..100 shown as 0..255.</summary>
+    /// <summary>
+    /// CIELAB lightness, 0..100 shown as 0..255.
+    /// </summary>
     public class ExtractLabL : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(ColorLab.FromColorBgra(color).L * 2.55, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(ColorLab.FromColorBgra(color).L * 2.55, color.A);
+        }
     }
 
-    /// <summary>CIELAB a (green to magenta), about -128..127 shown with 0 at 128.</summary>
+    /// <summary>
+    /// CIELAB a (green to magenta), about -128..127 shown with 0 at 128.
+    /// </summary>
     public class ExtractLabA : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(ColorLab.FromColorBgra(color).a + 128, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(ColorLab.FromColorBgra(color).a + 128, color.A);
+        }
     }
 
-    /// <summary>CIELAB b (blue to yellow), shown with 0 at 128.</summary>
+    /// <summary>
+    /// CIELAB b (blue to yellow), shown with 0 at 128.
+    /// </summary>
     public class ExtractLabB : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(ColorLab.FromColorBgra(color).b + 128, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(ColorLab.FromColorBgra(color).b + 128, color.A);
+        }
     }
 
-    /// <summary>CIELAB chroma, the distance from gray in the a-b plane.</summary>
+    /// <summary>
+    /// CIELAB chroma, the distance from gray in the a-b plane.
+    /// </summary>
     public class ExtractLabChroma : ExtractChannel
     {
         public override ColorBgra Apply(ColorBgra color)
@@ -161,7 +257,9 @@ namespace LanviVio.Norvitra.PixelOps
         }
     }
 
-    /// <summary>CIELAB hue angle round the a-b plane.</summary>
+    /// <summary>
+    /// CIELAB hue angle round the a-b plane.
+    /// </summary>
     public class ExtractLabHue : ExtractChannel
     {
         public override ColorBgra Apply(ColorBgra color)
@@ -171,16 +269,26 @@ namespace LanviVio.Norvitra.PixelOps
         }
     }
 
-    /// <summary>CIELUV u, about -83..175 shown with 0 at 128.</summary>
+    /// <summary>
+    /// CIELUV u, about -83..175 shown with 0 at 128.
+    /// </summary>
     public class ExtractLuvU : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(ColorLuv.FromColorBgra(color).u + 128, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(ColorLuv.FromColorBgra(color).u + 128, color.A);
+        }
     }
 
-    /// <summary>CIELUV v, about -134..107 shown with 0 at 128.</summary>
+    /// <summary>
+    /// CIELUV v, about -134..107 shown with 0 at 128.
+    /// </summary>
     public class ExtractLuvV : ExtractChannel
     {
-        public override ColorBgra Apply(ColorBgra color) => Gray(ColorLuv.FromColorBgra(color).v + 128, color.A);
+        public override ColorBgra Apply(ColorBgra color)
+        {
+            return Gray(ColorLuv.FromColorBgra(color).v + 128, color.A);
+        }
     }
 
     public class ExtractLuvChroma : ExtractChannel

@@ -23,8 +23,12 @@ namespace LanviVio.Norvitra.PixelOps
 
         private byte Test(ColorBgra color)
         {
+            byte value = 0;
             int level = Level(color);
-            return level >= startLevel && level <= endLevel ? (byte)255 : (byte)0;
+            if (level >= startLevel && level <= endLevel)
+                value = 255;
+
+            return value;
         }
 
         public override ColorBgra Apply(ColorBgra color)
@@ -35,106 +39,173 @@ namespace LanviVio.Norvitra.PixelOps
 
         public override unsafe void Apply(ColorBgra* ptr, int length)
         {
-            for (; length > 0; --length, ++ptr)
+            while (length > 0)
             {
                 byte value = Test(*ptr);
                 ptr->R = value;
                 ptr->G = value;
                 ptr->B = value;
+                ++ptr;
+                --length;
             }
         }
 
         public override unsafe void Apply(ColorBgra* dst, ColorBgra* src, int length)
         {
-            for (; length > 0; --length, ++dst, ++src)
+            while (length > 0)
             {
-                *dst = Apply(*src);
+                byte value = Test(*src);
+                dst->B = value;
+                dst->G = value;
+                dst->R = value;
+                dst->A = src->A;
+                ++dst;
+                ++src;
+                --length;
             }
         }
     }
 
-    /// <summary>Channel levels 0..255 shared by the threshold ops and the histogram.</summary>
-    public static class ChannelLevels
-    {
-        /// <summary>The cyan, magenta, yellow and key inks of a colour.</summary>
-        public static int[] Cmyk(ColorBgra c)
-        {
-            int cyan = 255 - c.R, magenta = 255 - c.G, yellow = 255 - c.B;
-            int key = Math.Min(cyan, Math.Min(magenta, yellow));
-            int rest = 255 - key;
-            return rest == 0
-                ? new[] { 0, 0, 0, 255 }
-                : new[] { 255 * (cyan - key) / rest, 255 * (magenta - key) / rest, 255 * (yellow - key) / rest, key };
-        }
-
-        public static int Saturation(ColorBgra c) => (int)Math.Round(HiResHsvColor3.ToHsv(c.R, c.G, c.B).Saturation * 255);
-
-        public static int Value(ColorBgra c) => (int)Math.Round(HiResHsvColor3.ToHsv(c.R, c.G, c.B).Value * 255);
-    }
-
     public class ThresholdRed : ThresholdChannel
     {
-        public ThresholdRed(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => color.R;
+        public ThresholdRed(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return color.R;
+        }
     }
 
     public class ThresholdGreen : ThresholdChannel
     {
-        public ThresholdGreen(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => color.G;
+        public ThresholdGreen(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return color.G;
+        }
     }
 
     public class ThresholdBlue : ThresholdChannel
     {
-        public ThresholdBlue(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => color.B;
+        public ThresholdBlue(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return color.B;
+        }
     }
 
     public class ThresholdAlpha : ThresholdChannel
     {
-        public ThresholdAlpha(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => color.A;
+        public ThresholdAlpha(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return color.A;
+        }
     }
 
     public class ThresholdLuminosity : ThresholdChannel
     {
-        public ThresholdLuminosity(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => LuminosityCalcs.GetLuminosityByte(color);
+        public ThresholdLuminosity(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return LuminosityCalcs.GetLuminosityByte(color);
+        }
     }
 
     public class ThresholdCyan : ThresholdChannel
     {
-        public ThresholdCyan(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Cmyk(color)[0];
+        public ThresholdCyan(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Cmyk(color)[0];
+        }
     }
 
     public class ThresholdMagenta : ThresholdChannel
     {
-        public ThresholdMagenta(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Cmyk(color)[1];
+        public ThresholdMagenta(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Cmyk(color)[1];
+        }
     }
 
     public class ThresholdYellow : ThresholdChannel
     {
-        public ThresholdYellow(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Cmyk(color)[2];
+        public ThresholdYellow(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Cmyk(color)[2];
+        }
     }
 
     public class ThresholdKey : ThresholdChannel
     {
-        public ThresholdKey(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Cmyk(color)[3];
+        public ThresholdKey(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Cmyk(color)[3];
+        }
     }
 
     public class ThresholdSaturation : ThresholdChannel
     {
-        public ThresholdSaturation(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Saturation(color);
+        public ThresholdSaturation(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Saturation(color);
+        }
     }
 
     public class ThresholdValue : ThresholdChannel
     {
-        public ThresholdValue(int startLevel, int endLevel) : base(startLevel, endLevel) { }
-        protected override int Level(ColorBgra color) => ChannelLevels.Value(color);
+        public ThresholdValue(int startLevel, int endLevel)
+            : base(startLevel, endLevel)
+        {
+        }
+
+        protected override int Level(ColorBgra color)
+        {
+            return ChannelLevels.Value(color);
+        }
     }
 }

@@ -18,51 +18,84 @@ namespace LanviVio.UI
 
         public ColorWheel()
         {
-            DoubleBuffered = true;
+            this.DoubleBuffered = true;
         }
 
         public event EventHandler HueChanged;
         public event EventHandler SaturationChanged;
 
+        protected virtual void OnHueChanged(EventArgs e)
+        {
+            if (HueChanged != null)
+                HueChanged(this, e);
+        }
+
+        protected virtual void OnSaturationChanged(EventArgs e)
+        {
+            if (SaturationChanged != null)
+                SaturationChanged(this, e);
+        }
+
         public int Hue
         {
-            get { return hue; }
+            get { return this.hue; }
             set
             {
                 int v = ((value % 360) + 360) % 360;
-                if (v == hue) return;
-                hue = v;
+                if (v == this.hue)
+                    return;
+
+                this.hue = v;
                 Invalidate();
-                HueChanged?.Invoke(this, EventArgs.Empty);
+                OnHueChanged(EventArgs.Empty);
             }
         }
 
         public int Saturation
         {
-            get { return saturation; }
+            get { return this.saturation; }
             set
             {
                 int v = Math.Max(0, Math.Min(255, value));
-                if (v == saturation) return;
-                saturation = v;
+                if (v == this.saturation)
+                    return;
+
+                this.saturation = v;
                 Invalidate();
-                SaturationChanged?.Invoke(this, EventArgs.Empty);
+                OnSaturationChanged(EventArgs.Empty);
             }
         }
 
         public double SaturationGamma
         {
-            get { return saturationGamma; }
-            set { saturationGamma = value; wheel?.Dispose(); wheel = null; Invalidate(); }
+            get { return this.saturationGamma; }
+            set
+            {
+                this.saturationGamma = value;
+                DisposeWheel();
+                Invalidate();
+            }
         }
 
-        private int Radius => Math.Max(1, Math.Min(Width, Height) / 2 - 2);
+        private int Radius
+        {
+            get { return Math.Max(1, Math.Min(Width, Height) / 2 - 2); }
+        }
+
+        /// <summary>
+        /// Drops the drawn wheel, so the next paint draws it again at the current size and gamma.
+        /// </summary>
+        private void DisposeWheel()
+        {
+            if (wheel != null)
+                wheel.Dispose();
+            wheel = null;
+        }
 
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            wheel?.Dispose();
-            wheel = null;
+            DisposeWheel();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -73,14 +106,18 @@ namespace LanviVio.UI
             {
                 wheel = new Bitmap(2 * r + 1, 2 * r + 1);
                 for (int y = -r; y <= r; ++y)
+                {
                     for (int x = -r; x <= r; ++x)
                     {
                         double d = Math.Sqrt(x * x + y * y) / r;
-                        if (d > 1) continue;
+                        if (d > 1)
+                            continue;
+
                         double h = (Math.Atan2(-y, x) * 180 / Math.PI + 360) % 360;
                         double s = Math.Pow(d, saturationGamma) * 100;
                         wheel.SetPixel(x + r, y + r, new PaintDotNet.HsvColor((int)h, (int)s, 100).ToColor());
                     }
+                }
             }
             int cx = Width / 2, cy = Height / 2;
             e.Graphics.DrawImage(wheel, cx - r, cy - r);
@@ -98,7 +135,8 @@ namespace LanviVio.UI
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (e.Button == MouseButtons.Left) SetFromMouse(e);
+            if (e.Button == MouseButtons.Left)
+                SetFromMouse(e);
         }
 
         private void SetFromMouse(MouseEventArgs e)
