@@ -37,7 +37,11 @@ namespace LanviVio.UI
         public Color[] CustomGradient
         {
             get { return this.customGradient; }
-            set { this.customGradient = value; }
+            set
+            {
+                this.customGradient = value;
+                Invalidate();
+            }
         }
 
         public Color MinColor
