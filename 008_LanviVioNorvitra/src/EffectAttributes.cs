@@ -2,7 +2,9 @@ using System;
 
 namespace LanviVio.Norvitra
 {
-    /// <summary>What kind of effect a class is; a hint for grouping, read by nothing that renders.</summary>
+    /// <summary>
+    /// What kind of effect a class is; a hint for grouping, read by nothing that renders.
+    /// </summary>
     [Flags]
     public enum EffectTypeHint
     {
@@ -20,24 +22,36 @@ namespace LanviVio.Norvitra
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class EffectTypeHintAttribute : Attribute
     {
+        private readonly EffectTypeHint hint;
+
         public EffectTypeHintAttribute(EffectTypeHint hint)
         {
-            Hint = hint;
+            this.hint = hint;
         }
 
-        public EffectTypeHint Hint { get; }
+        public EffectTypeHint Hint
+        {
+            get { return hint; }
+        }
     }
 
-    /// <summary>A short name for an enum value, beside its DescriptionAttribute (ChannelExtractor
-    /// shows it in the menu entry).</summary>
+    /// <summary>
+    /// A short name for an enum value, beside its DescriptionAttribute (ChannelExtractor
+    /// shows it in the menu entry).
+    /// </summary>
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class ShortDescriptionAttribute : Attribute
     {
+        private readonly string description;
+
         public ShortDescriptionAttribute(string description)
         {
-            Description = description;
+            this.description = description;
         }
 
-        public string Description { get; }
+        public string Description
+        {
+            get { return description; }
+        }
     }
 }

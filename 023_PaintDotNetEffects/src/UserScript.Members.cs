@@ -1,9 +1,8 @@
 namespace PaintDotNet.Effects
 {
-    /// <summary>The effect's registration and the two amounts its Render reads from the host's
-    /// two-amount dialog (see CreateConfigDialog).</summary>
     public partial class UserScript
     {
+        // The two amounts Render reads from the host's two-amount dialog (see CreateConfigDialog).
         private int Amount1;
         private int Amount2;
 

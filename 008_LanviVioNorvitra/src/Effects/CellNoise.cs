@@ -13,7 +13,9 @@ namespace LanviVio.Norvitra.Effects
             public double testX;
             public double testY;
             public uint seed;
-            /// <summary>Distance to the nearest feature point, in cell units.</summary>
+            /// <summary>
+            /// Distance to the nearest feature point, in cell units.
+            /// </summary>
             public double distance;
         }
 

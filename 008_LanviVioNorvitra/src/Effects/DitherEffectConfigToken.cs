@@ -3,7 +3,9 @@ using LanviVio.Norvitra.DitherOps;
 
 namespace LanviVio.Norvitra.Effects
 {
-    /// <summary>The arrangement of the dither thresholds.</summary>
+    /// <summary>
+    /// The arrangement of the dither thresholds.
+    /// </summary>
     public enum DitherPattern
     {
         [Description("Clustered dots")]
@@ -16,7 +18,9 @@ namespace LanviVio.Norvitra.Effects
         Random,
     }
 
-    /// <summary>Whether each channel is dithered (colour) or the luminosity (black and white).</summary>
+    /// <summary>
+    /// Whether each channel is dithered (colour) or the luminosity (black and white).
+    /// </summary>
     public enum DitherType
     {
         [Description("Color")]
@@ -25,7 +29,9 @@ namespace LanviVio.Norvitra.Effects
         Halftone,
     }
 
-    /// <summary>Dither's settings: the pattern and mode chosen, and the op they give.</summary>
+    /// <summary>
+    /// Dither's settings: the pattern and mode chosen, and the op they give.
+    /// </summary>
     internal class DitherEffectConfigToken : PaintDotNet.Effects.EffectConfigToken
     {
         public DitherEffectConfigToken()
@@ -50,8 +56,10 @@ namespace LanviVio.Norvitra.Effects
 
         public DitherType Mode { get; set; }
 
-        /// <summary>The op for the pattern and mode. There is no clustered halftone op, so a
-        /// clustered halftone uses the ordered one.</summary>
+        /// <summary>
+        /// The op for the pattern and mode. There is no clustered halftone op, so a
+        /// clustered halftone uses the ordered one.
+        /// </summary>
         public DitherOp DitherOp
         {
             get

@@ -1,6 +1,8 @@
 namespace LanviVio.Norvitra.Effects
 {
-    /// <summary>The channel Threshold tests; the order is the dialog's list order.</summary>
+    /// <summary>
+    /// The channel Threshold tests; the order is the dialog's list order.
+    /// </summary>
     public enum EffectChannel
     {
         Red,

@@ -20,7 +20,9 @@ namespace LanviVio.Norvitra.Effects
             return new FilteredBlackAndWhiteEffectConfigToken(this);
         }
 
-        /// <summary>Black and white through a colour filter of the chosen hue and density.</summary>
+        /// <summary>
+        /// Black and white through a colour filter of the chosen hue and density.
+        /// </summary>
         protected override UnaryPixelOp MakeUop()
         {
             return new FilteredBlackAndWhite(HueDouble, SaturationDouble);

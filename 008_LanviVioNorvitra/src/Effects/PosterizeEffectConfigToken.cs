@@ -3,7 +3,9 @@ using LanviVio.Norvitra.PixelOps;
 
 namespace LanviVio.Norvitra.Effects
 {
-    /// <summary>Posterize's settings: the number of levels per channel, and the op they give.</summary>
+    /// <summary>
+    /// Posterize's settings: the number of levels per channel, and the op they give.
+    /// </summary>
     internal class PosterizeEffectConfigToken : PaintDotNet.Effects.EffectConfigToken
     {
         private int levels = 16;
@@ -24,13 +26,26 @@ namespace LanviVio.Norvitra.Effects
             return new PosterizeEffectConfigToken(this);
         }
 
-        /// <summary>Levels per channel, 2 to 64.</summary>
+        /// <summary>
+        /// Levels per channel, 2 to 64.
+        /// </summary>
         public int Levels
         {
             get { return levels; }
             set { levels = value; uop = null; }
         }
 
-        public UnaryPixelOp Uop => uop ?? (uop = new Posterize(levels));
+        public UnaryPixelOp Uop
+        {
+            get
+            {
+                if (uop == null)
+                {
+                    uop = new Posterize(levels);
+                }
+
+                return uop;
+            }
+        }
     }
 }

@@ -23,7 +23,9 @@ namespace LanviVio.Norvitra.Effects
         private int distance;
         private EffectBlendMode blendMode;
 
-        /// <summary>Null means stale; every setter clears it.</summary>
+        /// <summary>
+        /// Null means stale; every setter clears it.
+        /// </summary>
         private Point[][] linePoints = null;
 
         public SplinterEffectConfigToken()
@@ -50,7 +52,9 @@ namespace LanviVio.Norvitra.Effects
             set { pointCount = value; linePoints = null; }
         }
 
-        /// <summary>Stored as a fraction of one angle step and exposed in hundredths.</summary>
+        /// <summary>
+        /// Stored as a fraction of one angle step and exposed in hundredths.
+        /// </summary>
         public int PointAngleOffset
         {
             get { return (int)Math.Round(pointAngleOffset * 100.0); }
@@ -69,7 +73,9 @@ namespace LanviVio.Norvitra.Effects
             set { blendMode = value; }
         }
 
-        /// <summary>One array of offsets per line, from the pixel itself (0, 0) out to Distance.</summary>
+        /// <summary>
+        /// One array of offsets per line, from the pixel itself (0, 0) out to Distance.
+        /// </summary>
         public Point[][] LinePoints
         {
             get
@@ -96,7 +102,9 @@ namespace LanviVio.Norvitra.Effects
             }
         }
 
-        /// <summary>Defaults: a cross of four lines, 8 pixels long, averaged.</summary>
+        /// <summary>
+        /// Defaults: a cross of four lines, 8 pixels long, averaged.
+        /// </summary>
         public void Reset()
         {
             pointCount = 4;

@@ -2,11 +2,11 @@ using System;
 
 namespace LanviVio.Norvitra.Effects
 {
-    class TintEffectConfigDialog : HueSatConfigDialogBase
-    {
-        protected override void InitialInitToken()
-        {
-            theEffectToken = new TintEffectConfigToken();
-        }
-    }
+	class TintEffectConfigDialog : HueSatConfigDialogBase
+	{
+		protected override void InitialInitToken()
+		{
+			theEffectToken = new TintEffectConfigToken();
+		}
+	}
 }

@@ -20,7 +20,9 @@ namespace LanviVio.Norvitra.Effects
             return new TintEffectConfigToken(this);
         }
 
-        /// <summary>The tint of the chosen hue (degrees) at the chosen strength (0..1).</summary>
+        /// <summary>
+        /// The tint of the chosen hue (degrees) at the chosen strength (0..1).
+        /// </summary>
         protected override UnaryPixelOp MakeUop()
         {
             return new TintEffectPixelOp(Hue, SaturationDouble);

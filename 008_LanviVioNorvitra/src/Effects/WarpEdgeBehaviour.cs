@@ -1,6 +1,8 @@
 namespace LanviVio.Norvitra.Effects
 {
-    /// <summary>What a warp samples where its source position falls off the surface.</summary>
+    /// <summary>
+    /// What a warp samples where its source position falls off the surface.
+    /// </summary>
     public enum WarpEdgeBehaviour
     {
         Clamp,

@@ -19,13 +19,14 @@ namespace LanviVio.Norvitra.PixelOps
 
         public override ColorBgra Apply(ColorBgra color)
         {
+            return ColorBgra.FromBgra(GetChannel(color, 2), GetChannel(color, 1), GetChannel(color, 0), color.A);
+        }
+
+        private byte GetChannel(ColorBgra color, int i)
+        {
             // Red, green and blue by index 0, 1, 2 (ColorBgra's own indexing is blue first).
-            byte Channel(int i)
-            {
-                byte v = color[2 - map[i]];
-                return invert[map[i]] ? (byte)(255 - v) : v;
-            }
-            return ColorBgra.FromBgra(Channel(2), Channel(1), Channel(0), color.A);
+            byte v = color[2 - map[i]];
+            return invert[map[i]] ? (byte)(255 - v) : v;
         }
     }
 }

@@ -2,7 +2,9 @@ using PaintDotNet;
 
 namespace LanviVio.Norvitra.PixelOps
 {
-    /// <summary>Reduces each colour channel to a number of evenly spaced levels; alpha is kept.</summary>
+    /// <summary>
+    /// Reduces each colour channel to a number of evenly spaced levels; alpha is kept.
+    /// </summary>
     public class Posterize : UnaryPixelOp
     {
         private readonly byte[] table = new byte[256];

@@ -15,21 +15,22 @@ namespace LanviVio.UI
 
         public AngleChooserControl()
         {
-            DoubleBuffered = true;
+            this.DoubleBuffered = true;
         }
 
         public event EventHandler ValueChanged;
 
         public double Value
         {
-            get { return value; }
+            get { return this.value; }
             set
             {
                 double v = Math.IEEERemainder(value, 360);
                 if (v == this.value) return;
                 this.value = v;
                 Invalidate();
-                ValueChanged?.Invoke(this, EventArgs.Empty);
+                if (ValueChanged != null)
+                    ValueChanged(this, EventArgs.Empty);
             }
         }
 
@@ -43,7 +44,7 @@ namespace LanviVio.UI
             e.Graphics.FillEllipse(SystemBrushes.Window, circle);
             e.Graphics.DrawEllipse(SystemPens.ControlDark, circle);
             PointF c = new PointF(circle.Left + d / 2f, circle.Top + d / 2f);
-            double a = value * Math.PI / 180;
+            double a = this.value * Math.PI / 180;
             e.Graphics.DrawLine(SystemPens.ControlText, c, new PointF(c.X + (float)(Math.Cos(a) * d / 2), c.Y - (float)(Math.Sin(a) * d / 2)));
         }
 

@@ -2,8 +2,10 @@ using System.Windows.Forms;
 
 namespace LanviVio.UI
 {
-    /// <summary>A spin box that can wrap round its range: with RangeWraps, stepping up past the
-    /// maximum gives the minimum and stepping down past the minimum gives the maximum.</summary>
+    /// <summary>
+    /// A spin box that can wrap round its range: with RangeWraps, stepping up past the
+    /// maximum gives the minimum and stepping down past the minimum gives the maximum.
+    /// </summary>
     public class NumericSpin : NumericUpDown
     {
         public bool RangeWraps { get; set; }

@@ -1,6 +1,8 @@
 namespace LanviVio.UI
 {
-    /// <summary>The part's slider: a WinForms track bar.</summary>
+    /// <summary>
+    /// The part's slider: a WinForms track bar.
+    /// </summary>
     public class TrackBar : System.Windows.Forms.TrackBar
     {
     }
