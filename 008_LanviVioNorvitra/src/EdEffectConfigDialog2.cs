@@ -14,7 +14,7 @@ namespace LanviVio.Norvitra
     {// Base class for dialogs where token copied directly into control for editing and back using setter
         private IContainer components;
         protected BindingSource dialogBindingSource;
-        private bool resetting;
+        private UI.MonoBindingRefresh bindingRefresh;
 
         // public default constructor for Paint.NET interface
         public EdEffectConfigDialog2()
@@ -52,18 +52,7 @@ namespace LanviVio.Norvitra
             // CurrentItemChanged triggered by EndCurrentEdit, EndEdit and EndCurrentItem
             dialogBindingSource.DataSource = this.theEffectToken;
             dialogBindingSource.CurrentItemChanged += dialogBindingSource_CurrentItemChanged;
-            dialogBindingSource.ListChanged += dialogBindingSource_ListChanged;
-        }
-
-        // Under Mono, ResetCurrentItem neither makes the bound controls reread the token nor
-        // raises CurrentItemChanged; ResetBindings does both.
-        private void dialogBindingSource_ListChanged(object sender, ListChangedEventArgs e)
-        {
-            if (e.ListChangedType != ListChangedType.ItemChanged || resetting)
-                return;
-            resetting = true;
-            dialogBindingSource.ResetBindings(false);
-            resetting = false;
+            bindingRefresh = new UI.MonoBindingRefresh(this, dialogBindingSource);
         }
 
         // attempt to add a binding between the dialog and the token
@@ -75,16 +64,8 @@ namespace LanviVio.Norvitra
             // With OnPropertyChanged, each control change reaches the token at once, not on
             // validation, so the preview follows a drag or spin as it happens.
             Binding binding = new Binding(propertyName, dialogBindingSource, dataMember, true, DataSourceUpdateMode.OnPropertyChanged);
-            // Mono's bindings do not refresh the other controls bound to the same token property
-            // when a control writes the token: the current item is reset once the write is done.
-            binding.Parse += binding_Parse;
+            bindingRefresh.Add(binding);
             control.DataBindings.Add(binding);
-        }
-
-        private void binding_Parse(object sender, ConvertEventArgs e)
-        {
-            if (IsHandleCreated)
-                BeginInvoke(new Action(dialogBindingSource.ResetCurrentItem));
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace LanviVio.Norvitra.Effects {
 		private Button btnReset;
 		private TrackBar radiusTrackBar;
 		private TrackBar thresholdTrackBar;
-		private bool resetting;
+		private LanviVio.Norvitra.UI.MonoBindingRefresh bindingRefresh;
 		#endregion
 
 		#region Constructors
@@ -55,10 +55,8 @@ namespace LanviVio.Norvitra.Effects {
 			this.thresholdTrackBar.DataBindings.Add(new Binding("Value", dialogBindingSource, "Threshold", true, DataSourceUpdateMode.OnPropertyChanged));
 			this.thresholdNumericSpin.DataBindings.Add(new Binding("Value", dialogBindingSource, "Threshold", true, DataSourceUpdateMode.OnPropertyChanged));
 			
-			// Mono's bindings do not refresh the other control bound to the same token property
-			// when a control writes the token: the current item is reset once the write is done.
 			foreach (Control control in new Control[] { this.radiusTrackBar, this.radiusNumericSpin, this.thresholdTrackBar, this.thresholdNumericSpin })
-				control.DataBindings[0].Parse += new ConvertEventHandler(this.binding_Parse);
+				this.bindingRefresh.Add(control.DataBindings[0]);
 		}
 		
 		/// <summary>
@@ -72,7 +70,7 @@ namespace LanviVio.Norvitra.Effects {
 			this.dialogBindingSource = new BindingSource(components);
 			this.dialogBindingSource.DataSource = theEffectToken;
 			this.dialogBindingSource.CurrentItemChanged += new EventHandler(this.dialogBindingSource_CurrentItemChanged);
-			this.dialogBindingSource.ListChanged += new System.ComponentModel.ListChangedEventHandler(this.dialogBindingSource_ListChanged);
+			this.bindingRefresh = new LanviVio.Norvitra.UI.MonoBindingRefresh(this, this.dialogBindingSource);
 		}
 		
 		protected override void InitialInitToken() {
@@ -102,23 +100,6 @@ namespace LanviVio.Norvitra.Effects {
 		private void dialogBindingSource_CurrentItemChanged(object sender, EventArgs e)
 		{
 			base.FinishTokenUpdate();
-		}
-		
-		private void binding_Parse(object sender, ConvertEventArgs e) {
-			if (IsHandleCreated)
-				BeginInvoke(new MethodInvoker(this.dialogBindingSource.ResetCurrentItem));
-		}
-		
-		/// <summary>
-		/// Under Mono, ResetCurrentItem neither makes the bound controls reread the token nor
-		/// raises CurrentItemChanged; ResetBindings does both.
-		/// </summary>
-		private void dialogBindingSource_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e) {
-			if (e.ListChangedType != System.ComponentModel.ListChangedType.ItemChanged || this.resetting)
-				return;
-			this.resetting = true;
-			this.dialogBindingSource.ResetBindings(false);
-			this.resetting = false;
 		}
 		
 		/// <summary>
