@@ -88,9 +88,9 @@ namespace SelectionTools
             int avgB, avgF;
             PdnRegion region = EnvironmentParameters.GetSelection(src.Bounds);
 
-            // Per-pixel weight scaled by 100, so that a window fully outside the selection sums to
-            // about 25500; with radius 2 it is 25500 / 16 = 1593.
-            avgF = (255 * 100) / ((Amount1 * 2) * (Amount1 * 2));
+            // Per-pixel weight scaled by 100, so that a window of (2 * radius + 1) squared pixels
+            // fully outside the selection sums to about 25500; with radius 2 it is 25500 / 25 = 1020.
+            avgF = (255 * 100) / ((Amount1 * 2 + 1) * (Amount1 * 2 + 1));
             for (int y = rect.Top; y < rect.Bottom; ++y)
             {
                 ColorBgra* pSrc = src.GetPointAddressUnchecked(rect.Left, y);

@@ -145,7 +145,8 @@ namespace SelectionTools
                     PaintDotNet.ColorBgra currentColor = *pSrc;
                     // With edge preservation, pixels within the outline width of any canvas border
                     // are never outlined.
-                    if (!Amount4 || x < src.Width - 1 - Amount1 && y < src.Height - 1 - Amount1 && x > Amount1 && y > Amount1)
+                    bool scanned = !Amount4 || x < src.Width - 1 - Amount1 && y < src.Height - 1 - Amount1 && x > Amount1 && y > Amount1;
+                    if (scanned)
                     {
                         for (int vert = y - Amount1; vert <= y + Amount1; vert++)
                         {
@@ -182,7 +183,9 @@ namespace SelectionTools
                     else
                     {
                         *pDst = currentColor;
-                        wasBlank = false;
+                        // A pixel skipped at the canvas edge scanned nothing, so the next one scans
+                        // its whole window.
+                        wasBlank = !scanned;
                     }
                     pSrc++;
                     pDst++;

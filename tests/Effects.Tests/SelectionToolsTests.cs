@@ -29,6 +29,8 @@ namespace Effects.Tests
             Assert.True(d[10, 25].A < d[12, 25].A && d[12, 25].A < 255, $"{d[10, 25]} {d[12, 25]}");
             Assert.Equal(Gray, d[25, 25]);
             Assert.Equal(Gray, d[5, 25]);
+            // Radius 2: at the edge 10 of the window's 25 pixels are unselected, so 40% of alpha goes.
+            Assert.Equal(153, TestImage.Render("Feather Selection", TestImage.Solid(50, 50, Gray), Selection, null, "Amount1=2")[10, 25].A);
         }
 
         [Fact]
@@ -40,6 +42,10 @@ namespace Effects.Tests
             Assert.Equal(blue, d[39, 25]);
             Assert.Equal(Gray, d[25, 25]);
             Assert.Equal(Gray, d[5, 25]);
+            // Preserving canvas edges skips x <= 3; x = 4 still sees the unselected columns 0-1.
+            d = TestImage.Render("Outline Selection", TestImage.Solid(50, 50, Gray), new Rectangle(2, 10, 30, 30), null, "Amount1=3", "Amount2=#0000ff", "Amount3=false", "Amount4=true");
+            Assert.Equal(Gray, d[3, 25]);
+            Assert.Equal(blue, d[4, 25]);
         }
     }
 }
