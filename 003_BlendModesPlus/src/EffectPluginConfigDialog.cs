@@ -38,7 +38,7 @@ namespace BlendModesPlus
             // a 1920x1080 canvas becomes 1920x1080.
             if (File.Exists(FilePathTextbox.Text))
             {
-                ((EffectPluginConfigToken)EffectToken).LoadedImage = Surface.CopyFromBitmap(new Bitmap(Image.FromFile(FilePathTextbox.Text), EffectSourceSurface.Bounds.Size));
+                LoadFileImage();
             }
 
             ((EffectPluginConfigToken)EffectToken).FromClipboard = ClipboardRB.Checked;
@@ -48,12 +48,40 @@ namespace BlendModesPlus
             if (Clipboard.ContainsImage())
             {
 
-                ((EffectPluginConfigToken)EffectToken).ClipboardImage = Surface.CopyFromBitmap(new Bitmap(Clipboard.GetImage(), EffectSourceSurface.Bounds.Size));
+                ((EffectPluginConfigToken)EffectToken).ClipboardImage = StretchToSource(Clipboard.GetImage());
 
             }
             ((EffectPluginConfigToken)EffectToken).FilePath = FilePathTextbox.Text;
             ((EffectPluginConfigToken)EffectToken).BlendMode = BlendModeComboBox.Text;
             ((EffectPluginConfigToken)EffectToken).SwapLayers = SwapLayersCB.Checked;
+        }
+
+        /// <summary>
+        /// Reads the file into LoadedImage, stretched to the source; a file that is not a readable
+        /// image is ignored, as a missing one is.
+        /// </summary>
+        private void LoadFileImage()
+        {
+            try
+            {
+                ((EffectPluginConfigToken)EffectToken).LoadedImage = StretchToSource(Image.FromFile(FilePathTextbox.Text));
+            }
+            catch (OutOfMemoryException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// The image stretched to the size of the source surface, copied into a surface; the image
+        /// and its stretched copy are released, so the file is not held open.
+        /// </summary>
+        private Surface StretchToSource(Image image)
+        {
+            using (image)
+            using (Bitmap bitmap = new Bitmap(image, EffectSourceSurface.Bounds.Size))
+            {
+                return Surface.CopyFromBitmap(bitmap);
+            }
         }
 
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
@@ -280,7 +308,7 @@ namespace BlendModesPlus
             {
                 if (File.Exists(FilePathTextbox.Text))
                 {
-                    ((EffectPluginConfigToken)EffectToken).LoadedImage = Surface.CopyFromBitmap(new Bitmap(Image.FromFile(FilePathTextbox.Text), EffectSourceSurface.Bounds.Size));
+                    LoadFileImage();
                 }
             }
             // Both radio handlers run on one switch, but only the checked button's branch does
@@ -290,7 +318,7 @@ namespace BlendModesPlus
             {
                 if (Clipboard.ContainsImage())
                 {
-                    ((EffectPluginConfigToken)EffectToken).LoadedImage = Surface.CopyFromBitmap(new Bitmap(Clipboard.GetImage(), EffectSourceSurface.Bounds.Size));
+                    ((EffectPluginConfigToken)EffectToken).LoadedImage = StretchToSource(Clipboard.GetImage());
                 }
                 else
                 {
@@ -306,7 +334,7 @@ namespace BlendModesPlus
             {
                 if (Clipboard.ContainsImage())
                 {
-                    ((EffectPluginConfigToken)EffectToken).LoadedImage = Surface.CopyFromBitmap(new Bitmap(Clipboard.GetImage(), EffectSourceSurface.Bounds.Size));
+                    ((EffectPluginConfigToken)EffectToken).LoadedImage = StretchToSource(Clipboard.GetImage());
                 }
                 else
                 {
@@ -317,7 +345,7 @@ namespace BlendModesPlus
             {
                 if (File.Exists(FilePathTextbox.Text))
                 {
-                    ((EffectPluginConfigToken)EffectToken).LoadedImage = Surface.CopyFromBitmap(new Bitmap(Image.FromFile(FilePathTextbox.Text), EffectSourceSurface.Bounds.Size));
+                    LoadFileImage();
                 }
             }
             FinishTokenUpdate();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using EffectHost;
@@ -58,6 +59,22 @@ namespace Effects.Tests
                 Assert.Equal("Multiply", token.BlendMode);
                 Assert.True(token.SwapLayers);
                 Assert.Equal("none.png", token.FilePath);
+            }
+        }
+
+        [Fact]
+        public void BlendModesPlusDialogIgnoresAFileThatIsNotAnImage()
+        {
+            string bad = Path.Combine(Path.GetTempPath(), "blend-not-an-image.png"), good = Path.Combine(Path.GetTempPath(), "blend-dialog-layer.png");
+            File.WriteAllText(bad, "not an image");
+            EffectRunner.SavePng(TestImage.Solid(4, 4, ColorBgra.White), good);
+            using (EffectConfigDialog dlg = Open("BlendModes Plus"))
+            {
+                Control<TextBox>(dlg, "FilePathTextbox").Text = bad;
+                Assert.Null(((BlendModesPlus.EffectPluginConfigToken)dlg.EffectToken).LoadedImage);
+                // A readable file is stretched to the 16 x 16 source.
+                Control<TextBox>(dlg, "FilePathTextbox").Text = good;
+                Assert.Equal(16, ((BlendModesPlus.EffectPluginConfigToken)dlg.EffectToken).LoadedImage.Width);
             }
         }
     
