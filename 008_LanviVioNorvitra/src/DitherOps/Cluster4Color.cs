@@ -48,7 +48,7 @@ namespace LanviVio.Norvitra.DitherOps
 
                             // Masking with 7 wraps the index into the 8 by 8 grid, which only
                             // works while the grid side stays a power of two.
-                            if (val >= s_BayerPattern[y & 7][x & 7])
+                            if (val >= s_BayerPattern[y & 7][(rect.Left + x) & 7])
                             {
                                 newval[band] = 255;
                             }

@@ -44,7 +44,7 @@ namespace LanviVio.Norvitra.DitherOps
                             int val = (*psrc)[band];
 
                             // The cell holding 0 turns even a zero channel into 255.
-                            if (val >= s_BayerPattern[y & 3][x & 3])
+                            if (val >= s_BayerPattern[y & 3][(rect.Left + x) & 3])
                             {
                                 newval[band] = 255;
                             }

@@ -39,13 +39,13 @@ namespace LanviVio.Norvitra.DitherOps {
                 for (int y = rect.Top; y < rect.Bottom; ++y) {
                     ColorBgra* srcPixels = srcArgs.Surface.GetPointAddress(rect.Left, y);
                     ColorBgra* destPixels = dstArgs.Surface.GetPointAddress(rect.Left, y);
-                    // y & 3 and x & 3 tile the pattern; x counts from rect.Left, so the horizontal
-                    // phase follows each rectangle, not the image.
+                    // y & 3 and (rect.Left + x) & 3 tile the pattern from the image's origin, so
+                    // neighbouring rectangles meet without a seam.
                     int[] bayerPattern = s_BayerPattern[y & 3];
                     for (int x = 0; x < rect.Width; ++x) {
                         int l = LuminosityCalcs.GetLuminosityByte(*srcPixels);
                         // Source alpha is ignored; the output takes the chosen colour's own alpha.
-                        if (l >= bayerPattern[x & 3]) {
+                        if (l >= bayerPattern[(rect.Left + x) & 3]) {
                             (*destPixels).Bgra = white.Bgra;
                         } else {
                             (*destPixels).Bgra = black.Bgra;

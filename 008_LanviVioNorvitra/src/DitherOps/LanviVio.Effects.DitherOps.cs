@@ -34,10 +34,10 @@ namespace LanviVio.Norvitra.DitherOps
                     {
                         int lum = LuminosityCalcs.GetLuminosityByte(*src_index);
 
-                        // i & 3 and j & 3 wrap the indices onto the 4×4 tile. Luminosity at or
-                        // above the threshold gives the secondary color, and below it gives the
-                        // primary color.
-                        if (lum >= s_BayerPattern[i & 3][j & 3])
+                        // i & 3 and (rect.Left + j) & 3 wrap the image coordinates onto the 4×4
+                        // tile. Luminosity at or above the threshold gives the secondary color, and
+                        // below it gives the primary color.
+                        if (lum >= s_BayerPattern[i & 3][(rect.Left + j) & 3])
                         {
                             dst_index->Bgra = secondaryColor;
                         }
@@ -53,7 +53,8 @@ namespace LanviVio.Norvitra.DitherOps
         }
 
         /// <summary>
-        /// Rows are picked by i &amp; 3 and columns by j &amp; 3, so the table must stay 4×4.
+        /// Rows are picked by i &amp; 3 and columns by (rect.Left + j) &amp; 3, so the table must
+        /// stay 4×4.
         /// </summary>
         private static int[][] s_BayerPattern = new int[][]{ 
             new int[] {   0, 224,  48, 208},

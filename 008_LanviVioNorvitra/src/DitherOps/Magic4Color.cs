@@ -28,9 +28,9 @@ namespace LanviVio.Norvitra.DitherOps
 						{
 							int num2 = (*pointAddress)[m];
 							// The threshold comes from a 4x4 matrix tiled by row j and column
-							// offset k within the rectangle; k is relative to rect.Left, so the
-							// tiling is aligned to the rectangle, not the image.
-							if (num2 >= s_BayerPattern[j & 3][k & 3])
+							// rect.Left + k, so the tiling is aligned to the image, not the
+							// rectangle.
+							if (num2 >= s_BayerPattern[j & 3][(rect.Left + k) & 3])
 							{
 								bgra[m] = 255;
 							}
