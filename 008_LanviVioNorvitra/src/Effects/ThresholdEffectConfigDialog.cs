@@ -109,8 +109,10 @@ namespace LanviVio.Norvitra.Effects
 
 		private void BuildHistograms()
 		{
-			histogram = new HistogramMultichanel();
-			histogram.UpdateHistogram(EffectSourceSurface, Selection);
+			// Filled before it is stored, so the UI thread never sees a half-built histogram.
+			Histogram built = new HistogramMultichanel();
+			built.UpdateHistogram(EffectSourceSurface, Selection);
+			histogram = built;
 		}
 		
 		private void UpdateLevels()
