@@ -169,7 +169,9 @@ namespace LanviVio.Norvitra.Effects {
 					for (int y = 0; y < 8; y++) {						
 						// Assumes every slot is filled, which CreatePreviewThumbnails does for all
 						// 48 once slot 0 is set.
-						g.DrawImageUnscaled(this.thumbnails[index].CreateAliasedBitmap(), y * this.buttonSize + xAdjust, x * this.buttonSize + yAdjust);                        
+						using (Bitmap bitmap = this.thumbnails[index].CreateAliasedBitmap()) {
+							g.DrawImageUnscaled(bitmap, y * this.buttonSize + xAdjust, x * this.buttonSize + yAdjust);
+						}
 						index++;
 					}
 				}
@@ -265,9 +267,10 @@ namespace LanviVio.Norvitra.Effects {
 		}
 
 		private int GetButtonNumberFromLocation(Point location) {
-			int m = location.X / this.buttonSize;
-			int n = location.Y / this.buttonSize;
-			// Column plus row times 8; a point past the grid edge can give an index beyond 47.
+			int m = Math.Min(location.X / this.buttonSize, 7);
+			int n = Math.Min(location.Y / this.buttonSize, 5);
+			// Column plus row times 8; the leftover pixels past the grid's right and bottom edges
+			// count as the last column and row, so the index stays within 0..47.
 			return m + n * 8;
 		}
 
