@@ -46,6 +46,7 @@ namespace LanviVio.Norvitra
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.colorWheel1 = new LanviVio.UI.ColorWheel2();
             this.headerLabel1 = new LanviVio.UI.HeaderLabel();
             this.hueNumericSpin = new LanviVio.UI.NumericSpin();
@@ -53,7 +54,7 @@ namespace LanviVio.Norvitra
             this.saturationNumericSpin = new LanviVio.UI.NumericSpin();
             this.primaryColorRectangle = new LanviVio.UI.ColorRectangleControl();
             this.secondaryColorRectangle = new LanviVio.UI.ColorRectangleControl();
-            this.toolTip1 = new System.Windows.Forms.ToolTip();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.btnResetHue = new System.Windows.Forms.Button();
             this.btnResetSaturation = new System.Windows.Forms.Button();
             this.hueTrackBar = new LanviVio.UI.TrackBar();

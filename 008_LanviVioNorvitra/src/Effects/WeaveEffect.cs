@@ -72,7 +72,9 @@ namespace LanviVio.Norvitra.Effects
             }
             finally
             {
+                // Setting Clip copies the region, so the copy Clip returned can be released.
                 gfx.Clip = clp;
+                clp.Dispose();
             }
         }
 

@@ -133,6 +133,12 @@ namespace LanviVio.Norvitra.UI
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				circleDarkPen.Dispose();
+				circleHilightPen.Dispose();
+				hilightPen.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

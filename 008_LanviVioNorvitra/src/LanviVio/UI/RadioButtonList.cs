@@ -117,7 +117,14 @@ namespace LanviVio.UI
 
         private void InitRadioButtons()
         {
+            // Clear only removes the old buttons; they are disposed here so their handles go too.
+            Control[] oldButtons = new Control[Controls.Count];
+            Controls.CopyTo(oldButtons, 0);
             Controls.Clear();
+            foreach (Control oldButton in oldButtons)
+            {
+                oldButton.Dispose();
+            }
             FieldInfo[] fieldList = this.listEnumeration.GetFields();
             int y = 0;
             foreach (FieldInfo field in fieldList)
