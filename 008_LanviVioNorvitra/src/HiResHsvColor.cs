@@ -67,7 +67,7 @@ namespace LanviVio.Norvitra
 
         public override bool Equals(object obj)
         {
-            return (this == (HiResHsvColor)obj);
+            return (obj is HiResHsvColor) && (this == (HiResHsvColor)obj);
         }
 
         public override int GetHashCode()

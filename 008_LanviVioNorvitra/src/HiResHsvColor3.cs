@@ -39,7 +39,7 @@ namespace LanviVio.Norvitra
 
         public override bool Equals(object obj)
         {
-            return this == (HiResHsvColor3)obj;
+            return obj is HiResHsvColor3 && this == (HiResHsvColor3)obj;
         }
 
         /// <summary>
