@@ -88,6 +88,7 @@ namespace RotateTextSUIEffect
         private bool Amount11 = false;
         private Pair<double, double> Amount12 = Pair.Create(0.0, 0.0);
         private double Amount13 = 30.0;
+        private object fontLock = new object();
 
         public RotateTextSUIEffectPlugin()
             : base(StaticName, StaticIcon, "Text Formations", EffectFlags.Configurable)
@@ -123,6 +124,7 @@ namespace RotateTextSUIEffect
             props.Add(new Int32Property(PropertyNames.Amount6, 0, -500, 500));
             InstalledFontCollection installedFont = new InstalledFontCollection();
             FontFamily[] families = installedFont.Families;
+            installedFont.Dispose();
             // The list holds the installed families, with the first one as the default.
             // OnCreateConfigUI lists the families again to give each one a readable name.
             props.Add(new StaticListChoiceProperty(PropertyNames.Amount7, families, 0, false));
@@ -153,6 +155,7 @@ namespace RotateTextSUIEffect
             PropertyControlInfo fontControl = configUI.FindControlForPropertyName(PropertyNames.Amount7);
             InstalledFontCollection installedFonts = new InstalledFontCollection();
             FontFamily[] families = installedFonts.Families;
+            installedFonts.Dispose();
             // Without these display names the dropdown would show each FontFamily's ToString text
             // instead of its plain name.
             foreach(FontFamily family in families)
@@ -248,11 +251,13 @@ namespace RotateTextSUIEffect
             int offsetFromLeft = selected.Left + (int)Math.Round(calcWidth * width);
             int offsetFromTop = selected.Top + (int)Math.Round(calcHeight * height);
 
-            Graphics g = new RenderArgs(dst).Graphics;
+            RenderArgs args = new RenderArgs(dst);
+            Graphics g = args.Graphics;
             g.TextRenderingHint = TextRenderingHint.AntiAlias;
             // Render runs once per region of interest, so drawing is clipped to rect. Each call
             // draws the whole text, but only the part inside its own rectangle lands.
-            g.Clip = new Region(rect);
+            Region clip = new Region(rect);
+            g.Clip = clip;
             // The origin moves to the chosen centre before rotating, so the rotation below pivots
             // about that point rather than the canvas corner.
             g.TranslateTransform(offsetFromLeft, offsetFromTop);
@@ -260,12 +265,16 @@ namespace RotateTextSUIEffect
             string Message = " You can not use Font-";
             string Message2 = " . \n It does not support FontStyle-Regular.\n Changes Font-Arial";
             
-            // The check runs on every Render call. While the family still lacks a regular style,
-            // the message box can appear once per rectangle, until Amount7 is replaced below.
-            if(!(Amount7.IsStyleAvailable(FontStyle.Regular)))
+            // The check runs on every Render call, one call at a time: the first call of a render
+            // that finds no regular style shows the message and replaces Amount7, so later calls
+            // pass.
+            lock (fontLock)
             {
-              System.Windows.Forms.MessageBox.Show(Message + Amount7.Name + Message2, "Font Error");
-              Amount7 = new FontFamily("Arial");
+                if(!(Amount7.IsStyleAvailable(FontStyle.Regular)))
+                {
+                  System.Windows.Forms.MessageBox.Show(Message + Amount7.Name + Message2, "Font Error");
+                  Amount7 = new FontFamily("Arial");
+                }
             }
 
             // The source is copied into the rectangle first so the text is drawn over the original
@@ -292,14 +301,17 @@ namespace RotateTextSUIEffect
             // With both flags off, the regular font is kept.
             if (Amount10 == false && Amount11 == true)
             {
+                font.Dispose();
                 font = new Font(Amount7, Amount8, FontStyle.Italic);
             }
             if (Amount10 == true && Amount11 == false)
             {
+                font.Dispose();
                 font = new Font(Amount7, Amount8, FontStyle.Bold);
             }
             if (Amount10 == true && Amount11 == true)
             {
+                font.Dispose();
                 font = new Font(Amount7, Amount8, FontStyle.Bold | FontStyle.Italic);                
             }
             
@@ -314,6 +326,10 @@ namespace RotateTextSUIEffect
             g.DrawString(Amount1, font, brush, Amount2, 0);
             g.DrawString(Amount3, font, brush, Amount4, interval);
             g.DrawString(Amount5, font, brush, Amount6, (2 * interval));
+            font.Dispose();
+            brush.Dispose();
+            clip.Dispose();
+            args.Dispose();
 
         }
 
