@@ -75,6 +75,7 @@ namespace RotateTextEffect
         /// </summary>
         private Pair<double, double> Amount14 = Pair.Create(0.0, 0.0); //font位置
         private double Amount15 = 45.0;
+        private object fontLock = new object();
 
         public RotateTextEffectPlugin()
             : base(StaticName, StaticIcon, "Text Formations", EffectFlags.Configurable)
@@ -100,7 +101,9 @@ namespace RotateTextEffect
             props.Add(new Int32Property(PropertyNames.Amount6, 0, -500, 500));
             props.Add(new StringProperty(PropertyNames.Amount7, "", 255));
             props.Add(new Int32Property(PropertyNames.Amount8, 0, -500, 500));
-            FontFamily[] fontFamilies = new System.Drawing.Text.InstalledFontCollection().Families;
+            InstalledFontCollection installedFonts = new System.Drawing.Text.InstalledFontCollection();
+            FontFamily[] fontFamilies = installedFonts.Families;
+            installedFonts.Dispose();
             // Choices are the installed families; index zero, the first installed family, is the
             // default.
             props.Add(new StaticListChoiceProperty(PropertyNames.Amount9, (object[])fontFamilies , 0, false));
@@ -131,7 +134,9 @@ namespace RotateTextEffect
             // Without a display name per value, the list would show each family's default string
             // form instead of its plain name.
             PropertyControlInfo fontControl = configUI.FindControlForPropertyName(PropertyNames.Amount9);
-            FontFamily[] fontFamilies = new System.Drawing.Text.InstalledFontCollection().Families;
+            InstalledFontCollection installedFonts = new System.Drawing.Text.InstalledFontCollection();
+            FontFamily[] fontFamilies = installedFonts.Families;
+            installedFonts.Dispose();
 
             foreach (FontFamily fontFamily in fontFamilies)
             {
@@ -221,22 +226,28 @@ namespace RotateTextEffect
 
             // The graphics object draws into the destination surface, so the text must go on after
             // the source pixels are copied.
-            Graphics g = new RenderArgs(dst).Graphics;//（描画用にinfomationを定義）
+            RenderArgs args = new RenderArgs(dst);
+            Graphics g = args.Graphics;//（描画用にinfomationを定義）
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             // The clip keeps this call from writing outside its tile, which other calls may be
             // rendering.
-            g.Clip = new Region(rect);
+            Region clip = new Region(rect);
+            g.Clip = clip;
             // Translating before rotating makes the text turn about the chosen centre and not
             // about the image corner.
             g.TranslateTransform(x0, y0);
             string fontCaptioinLead = " You can not use Font-";
             string fontCaptioinFail = " . \n It does not support FontStyle-Regular.\n Changes Font-Arial";
             // new Font(family, size) with no style asks for the Regular style, and GDI+ throws
-            // when a family lacks it, so such a family is replaced by Arial first.
-            if (Amount9.IsStyleAvailable(FontStyle.Regular) == false)
+            // when a family lacks it, so such a family is replaced by Arial first. Tiles check it
+            // one at a time, so only the first tile of a render shows the message and replaces it.
+            lock (fontLock)
             {
-                MessageBox.Show(fontCaptioinLead + Amount9.Name + fontCaptioinFail , "Font Error");
-                Amount9 = new FontFamily("Arial");
+                if (Amount9.IsStyleAvailable(FontStyle.Regular) == false)
+                {
+                    MessageBox.Show(fontCaptioinLead + Amount9.Name + fontCaptioinFail , "Font Error");
+                    Amount9 = new FontFamily("Arial");
+                }
             }
 
             // The tile is filled with the source first; the text is then drawn over it.
@@ -259,14 +270,17 @@ namespace RotateTextEffect
             // three branches matches.
             if (!(Amount12) && Amount13)
             {
+                font.Dispose();
                 font = new Font(Amount9, Amount10, FontStyle.Italic);
             }
             if (Amount12 && !(Amount13))
             {
+                font.Dispose();
                 font = new Font(Amount9, Amount10, FontStyle.Bold);
             }
             if (Amount12 && Amount13)
             {
+                font.Dispose();
                 font = new Font(Amount9, Amount10, FontStyle.Bold | FontStyle.Italic);
             }
             // Line step is size plus pitch; for example, size 20 and pitch 4 give 24, so the lines
@@ -279,6 +293,10 @@ namespace RotateTextEffect
             g.DrawString(Amount3, font, brush, Amount4, line_h);
             g.DrawString(Amount5, font, brush, Amount6, 2 * line_h);
             g.DrawString(Amount7, font, brush, Amount8, 3 * line_h);
+            font.Dispose();
+            brush.Dispose();
+            clip.Dispose();
+            args.Dispose();
         }
     }
 }
