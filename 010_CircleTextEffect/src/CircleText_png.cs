@@ -102,6 +102,7 @@ namespace CircleTextEffect
    	    double Amount9 = 360;
    	    double Amount10 = 0;
    	    int Amount11 = 0;
+   	    object fontLock = new object();
     	
         public CircleTextEffectPlugin()
             : base(StaticName, StaticIcon, "Text Formations", EffectFlags.Configurable)
@@ -113,7 +114,9 @@ namespace CircleTextEffect
             List<Property> props = new List<Property>();
                                                 
         	props.Add(new StringProperty(PropertyNames.Amount1, "", 512));
-            FontFamily[] ffs = new System.Drawing.Text.InstalledFontCollection().Families;
+            InstalledFontCollection ifc = new System.Drawing.Text.InstalledFontCollection();
+            FontFamily[] ffs = ifc.Families;
+            ifc.Dispose();
             // The list holds every installed family and selects the first one by default.
             props.Add(new StaticListChoiceProperty(PropertyNames.Amount2, ffs, 0,false));
             props.Add(new Int32Property(PropertyNames.Amount3, 12, 8, 288));
@@ -139,7 +142,9 @@ namespace CircleTextEffect
 			configUI.SetPropertyControlValue(PropertyNames.Amount1, ControlInfoPropertyNames.Multiline, true);
         	configUI.SetPropertyControlValue(PropertyNames.Amount2, ControlInfoPropertyNames.DisplayName, "Font");
         	PropertyControlInfo arrayControlInfo = configUI.FindControlForPropertyName(PropertyNames.Amount2);
-            FontFamily[] ffs = new System.Drawing.Text.InstalledFontCollection().Families;
+            InstalledFontCollection ifc = new System.Drawing.Text.InstalledFontCollection();
+            FontFamily[] ffs = ifc.Families;
+            ifc.Dispose();
 			foreach (FontFamily ff in ffs)
 			{
 				arrayControlInfo.SetValueDisplayName(ff, ff.Name);
@@ -235,19 +240,25 @@ namespace CircleTextEffect
             // All glyphs are drawn through GDI+ onto the destination surface, clipped to the
             // current region of interest, so each call paints only its own rectangle even though
             // every call lays out the whole string.
-            Graphics g = new RenderArgs(dst).Graphics;
+            RenderArgs ra = new RenderArgs(dst);
+            Graphics g = ra.Graphics;
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             
-        	g.Clip = new Region(rect);
+        	Region clip = new Region(rect);
+        	g.Clip = clip;
         	
         	string message1 = " You can not use Font-";
         	string message2 = " . \n It does not support FontStyle-Regular.\n Changes Font-Arial";
             // Fonts without a Regular style would make the plain Font constructor throw, so the
-            // family falls back to Arial; the message box can appear once per rendered rectangle.
-            if (!Amount2.IsStyleAvailable(FontStyle.Regular))
+            // family falls back to Arial; rectangles check one at a time, so the message box
+            // appears once per render, from the first rectangle that finds no Regular style.
+            lock (fontLock)
             {
-                MessageBox.Show (message1 + Amount2.Name + message2, "Font Error");
-                Amount2 = new FontFamily("Arial");
+                if (!Amount2.IsStyleAvailable(FontStyle.Regular))
+                {
+                    MessageBox.Show (message1 + Amount2.Name + message2, "Font Error");
+                    Amount2 = new FontFamily("Arial");
+                }
             }
             
     	    // The source is copied first so the text lands on top of the picture; drawing before
@@ -276,14 +287,17 @@ namespace CircleTextEffect
     	       Font fo = new Font(Amount2, Amount3);
     	       if (!Amount4 && Amount5)
     	       {
+    	           fo.Dispose();
     	           fo = new Font (Amount2, Amount3, FontStyle.Italic);
     	       }
     	       if (Amount4 && !Amount5)
     	       {
+    	           fo.Dispose();
     	           fo = new Font (Amount2, Amount3, FontStyle.Bold);
     	       }
     	       if (Amount4 && Amount5)
     	       {
+    	           fo.Dispose();
     	           fo =  new Font(Amount2, Amount3, FontStyle.Bold|FontStyle.Italic);
     	       }
 
@@ -332,7 +346,11 @@ namespace CircleTextEffect
 			   			g.DrawString(st[length - i - 1], fo, br, (int)(Amount11 - stringSize.Width / 2), (int)(-stringSize.Height / 2 + Amount8));
 			   		}
     		   }
+    		   fo.Dispose();
     		}
+    		br.Dispose();
+    		clip.Dispose();
+    		ra.Dispose();
 		}
 
 	}
