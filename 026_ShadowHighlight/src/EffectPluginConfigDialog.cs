@@ -126,6 +126,11 @@ namespace ShadowHighlight
         protected override void InitDialogFromToken(EffectConfigToken effectToken)
         {
             EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
+            // Basic values are restored first: their ValueChanged handlers drive the advanced
+            // controls, which are then set from the token below.
+            this.BshadowsUpDown.Value = token.Bshadows;
+            this.BhighlightsUpDown.Value = token.Bhighlights;
+            this.BsmoothingUpDown.Value = token.Bsmoothing;
             this.RadiusUpDown.Value = token.Radius;
             this.RedUpDown.Value = token.Redvalue;
             this.GreenUpDown.Value = token.Greenvalue;
@@ -140,14 +145,6 @@ namespace ShadowHighlight
             this.DeepshadowUpDown.Value = token.Deepshadow;
             this.checkBox1.Checked = token.checkBox1;
             this.checkBox2.Checked = token.checkBox2;
-            // Basic values are restored only when no advanced edit was saved. Their ValueChanged
-            // handlers would otherwise recompute and overwrite the advanced values just loaded.
-            if (!this.checkBox1.Checked)
-            {
-                this.BshadowsUpDown.Value = token.Bshadows;
-                this.BhighlightsUpDown.Value = token.Bhighlights;
-                this.BsmoothingUpDown.Value = token.Bsmoothing;
-            }
         }
 
         private void InitializeComponent()
