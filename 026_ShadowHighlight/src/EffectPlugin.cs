@@ -114,18 +114,21 @@ namespace ShadowHighlight
                             var en_R = (float)en.R;
                             var en_G = (float)en.G;
                             var en_B = (float)en.B;
-                            // The grey level is a plain mean of R, G and B, range 0..255. For a
-                            // black blurred pixel it is 0, and the divisions by _lum below then
-                            // yield infinity or NaN.
+                            // The grey level is a plain mean of R, G and B, range 0..255; it is 0
+                            // for a black blurred pixel.
                             var gray = (float)(en_R + en_G + en_B) / 3.0f;
 
 
                             ColorBgra ex = *pointSrc;
-                            var ex_R = (float)ex.R;
-                            var ex_G = (float)ex.G;
-                            var ex_B = (float)ex.B;
+                            // A zero channel counts as a hair above zero: the gains below divide
+                            // by the channel and multiply it back, so a black channel gets the
+                            // boost a near-black one gets instead of 0 / 0. The grey is taken from
+                            // the channels as they are.
+                            var ex_R = Math.Max((float)ex.R, 0.01f);
+                            var ex_G = Math.Max((float)ex.G, 0.01f);
+                            var ex_B = Math.Max((float)ex.B, 0.01f);
                             byte ex_A = ex.A;
-                            var gray_ex = (float)(ex_R + ex_G + ex_B) / 3.0f;
+                            var gray_ex = (float)(ex.R + ex.G + ex.B) / 3.0f;
 
 
                             var amtShadow = (float)deepshadow / 10.0f;
@@ -151,11 +154,11 @@ namespace ShadowHighlight
                             // Channel multipliers normalized by luminosity
                             var _lum = (float)(gray);
                             // Each channel is weighted by its percentage and divided by the local
-                            // grey. At 100/100/100, slum1 is exactly 1 for any non-black
-                            // neighbourhood.
-                            var sr1 = en_R * merge_R / _lum;
-                            var sg1 = en_G * merge_G / _lum;
-                            var sb1 = en_B * merge_B / _lum;
+                            // grey. At 100/100/100, slum1 is exactly 1; a black neighbourhood has
+                            // no tint, so each channel counts as the grey itself.
+                            var sr1 = _lum > 0 ? en_R * merge_R / _lum : merge_R;
+                            var sg1 = _lum > 0 ? en_G * merge_G / _lum : merge_G;
+                            var sb1 = _lum > 0 ? en_B * merge_B / _lum : merge_B;
                             var slum1 = (float)(sr1 + sg1 + sb1) / 3.0f;
 
                             // Dark mask
@@ -190,9 +193,7 @@ namespace ShadowHighlight
                             var multBlend_R = ex_R * falloffS_S - addBlend_R;
                             var mergeBlend_R = addBlend_R + multBlend_R * satAmtShadow;
                             g_m_s_orig = ex_R + (ex_R - gray_ex) * satAmtShadow * slowmul_calc * slum1 * (falloffS_S - 1);
-                            // This divides by the source channel, so a zero channel gives infinity
-                            // or NaN here. Zero times infinity is NaN, which then goes on into the
-                            // final product.
+                            // The gain divides by the source channel, which is never zero here.
                             g_m_s = (mergeBlend_R * fallwidth + g_m_s_orig * (1 - fallwidth)) / ex_R;
                             var addBlend_G = ex_G + gray_ex * (falloffS_S - 1);
                             var multBlend_G = ex_G * falloffS_S - addBlend_G;

@@ -52,6 +52,12 @@ namespace Effects.Tests
             Surface src = TestImage.Solid(8, 8, ColorBgra.FromBgr(40, 40, 40));
             ColorBgra d = TestImage.Render("Shadow / Highlight Recovery", src, null, null, "Shadows=180")[4, 4];
             Assert.True(d.R > 40 && d.R == d.G && d.G == d.B, d.ToString());
+            // A zero channel is lifted as a near-zero one is, not lost to 0 / 0.
+            Assert.True(TestImage.Render("Shadow / Highlight Recovery", TestImage.Solid(8, 8, ColorBgra.FromBgr(160, 80, 0)))[4, 4].R > 0);
+            // A dim pixel whose blurred neighbourhood rounds to black is lifted too.
+            Surface lone = TestImage.Solid(25, 25, ColorBgra.Black);
+            lone[12, 12] = ColorBgra.FromBgr(30, 30, 30);
+            Assert.True(TestImage.Render("Shadow / Highlight Recovery", lone)[12, 12].R > 30);
         }
 
         [Fact]
