@@ -123,12 +123,12 @@ namespace ShadowHighlight
                             // A zero channel counts as a hair above zero: the gains below divide
                             // by the channel and multiply it back, so a black channel gets the
                             // boost a near-black one gets instead of 0 / 0. The grey is taken from
-                            // the channels as they are.
+                            // the channels as they are, likewise kept above zero.
                             var ex_R = Math.Max((float)ex.R, 0.01f);
                             var ex_G = Math.Max((float)ex.G, 0.01f);
                             var ex_B = Math.Max((float)ex.B, 0.01f);
                             byte ex_A = ex.A;
-                            var gray_ex = (float)(ex.R + ex.G + ex.B) / 3.0f;
+                            var gray_ex = Math.Max((float)(ex.R + ex.G + ex.B) / 3.0f, 0.01f);
 
 
                             var amtShadow = (float)deepshadow / 10.0f;
