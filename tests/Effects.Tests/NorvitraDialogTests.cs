@@ -82,6 +82,18 @@ namespace Effects.Tests
         }
 
         [Fact]
+        public void DitherRandomPatternContinuesAcrossRectangles()
+        {
+            // A selection starting at x = 5 takes the same noise as the whole image there.
+            Surface src = TestImage.Gradient(40, 20);
+            Surface whole = TestImage.Render("Dither", src, null, null, "Pattern=Random", "Mode=Color");
+            Surface part = TestImage.Render("Dither", src, new System.Drawing.Rectangle(5, 0, 35, 20), null, "Pattern=Random", "Mode=Color");
+            for (int y = 0; y < 20; ++y)
+                for (int x = 5; x < 40; ++x)
+                    Assert.Equal(whole[x, y], part[x, y]);
+        }
+
+        [Fact]
         public void PosterizeKeepsTheLevels()
         {
             ColorBgra d = TestImage.Render("Posterize", TestImage.Solid(2, 2, ColorBgra.FromBgr(30, 200, 100)), null, null, "Levels=3")[0, 0];

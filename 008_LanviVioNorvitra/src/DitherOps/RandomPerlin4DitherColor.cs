@@ -28,9 +28,9 @@ namespace LanviVio.Norvitra.DitherOps
                     for (int x = 0; x < rect.Width; ++x)
                     {
                         var color = new ColorBgra();
-                        // Noise is sampled at the column within the rectangle but at the absolute
-                        // row.
-                        double noiseX = x;
+                        // Noise is sampled at the absolute column and row, so rectangles side by
+                        // side continue one pattern.
+                        double noiseX = rect.Left + x;
                         double noiseY = y;
 
                         for (int channel = 0; channel < 3; ++channel)
