@@ -184,6 +184,11 @@ namespace Effects.Tests
             Assert.Contains(red.Bgra, seen);
             Assert.Contains(blue.Bgra, seen);
             Assert.Equal(ColorBgra.FromBgr(127, 0, 127), d[0, 0]);
+            // A selection starting at x = 5 continues the same weave.
+            Surface part = EffectHost.EffectRunner.Run(EffectHost.EffectCatalog.Create("Textile"), src, null, new Rectangle(5, 0, 25, 30), red, blue);
+            for (int y = 0; y < 30; ++y)
+                for (int x = 5; x < 30; ++x)
+                    Assert.Equal(d[x, y], part[x, y]);
         }
 
         [Fact]

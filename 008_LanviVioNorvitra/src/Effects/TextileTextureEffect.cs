@@ -44,7 +44,7 @@ namespace LanviVio.Norvitra.Effects
                 {
                     ColorBgra* p = dstArgs.Surface.GetPointAddress(rect.Left, i);   // cur pixel pointer
 
-                    for (int j = 0; j < rect.Width; j++)
+                    for (int j = rect.Left; j < rect.Right; j++)
                     {
                         // The sum of the two sines lies in [-2, 2]. It is clamped to [-1, 1] and
                         // then mapped to [0, 1], so a sum of 0 blends the two colors half and
