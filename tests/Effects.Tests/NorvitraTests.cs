@@ -55,6 +55,43 @@ namespace Effects.Tests
                 for (int x = 0; x < 40; ++x)
                     Assert.Contains(d[x, y].Bgra, colours);
             Assert.InRange(DistinctColours(d), 4, 40);
+
+            // Platelet: each pixel takes the centre nearest by |dx| + |dy| of the centres in its
+            // own 20-pixel cell and the eight round it (the cells the search looks at). Each
+            // source pixel's colour is its place, so the colour taken tells where the centre lies
+            // (to the pixel: each measure is within 1, hence the slack of 2; centres clamped to
+            // the border are left out).
+            const int n = 400;
+            src = new Surface(n, n);
+            for (int y = 0; y < n; ++y)
+                for (int x = 0; x < n; ++x)
+                    src[x, y] = ColorBgra.FromBgra((byte)((x >> 8) | (y >> 8 << 4)), (byte)y, (byte)x, 255);
+            d = TestImage.Render("Crystalize", src, null, null, "Size=20", "Quality=1", "Shape=Manhattan");
+            var centre = new Point[n, n];
+            var centres = new HashSet<Point>();
+            for (int y = 0; y < n; ++y)
+                for (int x = 0; x < n; ++x)
+                {
+                    ColorBgra c = d[x, y];
+                    centre[x, y] = new Point(c.R | (c.B & 15) << 8, c.G | (c.B >> 4) << 8);
+                    if (centre[x, y].X > 0 && centre[x, y].X < n - 1 && centre[x, y].Y > 0 && centre[x, y].Y < n - 1)
+                        centres.Add(centre[x, y]);
+                }
+            int wrong = 0;
+            for (int y = 0; y < n; ++y)
+                for (int x = 0; x < n; ++x)
+                {
+                    Point c = centre[x, y];
+                    if (!centres.Contains(c)) continue;
+                    foreach (Point o in centres)
+                        if ((o.X - 1) / 20 >= x / 20 - 1 && o.X / 20 <= x / 20 + 1 && (o.Y - 1) / 20 >= y / 20 - 1 && o.Y / 20 <= y / 20 + 1
+                            && System.Math.Abs(o.X - x) + System.Math.Abs(o.Y - y) + 2 < System.Math.Abs(c.X - x) + System.Math.Abs(c.Y - y))
+                        {
+                            ++wrong;
+                            break;
+                        }
+                }
+            Assert.Equal(0, wrong);
         }
 
         [Fact]

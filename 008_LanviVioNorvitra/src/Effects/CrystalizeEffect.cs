@@ -286,6 +286,14 @@ namespace LanviVio.Norvitra.Effects
             // searched.
             diffX *= diffX;
             diffY *= diffY;
+            // Platelet's measure (|dx| + |dy|)^2 / 2 can be as small as half of them.
+            if (cd.distanceMetric == DistanceMeasureType.Manhattan)
+            {
+                diffX *= 0.5;
+                diffY *= 0.5;
+                diffXp1 *= 0.5;
+                diffYp1 *= 0.5;
+            }
 
             // code is a little verbose so, to be clear:
             // add neighboring points if and only iff
