@@ -51,6 +51,18 @@ namespace Effects.Tests
             Assert.Equal(128, d[2, 8].R);
             Assert.Equal(0, d[2, 16].R);
             Assert.Equal(255, d[2, 24].R); // the copy from below the image is left out
+
+            // A token that rendered two fragments and is then Reset (the dialog's Reset button)
+            // renders the defaults.
+            Surface g = TestImage.Gradient(16, 16);
+            Effect e = EffectHost.EffectCatalog.Create("Fragment");
+            EffectHost.EffectRunner.SetEnvironment(e, g);
+            EffectConfigToken token = EffectHost.EffectRunner.MakeToken(e, null);
+            token.GetType().GetProperty("PointCount").SetValue(token, 2);
+            ColorBgra defaults = TestImage.Render("Fragment", g)[8, 8];
+            Assert.NotEqual(defaults, EffectHost.EffectRunner.Render(e, token, g)[8, 8]);
+            token.GetType().GetMethod("Reset").Invoke(token, null);
+            Assert.Equal(defaults, EffectHost.EffectRunner.Render(e, token, g)[8, 8]);
         }
 
         [Fact]

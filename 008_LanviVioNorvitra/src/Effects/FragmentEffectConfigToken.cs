@@ -12,7 +12,7 @@ namespace LanviVio.Norvitra.Effects
         private float pointAngleOffset;
         private int distance;
         /// <summary>
-        /// Null means stale; every setter clears it.
+        /// Null means stale; every setter and Reset clear it.
         /// </summary>
         private System.Drawing.Point[] pointOffsets = null;
 
@@ -123,6 +123,7 @@ namespace LanviVio.Norvitra.Effects
             this.pointCount = 4;
             this.pointAngleOffset = 0.5f;
             this.distance = 8;
+            this.pointOffsets = null;
         }
     }
 }
