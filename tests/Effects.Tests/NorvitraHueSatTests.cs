@@ -27,6 +27,8 @@ namespace Effects.Tests
             ColorBgra d = TestImage.Render("White Balance", TestImage.Solid(4, 4, ColorBgra.White), null, null, "Hue=30", "Saturation=128")[1, 1];
             Assert.True(d.R == 255 && d.G < 255 && d.B < d.G, d.ToString()); // toward the orange of hue 30
             Assert.Equal(ColorBgra.White, TestImage.Render("White Balance", TestImage.Solid(4, 4, ColorBgra.White))[1, 1]);
+            // Transparency is kept.
+            Assert.Equal(100, TestImage.Render("White Balance", TestImage.Solid(4, 4, ColorBgra.FromBgra(255, 255, 255, 100)), null, null, "Hue=30", "Saturation=128")[1, 1].A);
         }
 
         [Fact]

@@ -127,12 +127,12 @@ namespace LanviVio.Norvitra.PixelOps {
 			// out-of-range values.
 			output = this.FixupGamut(output);
 
-			// Alpha is always forced to 255, so source transparency is not kept.
+			// Alpha is the source's, so transparency is kept.
 			srcColor = ColorBgra.FromBgra(
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[2]) * 255, MidpointRounding.AwayFromZero)),
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[1]) * 255, MidpointRounding.AwayFromZero)),
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[0]) * 255, MidpointRounding.AwayFromZero)),
-						(byte)255);
+						color.A);
 
 			return srcColor;
 		}
