@@ -83,6 +83,7 @@ namespace LanviVio.Norvitra.Effects
             // spinSize
             this.spinSize.Location = new System.Drawing.Point(256, 72);
             this.spinSize.Maximum = new decimal(new int[] { 200, 0, 0, 0 });
+            this.spinSize.Minimum = new decimal(new int[] { 10, 0, 0, 0 });
             this.spinSize.MinimumSize = new System.Drawing.Size(0, 25);
             this.spinSize.Name = "spinSize";
             this.spinSize.Size = new System.Drawing.Size(54, 25);
