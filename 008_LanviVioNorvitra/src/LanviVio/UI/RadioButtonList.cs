@@ -70,7 +70,7 @@ namespace LanviVio.UI
 
         private bool ShouldSerializeListEnumeration()
         {
-            return this.listEnumeration == typeof(DummyDesignerEnum);
+            return this.listEnumeration != typeof(DummyDesignerEnum);
         }
 
         private int value = 0;
