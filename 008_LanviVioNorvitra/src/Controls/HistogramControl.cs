@@ -366,11 +366,12 @@ namespace LanviVio.Norvitra.Controls
             ColorBgra st2 = pen;
             st2.A = (byte)(255 * intensity);
 
-            Pen drawingPen = new Pen(st.ToColor(), 1.3f);
-            SolidBrush fillBrush = new SolidBrush(st2.ToColor());
-
-            g.FillPolygon(fillBrush, pts, FillMode.Alternate);
-            g.DrawPolygon(drawingPen, pts);
+            using (Pen drawingPen = new Pen(st.ToColor(), 1.3f))
+            using (SolidBrush fillBrush = new SolidBrush(st2.ToColor()))
+            {
+                g.FillPolygon(fillBrush, pts, FillMode.Alternate);
+                g.DrawPolygon(drawingPen, pts);
+            }
         }
 
         private void GetLogRange(long[] hist, out double logBase, out double logRange)
@@ -397,6 +398,13 @@ namespace LanviVio.Norvitra.Controls
 
             logRange = Math.Log10(max) - Math.Log10(min);
             logBase = Math.Log10(min);
+            // With one count in every non-empty bin (a single colour) there is no range: those
+            // bins reach full height.
+            if (logRange == 0)
+            {
+                logBase -= 1;
+                logRange = 1;
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
