@@ -247,9 +247,9 @@ namespace LanviVio.Norvitra.Effects {
 
 		protected override void OnMouseUp(MouseEventArgs e) {
 			base.OnMouseUp(e);
-			// A release outside the control ends no tracking, so tracking stays true.
+			// Any release ends tracking; only one inside the control selects.
+			this.tracking = false;
 			if (this.ClientRectangle.Contains(e.Location)) {
-				this.tracking = false;
 				this.pressedButton = -1;
 				int buttonNumber = this.GetButtonNumberFromLocation(e.Location);
 				if (buttonNumber != this.selectedButton) {
