@@ -41,6 +41,16 @@ namespace LanviVio.Norvitra
 				timer1.Tick += new EventHandler (timer1_Tick);
 			}
 
+			// Disposing the container stops the timer and releases the binding source.
+			protected override void Dispose (bool disposing)
+			{
+				if (disposing && (components != null))
+					{
+						components.Dispose ();
+					}
+				base.Dispose (disposing);
+			}
+
 			protected override void OnLoad (EventArgs e)
 			{
 				// reset the dialog window title to the name of the effect
