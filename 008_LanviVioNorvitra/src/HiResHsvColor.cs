@@ -182,7 +182,7 @@ namespace LanviVio.Norvitra
                 Hue += 1536;
             }
 
-            return new HiResHsvColor((int)Hue, (int)(Saturation * 255), (int)(Value * 255));
+            return new HiResHsvColor((int)Math.Round(Hue), (int)Math.Round(Saturation * 255), (int)Math.Round(Value * 255));
         }
 
         public RgbColor ToRgb()
@@ -262,7 +262,7 @@ namespace LanviVio.Norvitra
                 }
             }
 
-            return new int[] { (int)(r * 255), (int)(g * 255), (int)(b * 255) };
+            return new int[] { (int)Math.Round(r * 255), (int)Math.Round(g * 255), (int)Math.Round(b * 255) };
         }
 
         #endregion
