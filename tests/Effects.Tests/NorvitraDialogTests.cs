@@ -51,6 +51,18 @@ namespace Effects.Tests
             Assert.Equal(128, d[2, 8].R);
             Assert.Equal(0, d[2, 16].R);
             Assert.Equal(255, d[2, 24].R); // the copy from below the image is left out
+
+            // A token that rendered two fragments and is then Reset (the dialog's Reset button)
+            // renders the defaults.
+            Surface g = TestImage.Gradient(16, 16);
+            Effect e = EffectHost.EffectCatalog.Create("Fragment");
+            EffectHost.EffectRunner.SetEnvironment(e, g);
+            EffectConfigToken token = EffectHost.EffectRunner.MakeToken(e, null);
+            token.GetType().GetProperty("PointCount").SetValue(token, 2);
+            ColorBgra defaults = TestImage.Render("Fragment", g)[8, 8];
+            Assert.NotEqual(defaults, EffectHost.EffectRunner.Render(e, token, g)[8, 8]);
+            token.GetType().GetMethod("Reset").Invoke(token, null);
+            Assert.Equal(defaults, EffectHost.EffectRunner.Render(e, token, g)[8, 8]);
         }
 
         [Fact]
@@ -79,6 +91,18 @@ namespace Effects.Tests
                     Assert.True((c.R == 0 || c.R == 255) && (c.G == 0 || c.G == 255) && (c.B == 0 || c.B == 255), c.ToString());
                     if (mode == "Halftone") Assert.True(c.R == c.G && c.G == c.B);
                 }
+        }
+
+        [Fact]
+        public void DitherRandomPatternContinuesAcrossRectangles()
+        {
+            // A selection starting at x = 5 takes the same noise as the whole image there.
+            Surface src = TestImage.Gradient(40, 20);
+            Surface whole = TestImage.Render("Dither", src, null, null, "Pattern=Random", "Mode=Color");
+            Surface part = TestImage.Render("Dither", src, new System.Drawing.Rectangle(5, 0, 35, 20), null, "Pattern=Random", "Mode=Color");
+            for (int y = 0; y < 20; ++y)
+                for (int x = 5; x < 40; ++x)
+                    Assert.Equal(whole[x, y], part[x, y]);
         }
 
         [Fact]
