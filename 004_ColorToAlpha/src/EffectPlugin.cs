@@ -48,6 +48,7 @@ namespace ColorToAlpha
 		/// </summary>
 		private bool changed;
 		private Identity Nop = new Identity();
+		private object lockObject = new object();
 		public EffectPlugin()
 			: base(EffectPlugin.StaticName, EffectPlugin.StaticImage, EffectPlugin.StaticSubMenuName, EffectFlags.Configurable)
 		{
@@ -95,25 +96,30 @@ namespace ColorToAlpha
 				if (feather > 0)
 				{
 					PdnRegion region = base.EnvironmentParameters.GetSelection(srcArgs.Bounds);
-					// A cached mask from earlier settings is discarded so the mask cannot go
-					// stale.
-					if (this.changed && this.tempSurface != null)
+					// Render runs on several threads at once: the lock lets only the first one
+					// discard and build the mask; the others wait for it and then share it.
+					lock (this.lockObject)
 					{
-						this.tempSurface.Dispose();
-						this.tempSurface = null;
-					}
-					if (this.tempSurface == null)
-					{
-						// The mask is built over every scan of the selection, not just this call's
-						// rois, because the blur reads neighbouring pixels outside each roi.
-						Rectangle[] rectangleArray = region.GetRegionScansInt();
-						this.tempSurface = new Surface(srcArgs.Size);
-						this.temp = new RenderArgs(this.tempSurface);
-						this.RenderAlpha(parameters, this.tempSurface, srcArgs, rectangleArray, 0, rectangleArray.Length);
-						this.changed = false;
-						// The blur reads the mask surface and writes into the destination, which
-						// the loop below then rewrites.
-						blurEffect.SetRenderInfo(blurToken, dstArgs, this.temp);
+						// A cached mask from earlier settings is discarded so the mask cannot go
+						// stale.
+						if (this.changed && this.tempSurface != null)
+						{
+							this.tempSurface.Dispose();
+							this.tempSurface = null;
+						}
+						if (this.tempSurface == null)
+						{
+							// The mask is built over every scan of the selection, not just this call's
+							// rois, because the blur reads neighbouring pixels outside each roi.
+							Rectangle[] rectangleArray = region.GetRegionScansInt();
+							this.tempSurface = new Surface(srcArgs.Size);
+							this.temp = new RenderArgs(this.tempSurface);
+							this.RenderAlpha(parameters, this.tempSurface, srcArgs, rectangleArray, 0, rectangleArray.Length);
+							this.changed = false;
+							// The blur reads the mask surface and writes into the destination, which
+							// the loop below then rewrites.
+							blurEffect.SetRenderInfo(blurToken, dstArgs, this.temp);
+						}
 					}
 					blurEffect.Render(rois, startIndex, length);
 					for (var i = startIndex; i < startIndex + length; i++)

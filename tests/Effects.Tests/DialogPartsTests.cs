@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using EffectHost;
 using PaintDotNet;
+using PaintDotNet.Effects;
 using Xunit;
 
 namespace Effects.Tests
@@ -37,6 +39,20 @@ namespace Effects.Tests
             d = TestImage.Render("Color to Alpha", src, null, null, "Invert=true");
             Assert.Equal(0, d[2, 2].A);
             Assert.Equal(blue, d[0, 0]);
+            // Feathered on two threads at once, after a render that left its mask behind: the same
+            // pixels as on one thread, each of several times.
+            Surface gradient = TestImage.Gradient(200, 200);
+            Effect effect = EffectCatalog.Create("Color to Alpha");
+            EffectRunner.SetEnvironment(effect, gradient);
+            EffectConfigToken token = EffectRunner.MakeToken(effect, new Dictionary<string, string> { { "Feather", "4" }, { "hueto", "70" }, { "satfrom", "20" }, { "satto", "100" }, { "bnessto", "255" } });
+            Surface serial = EffectRunner.Render(effect, token, gradient);
+            for (int run = 0; run < 5; ++run)
+            {
+                d = TestImage.RenderOnTwoThreads(effect, token, gradient);
+                for (int y = 0; y < 200; ++y)
+                    for (int x = 0; x < 200; ++x)
+                        Assert.Equal(serial[x, y], d[x, y]);
+            }
         }
 
         [Fact]
