@@ -940,7 +940,9 @@ namespace ColorToAlpha
     {
       if ((decimal)(satfrom.Value * 100 / 255) != satfromUpDown.Value)
       {
-        satfrom.Value = (int)(255 * satfromUpDown.Value) / 100;
+        // Rounded up, so the gradient handler's truncating 100 / 255 gives the typed value
+        // back: 1 becomes 3, shown as 1 (truncated, 2 would show as 0).
+        satfrom.Value = (int)Math.Ceiling(255 * satfromUpDown.Value / 100);
         FinishTokenUpdate();
       }
     }
@@ -948,7 +950,7 @@ namespace ColorToAlpha
     {
       if ((decimal)(satto.Value * 100 / 255) != sattoUpDown.Value)
       {
-        satto.Value = (int)(255 * sattoUpDown.Value) / 100;
+        satto.Value = (int)Math.Ceiling(255 * sattoUpDown.Value / 100);
         FinishTokenUpdate();
       }
     }
