@@ -71,6 +71,7 @@ namespace jalbevio.effects.film
         Surface grainoverlay;
         RenderArgs goArgs;
         bool changed = false, OnRenderCalled = false;
+        object lockObject = new object();
 
         protected override void OnRender(Rectangle[] rois, int startIndex, int length)
         {
@@ -85,35 +86,40 @@ namespace jalbevio.effects.film
                 baca.Render(rois, startIndex, length);
 
                     PdnRegion selection = EnvironmentParameters.GetSelection(SrcArgs.Bounds);
-                // Any new token sets changed, so the cached grain layer is rebuilt on the first
-                // render after every settings change.
-                if (changed && grainoverlay != null) { grainoverlay.Dispose(); grainoverlay = null; }
-                    if (grainoverlay == null)
-                    {
-                    // The base noise is drawn over the whole selection at once, not per tile, so
-                    // every tile later blurs and differences against the same layer.
-                    Rectangle[] scans = selection.GetRegionScansInt();
-                    grainoverlay = new Surface(SrcArgs.Size);
-                    // Black is the neutral colour for a difference blend, so areas the noise
-                    // leaves dark barely alter the image.
-                    grainoverlay.Clear(ColorBgra.Black);
-                    goArgs = new RenderArgs(grainoverlay);
-                    // Both noise passes and the motion blur read and write the overlay itself, so
-                    // they build on each other in place.
-                    ane.SetRenderInfo(aneToken1, goArgs, goArgs);
-                    ane.Render(scans, 0, scans.Length);
-                    // Cleared only after the overlay is rebuilt; clearing it earlier would let a
-                    // later tile reuse a stale layer.
-                    changed = false;
-                    // The second, weaker noise token is bound here, so the render below adds a
-                    // fresh layer of noise on top of the motion-blurred streaks in each tile.
-                    ane.SetRenderInfo(aneToken2, goArgs, goArgs);
-                    mbe.SetRenderInfo(mbeToken, goArgs, goArgs);
+                // OnRender runs on several threads at once: the lock lets only the first one
+                // discard and build the grain layer; the others wait for it and then share it.
+                lock (lockObject)
+                {
+                    // Any new token sets changed, so the cached grain layer is rebuilt on the first
+                    // render after every settings change.
+                    if (changed && grainoverlay != null) { grainoverlay.Dispose(); grainoverlay = null; }
+                        if (grainoverlay == null)
+                        {
+                        // The base noise is drawn over the whole selection at once, not per tile, so
+                        // every tile later differences against the same layer.
+                        Rectangle[] scans = selection.GetRegionScansInt();
+                        grainoverlay = new Surface(SrcArgs.Size);
+                        // Black is the neutral colour for a difference blend, so areas the noise
+                        // leaves dark barely alter the image.
+                        grainoverlay.Clear(ColorBgra.Black);
+                        goArgs = new RenderArgs(grainoverlay);
+                        // Both noise passes and the motion blur read and write the overlay itself, so
+                        // they build on each other in place.
+                        ane.SetRenderInfo(aneToken1, goArgs, goArgs);
+                        ane.Render(scans, 0, scans.Length);
+                        // Cleared only after the overlay is rebuilt; clearing it earlier would let a
+                        // later tile reuse a stale layer.
+                        changed = false;
+                        // The second, weaker noise token is bound here, so the render below adds a
+                        // fresh layer of noise on top of the motion-blurred streaks.
+                        ane.SetRenderInfo(aneToken2, goArgs, goArgs);
+                        mbe.SetRenderInfo(mbeToken, goArgs, goArgs);
+                        // Streaks the base noise along GrainAngle to give the grain its direction; the
+                        // order blur-then-noise keeps the second noise layer sharp.
+                        mbe.Render(scans, 0, scans.Length);
+                        ane.Render(scans, 0, scans.Length);
+                        }
                 }
-                // Streaks the base noise along GrainAngle to give the grain its direction; the
-                // order blur-then-noise keeps the second noise layer sharp.
-                mbe.Render(rois, startIndex, length);
-                ane.Render(rois, startIndex, length);
                 
                 // Difference-blends the grain layer into the already adjusted destination, only
                 // over this call's tiles.

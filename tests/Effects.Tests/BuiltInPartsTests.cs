@@ -1,5 +1,7 @@
 using System.Drawing;
+using EffectHost;
 using PaintDotNet;
+using PaintDotNet.Effects;
 using Xunit;
 
 namespace Effects.Tests
@@ -30,6 +32,18 @@ namespace Effects.Tests
             int differing = 0;
             for (int x = 0; x < 30; ++x) if (grainy[x, 15] != plain[x, 15]) ++differing;
             Assert.True(differing > 5, differing.ToString());
+            // Rendered on two threads at once, then again on one with the same token: the grain
+            // layer is built once, whole, so the pixels stay the same.
+            Effect film = EffectCatalog.Create("Film");
+            Surface gradient = TestImage.Gradient(100, 100);
+            EffectRunner.SetEnvironment(film, gradient);
+            EffectConfigToken token = EffectRunner.MakeToken(film, null);
+            Surface d = TestImage.RenderOnTwoThreads(film, token, gradient);
+            Surface first = d.Clone();
+            film.Render(token, new RenderArgs(d), new RenderArgs(gradient), new[] { gradient.Bounds }, 0, 1);
+            for (int y = 0; y < 100; ++y)
+                for (int x = 0; x < 100; ++x)
+                    Assert.Equal(first[x, y], d[x, y]);
         }
 
         [Fact]
