@@ -48,17 +48,22 @@ namespace Sharpen_
             return new EffectPluginConfigDialog();
         }
 		PaintDotNet.UnaryPixelOps.Identity Nop = new PaintDotNet.UnaryPixelOps.Identity();
+        protected override void OnSetRenderInfo(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs)
+        {
+            Sharpen_.EffectPluginConfigToken token = ((Sharpen_.EffectPluginConfigToken)(parameters));
+            PaintDotNet.Effects.PropertyBasedEffectConfigToken bparms = new PaintDotNet.Effects.PropertyBasedEffectConfigToken(blurProps);
+            bparms.SetPropertyValue(PaintDotNet.Effects.GaussianBlurEffect.PropertyNames.Radius, token.Radius);
+            // The blur effect needs its radius and surfaces set here, once per settings change
+            // and before the host's render threads start, for its Render calls to be used.
+            blurEffect.SetRenderInfo(bparms, dstArgs, srcArgs);
+            base.OnSetRenderInfo(parameters, dstArgs, srcArgs);
+        }
+
         public override unsafe void  Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length)
         {
 
             Sharpen_.EffectPluginConfigToken token = ((Sharpen_.EffectPluginConfigToken)(parameters));
             int radius = token.Radius;
-            PaintDotNet.Effects.PropertyBasedEffectConfigToken bparms = new PaintDotNet.Effects.PropertyBasedEffectConfigToken(blurProps);
-            bparms.SetPropertyValue(PaintDotNet.Effects.GaussianBlurEffect.PropertyNames.Radius, token.Radius);
-            // The blur effect needs its radius and surfaces set here before its Render call can be
-            // used.
-            blurEffect.SetRenderInfo(bparms, dstArgs, srcArgs);
-			OnSetRenderInfo(bparms ,dstArgs ,srcArgs );
 
             var red = token.Redvalue;
             var green = token.Greenvalue;
