@@ -37,8 +37,8 @@ namespace SelectionTools {
             List<Property> props = new List<Property>();
             props.Add(new Int32Property(PropertyNames.BevelWidth, 5, 1, 50));
             props.Add(new BooleanProperty(PropertyNames.Direction, false));
-            props.Add(new Int32Property(PropertyNames.HighlightColor, ColorBgra.ToOpaqueInt32(ColorBgra.FromBgra(255, 255, 255, 255)), 0, 0xffffff));
-            props.Add(new Int32Property(PropertyNames.ShadowColor, ColorBgra.ToOpaqueInt32(ColorBgra.FromBgra(0, 0, 0, 255)), 0, 0xffffff));
+            props.Add(new Int32Property(PropertyNames.HighlightColor, ColorBgra.ToOpaqueInt32(ColorBgra.White), 0, 0xffffff));
+            props.Add(new Int32Property(PropertyNames.ShadowColor, ColorBgra.ToOpaqueInt32(ColorBgra.Black), 0, 0xffffff));
             return new PropertyCollection(props);
         }
 
@@ -108,7 +108,7 @@ namespace SelectionTools {
 
                 // Order matters: clear to fully transparent, mark the selection, render
                 // highlights, then snap alpha, so pixels outside the selection stay at alpha 0.
-                scratch.Clear(ColorBgra.FromBgra(0, 0, 0, 0));
+                scratch.Clear(scratchTransparentColor);
 
                 PreRenderSelection();
 

@@ -85,12 +85,12 @@ namespace SelectionTools
 
         private unsafe void Render(Surface dst, Surface src, Rectangle rect)
         {
-            int avgB, avgF;
+            int unselectedWeight, pixelWeight;
             PdnRegion region = EnvironmentParameters.GetSelection(src.Bounds);
 
             // Per-pixel weight scaled by 100, so that a window of (2 * radius + 1) squared pixels
             // fully outside the selection sums to about 25500; with radius 2 it is 25500 / 25 = 1020.
-            avgF = (255 * 100) / ((Amount1 * 2 + 1) * (Amount1 * 2 + 1));
+            pixelWeight = (255 * 100) / ((Amount1 * 2 + 1) * (Amount1 * 2 + 1));
             for (int y = rect.Top; y < rect.Bottom; ++y)
             {
                 ColorBgra* pSrc = src.GetPointAddressUnchecked(rect.Left, y);
@@ -100,7 +100,7 @@ namespace SelectionTools
                 for (int x = rect.Left; x < rect.Right; x++)
                 {
                     var currentColor = *pSrc;
-                    avgB = 0;
+                    unselectedWeight = 0;
 
                     int yStart = y - Amount1, yStop = y + Amount1;
                     // With edge preservation, the window is clipped to the canvas so pixels beyond
@@ -120,14 +120,14 @@ namespace SelectionTools
                         {
                             if (!region.IsVisible((float)relX, (float)relY))
                             {
-                                avgB += avgF;
+                                unselectedWeight += pixelWeight;
                             }
                         }
                     }
-                    lastblank = avgB == 0;
-                    // avgB / 25500 is the unselected fraction of the window; alpha is reduced by
-                    // that share and clamped to a byte.
-                    currentColor.A = Utility.ClampToByte(currentColor.A - (currentColor.A * (avgB / 25500.0)));
+                    lastblank = unselectedWeight == 0;
+                    // unselectedWeight / 25500 is the unselected fraction of the window; alpha is
+                    // reduced by that share and clamped to a byte.
+                    currentColor.A = Utility.ClampToByte(currentColor.A - (currentColor.A * (unselectedWeight / 25500.0)));
                     *pDst = currentColor;
                     pSrc++;
                     pDst++;

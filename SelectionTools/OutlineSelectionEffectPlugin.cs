@@ -101,10 +101,10 @@ namespace SelectionTools
         {
             // The matrix side is 2 * size + 1, so a width of 2 gives a 5 by 5 disc centred at
             // [size, size].
-            int p1 = (size * 2) + 1;
-            int[,] calc = new int[p1, p1];
-            for (int x = 0; x < p1; x++)
-                for (int y = 0; y < p1; y++)
+            int sideLength = (size * 2) + 1;
+            int[,] calc = new int[sideLength, sideLength];
+            for (int x = 0; x < sideLength; x++)
+                for (int y = 0; y < sideLength; y++)
                 {
                     double hyp = Math.Sqrt((size - x) * (size - x)  + (size - y) * (size - y));
                     if (hyp <= size)
@@ -128,7 +128,7 @@ namespace SelectionTools
         {
             int[,] matrix = GetMatrix(Amount1);
             bool isOut;
-            bool wasBlank;
+            bool scanWholeWindow;
             PdnRegion region = EnvironmentParameters.GetSelection(src.Bounds);
 
             for (int y = rect.Top; y < rect.Bottom; ++y)
@@ -136,7 +136,7 @@ namespace SelectionTools
 
                 ColorBgra* pSrc = src.GetPointAddressUnchecked(rect.Left, y);
                 ColorBgra* pDst = dst.GetPointAddressUnchecked(rect.Left, y);
-                wasBlank = true;
+                scanWholeWindow = true;
                 for (int x = rect.Left; x < rect.Right; x++)
                 {
                     byte biggest = 0;
@@ -152,8 +152,8 @@ namespace SelectionTools
                         {
                             // When the previous pixel found nothing unselected, only the two
                             // rightmost columns of the window are scanned.
-                            int direction = wasBlank ? x - Amount1 : x + Amount1 - 1;
-                            for (int hori = direction; hori <= x + Amount1; hori++)
+                            int xStart = scanWholeWindow ? x - Amount1 : x + Amount1 - 1;
+                            for (int hori = xStart; hori <= x + Amount1; hori++)
                             {
                                 if (!region.IsVisible((float)hori, (float)vert))
                                 {
@@ -177,7 +177,7 @@ namespace SelectionTools
                     if (isOut)
                     {
                         *pDst = normalOp.Apply(*pSrc, currentColor);
-                        wasBlank = true;
+                        scanWholeWindow = true;
 
                     }
                     else
@@ -185,7 +185,7 @@ namespace SelectionTools
                         *pDst = currentColor;
                         // A pixel skipped at the canvas edge scanned nothing, so the next one scans
                         // its whole window.
-                        wasBlank = !scanned;
+                        scanWholeWindow = !scanned;
                     }
                     pSrc++;
                     pDst++;
