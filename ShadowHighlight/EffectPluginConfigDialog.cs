@@ -1020,8 +1020,8 @@ namespace ShadowHighlight
             this.Buttonreview.TabStop = false;
             this.Buttonreview.Text = "Review";
             this.Buttonreview.UseVisualStyleBackColor = true;
-            this.Buttonreview.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Buttonreview_Click);
-            this.Buttonreview.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Buttonreview_Click1);
+            this.Buttonreview.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Buttonreview_MouseDown);
+            this.Buttonreview.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Buttonreview_MouseUp);
             // 
             // checkBox2
             // 
@@ -1765,7 +1765,7 @@ namespace ShadowHighlight
         /// Wired to MouseDown. Clearing checkBox2 while the button is held lets the preview show
         /// the result of the clearing, which is released on MouseUp.
         /// </summary>
-        private void Buttonreview_Click(Object sender, MouseEventArgs e)
+        private void Buttonreview_MouseDown(Object sender, MouseEventArgs e)
         {
             this.checkBox2.Checked = false;
             FinishTokenUpdate();
@@ -1775,7 +1775,7 @@ namespace ShadowHighlight
         /// MouseUp restores checkBox2 and moves focus to OK so the preview button does not keep
         /// focus.
         /// </summary>
-        private void Buttonreview_Click1(Object sender, MouseEventArgs e)
+        private void Buttonreview_MouseUp(Object sender, MouseEventArgs e)
         {
             this.checkBox2.Checked = true;
             this.buttonOK.Focus();
