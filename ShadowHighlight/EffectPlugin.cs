@@ -116,7 +116,7 @@ namespace ShadowHighlight
                             var en_B = (float)en.B;
                             // The grey level is a plain mean of R, G and B, range 0..255; it is 0
                             // for a black blurred pixel.
-                            var gray = (float)(en_R + en_G + en_B) / 3.0f;
+                            var gray = (en_R + en_G + en_B) / 3.0f;
 
 
                             ColorBgra ex = *pointSrc;
@@ -152,14 +152,14 @@ namespace ShadowHighlight
                             var merge_B = blueValue / 100.0f;
 
                             // Channel multipliers normalized by luminosity
-                            var _lum = (float)(gray);
+                            var _lum = gray;
                             // Each channel is weighted by its percentage and divided by the local
                             // grey. At 100/100/100, slum1 is exactly 1; a black neighbourhood has
                             // no tint, so each channel counts as the grey itself.
                             var sr1 = _lum > 0 ? en_R * merge_R / _lum : merge_R;
                             var sg1 = _lum > 0 ? en_G * merge_G / _lum : merge_G;
                             var sb1 = _lum > 0 ? en_B * merge_B / _lum : merge_B;
-                            var slum1 = (float)(sr1 + sg1 + sb1) / 3.0f;
+                            var slum1 = (sr1 + sg1 + sb1) / 3.0f;
 
                             // Dark mask
                             var falloffH = 1.0f;
@@ -211,7 +211,7 @@ namespace ShadowHighlight
                             var shalomul = 1 + (100.0f - tonalWidthHighlight) * 2.0f / 100.0f;
                             // This mirrors the shadow curve on the inverted luminance, 255 -
                             // lumex. A lumex above 265 would make the divisor zero or negative.
-                            var highslow = 50.0f / ((float)(255 - lumex) + 10) - 0.3f * shalomul;
+                            var highslow = 50.0f / ((255 - lumex) + 10) - 0.3f * shalomul;
 
                             if (highslow < 0)
                             {
@@ -227,28 +227,28 @@ namespace ShadowHighlight
                             // This is a divisor, not a multiplier. The result is 1 when
                             // invert_neg_g_m_s is 0, which holds whenever Highlights is 0, as in
                             // the default token.
-                            var fin_neg_g_m_s = (float)(1.0) - (float)(neg_s_m_g_m_s / norm_sat_neg_g_m_s);
+                            var fin_neg_g_m_s = 1.0f - neg_s_m_g_m_s / norm_sat_neg_g_m_s;
                             var norm_sat_neg_g_m_s_g = gray_ex - (gray_ex - ex_G * g_m_s_g) * satAmtHighlight * hslowmul_calc * slum1;
                             var neg_s_m_g_m_s_g = invert_neg_g_m_s + gray_ex - norm_sat_neg_g_m_s_g;
-                            var fin_neg_g_m_s_g = (float)(1.0) - (float)(neg_s_m_g_m_s_g / norm_sat_neg_g_m_s_g);
+                            var fin_neg_g_m_s_g = 1.0f - neg_s_m_g_m_s_g / norm_sat_neg_g_m_s_g;
                             var norm_sat_neg_g_m_s_b = gray_ex - (gray_ex - ex_B * g_m_s_b) * satAmtHighlight * hslowmul_calc * slum1;
                             var neg_s_m_g_m_s_b = invert_neg_g_m_s + gray_ex - norm_sat_neg_g_m_s_b;
-                            var fin_neg_g_m_s_b = (float)(1.0) - (float)(neg_s_m_g_m_s_b / norm_sat_neg_g_m_s_b);
+                            var fin_neg_g_m_s_b = 1.0f - neg_s_m_g_m_s_b / norm_sat_neg_g_m_s_b;
 
                             // Final calculation
-                            var out_R = (float)ex_R * g_m_s * fin_neg_g_m_s;
-                            var out_G = (float)ex_G * g_m_s_g * fin_neg_g_m_s_g;
-                            var out_B = (float)ex_B * g_m_s_b * fin_neg_g_m_s_b;
+                            var out_R = ex_R * g_m_s * fin_neg_g_m_s;
+                            var out_G = ex_G * g_m_s_g * fin_neg_g_m_s_g;
+                            var out_B = ex_B * g_m_s_b * fin_neg_g_m_s_b;
 
                             // The float product may exceed 0..255 or be negative, so it is clamped
-                            // before the byte cast.
-                            var fin_R = (byte)Utility.ClampToByte(out_R);
-                            var fin_G = (byte)Utility.ClampToByte(out_G);
-                            var fin_B = (byte)Utility.ClampToByte(out_B);
+                            // to a byte.
+                            var fin_R = Utility.ClampToByte(out_R);
+                            var fin_G = Utility.ClampToByte(out_G);
+                            var fin_B = Utility.ClampToByte(out_B);
 
                             // Alpha is taken from the unblurred source, so the blur never changes
                             // transparency.
-                            var alpha = (byte)ex_A;
+                            var alpha = ex_A;
                             en = ColorBgra.FromBgra(fin_B, fin_G, fin_R, alpha);
                             *pointDst = en;
                             ++pointSrc;
