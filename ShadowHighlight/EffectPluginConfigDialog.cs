@@ -1247,7 +1247,7 @@ namespace ShadowHighlight
             }
             // Editing an advanced value while the Advanced tab is shown marks the settings as
             // advanced-edited, so later basic updates stop overwriting them.
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1270,7 +1270,7 @@ namespace ShadowHighlight
                 this.Bluevalue.Value = (Int32)this.BlueUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1293,7 +1293,7 @@ namespace ShadowHighlight
                 this.Greenvalue.Value = (Int32)this.GreenUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1307,7 +1307,7 @@ namespace ShadowHighlight
                 this.Radius.Value = (Int32)this.RadiusUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1330,7 +1330,7 @@ namespace ShadowHighlight
                 this.Highlights.Value = (Int32)this.HighlightsUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1353,7 +1353,7 @@ namespace ShadowHighlight
                 this.High_T.Value = (Int32)this.High_TUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1376,7 +1376,7 @@ namespace ShadowHighlight
                 this.Shadows.Value = (Int32)this.ShadowsUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1399,7 +1399,7 @@ namespace ShadowHighlight
                 this.Shadows_T.Value = (Int32)this.Shadows_TUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1466,7 +1466,7 @@ namespace ShadowHighlight
                 this.Slevels.Value = (Int32)this.SlevelsUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1489,7 +1489,7 @@ namespace ShadowHighlight
                 this.Hsaturation.Value = (Int32)this.HsaturationUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1512,7 +1512,7 @@ namespace ShadowHighlight
                 this.Ssaturation.Value = (Int32)this.SsaturationUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1535,7 +1535,7 @@ namespace ShadowHighlight
                 this.Deepshadow.Value = (Int32)this.DeepshadowUpDown.Value;
                 FinishTokenUpdate();
             }
-            if ((Int32)this.tabControl2.SelectedIndex == 1)
+            if (this.tabControl2.SelectedIndex == 1)
             {
                 this.checkBox1.Checked = true;
                 FinishTokenUpdate();
@@ -1563,7 +1563,7 @@ namespace ShadowHighlight
         /// </summary>
         private void BshadowsUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if ((Int32)this.tabControl2.SelectedIndex == 0)
+            if (this.tabControl2.SelectedIndex == 0)
             {
                 this.checkBox1.Checked = false;
             }
@@ -1634,7 +1634,7 @@ namespace ShadowHighlight
         /// </summary>
         private void BhighlightsUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if ((Int32)this.tabControl2.SelectedIndex == 0)
+            if (this.tabControl2.SelectedIndex == 0)
             {
                 this.checkBox1.Checked = false;
             }
@@ -1692,7 +1692,7 @@ namespace ShadowHighlight
         /// </summary>
         private void BsmoothingUpDown_ValueChanged(object sender, EventArgs e)
         {
-            if ((Int32)this.tabControl2.SelectedIndex == 0)
+            if (this.tabControl2.SelectedIndex == 0)
             {
                 this.checkBox1.Checked = false;
             }
