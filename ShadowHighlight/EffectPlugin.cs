@@ -71,7 +71,6 @@ namespace ShadowHighlight
             int ssat = token.Ssaturation;
             int deepshadow = token.Deepshadow;
             bool smooth = token.checkBox2;
-            int radius = token.Radius;
 
             PropertyBasedEffectConfigToken blurConfig = new PropertyBasedEffectConfigToken(blurProps);
             // The blur radius comes straight from the token. The default of 12 is used unless the
