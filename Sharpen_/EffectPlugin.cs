@@ -113,11 +113,11 @@ namespace Sharpen_
 					    float beforeB = inScan.B;
 						float intensityBefore = (float)(inScan.GetIntensity() * 255.0);
 
-						ColorBgra curSrc3 = *srcPtr;
-					    float curSrcR = curSrc3.R;
-					    float curSrcG = curSrc3.G;
-					    float curSrcB = curSrc3.B;
-					    byte alpha = curSrc3.A;
+						ColorBgra curSrc = *srcPtr;
+					    float curSrcR = curSrc.R;
+					    float curSrcG = curSrc.G;
+					    float curSrcB = curSrc.B;
+					    byte alpha = curSrc.A;
 
 						// redpercent greenpercent bluepercent
 						float Redpp = red / 100f;
@@ -125,11 +125,11 @@ namespace Sharpen_
 						float Bluepp = blue / 100f;
 						// Channel weights are taken relative to the blurred pixel's mean. With all
 						// three weights at 100, muiltColor is exactly 1.
-						float num3 = (beforeR + beforeG + beforeB) / 3;
+						float meanBefore = (beforeR + beforeG + beforeB) / 3;
 
-						float factorR2 = (beforeR * Redpp) / (num3);
-						float factorG2 = (beforeG * Greenpp) / (num3);
-						float factorB2 = (beforeB * Bluepp) / (num3);
+						float factorR2 = (beforeR * Redpp) / (meanBefore);
+						float factorG2 = (beforeG * Greenpp) / (meanBefore);
+						float factorB2 = (beforeB * Bluepp) / (meanBefore);
 
 						float muiltColor = (factorR2 + factorG2 + factorB2) / 3;
 
@@ -142,13 +142,13 @@ namespace Sharpen_
 						float highlightsf = highlights / 100f;
 						float shadowsf = shadows / 100f;
 
-						float intensityAfter = (float)(curSrc3.GetIntensity() * 255.0);
+						float intensityAfter = (float)(curSrc.GetIntensity() * 255.0);
 						// This is the source intensity minus the blurred intensity. It is positive
 						// where a pixel is brighter than its surroundings.
-						float absGrad = intensityAfter - intensityBefore;
-						if (absGrad == 1)
+						float grad = intensityAfter - intensityBefore;
+						if (grad == 1)
 						{
-							absGrad = 0;
+							grad = 0;
 						}
 						// maxDist is declared outside the loop, so once it is set to 0 it stays 0
 						// for the rest of this Render call.
@@ -156,7 +156,7 @@ namespace Sharpen_
 						// The threshold gate gives full strength once the difference exceeds T +
 						// maxDist, with a linear ramp below that. With T = 2 and maxDist = 1, a
 						// difference of 2.5 gives t3 ≈ 0.5 and a difference of 4 gives t3 = 1.
-						float t1 = Math.Abs(absGrad) - maxDist - T;
+						float t1 = Math.Abs(grad) - maxDist - T;
 						float topFilter = 0;
 
 						if (t1 > 0)
@@ -164,7 +164,7 @@ namespace Sharpen_
 							topFilter = 1;
 						}
 
-						float t2 = (Math.Abs(absGrad) - T) / (maxDist - 0.001f);
+						float t2 = (Math.Abs(grad) - T) / (maxDist - 0.001f);
 						float bottomFilter = 0;
 
 						if (t2 > 0)
@@ -173,20 +173,20 @@ namespace Sharpen_
 						}
 
 						float t3 = (topFilter + bottomFilter * (1 - topFilter));
-						float darkmakj = 0;
+						float brightMask = 0;
 						// Brighter-than-blur pixels take the Bright setting and darker ones take
 						// Dark. A zero difference gets neither.
-						if (absGrad > 0)
+						if (grad > 0)
 						{
-							darkmakj = brightf;
+							brightMask = brightf;
 
 						}
-						float brightmask = 0;
-						if (absGrad < 0)
+						float darkMask = 0;
+						if (grad < 0)
 						{
-							brightmask = darkf;
+							darkMask = darkf;
 						}
-						float alldarkbright = darkmakj + brightmask;
+						float alldarkbright = brightMask + darkMask;
 
 						// highlights mask
 						float highlightsT = 255 - high_T;
@@ -221,7 +221,7 @@ namespace Sharpen_
 
 						// The /255 and *255 cancel, so the result is the raw difference scaled by
 						// every mask and weight multiplied together.
-						float temp = (absGrad * t3 / 255f * amountf * 255f * alldarkbright * highlightsFinal * shadowsFinal * muiltColor);
+						float temp = (grad * t3 / 255f * amountf * 255f * alldarkbright * highlightsFinal * shadowsFinal * muiltColor);
 
 						// The added amount is split by each channel's share of the source
 						// intensity, so it follows the source colour instead of adding grey.
