@@ -171,9 +171,9 @@ namespace pelveTix
             {
                 double r, g, b;
                 double base_r, base_g, base_b;
-                double base1, base2, base3;
+                double amount_r, amount_g, amount_b;
                 double param_r, param_g, param_b;
-                double mid, shadow, high;
+                double exp_r, exp_g, exp_b;
                 ColorBgra px;
 
                 for (int y = rect.Top; y < rect.Bottom; ++y)
@@ -191,33 +191,33 @@ namespace pelveTix
                         // The slider values are copied into locals for each pixel because the
                         // branches below clamp or rescale them. Changing the fields instead would
                         // carry those changes over to the next pixel.
-                        base1 = Amount1;
-                        base2 = Amount2;
-                        base3 = Amount3;
+                        amount_r = Amount1;
+                        amount_g = Amount2;
+                        amount_b = Amount3;
 
                         switch (Amount4)
                         {
                             case 0://Hi
                                 if (Amount5 != true)
                                 {
-                                    mid = Math.Pow(0.7, base1 / 100);
-                                    high = Math.Pow(0.7, base2 / 100);
-                                    shadow = Math.Pow(0.7, base3 / 100);
+                                    exp_r = Math.Pow(0.7, amount_r / 100);
+                                    exp_g = Math.Pow(0.7, amount_g / 100);
+                                    exp_b = Math.Pow(0.7, amount_b / 100);
                                     // These are clamped only after the exponents above are
                                     // computed, so negative values still affect the exponent but
                                     // never raise the divisor above 255.
-                                    if (base1 < 0) base1 = 0;
-                                    if (base2 < 0) base2 = 0;
-                                    if (base3 < 0) base3 = 0;
+                                    if (amount_r < 0) amount_r = 0;
+                                    if (amount_g < 0) amount_g = 0;
+                                    if (amount_b < 0) amount_b = 0;
                                     // Highlights without luminosity: a positive slider value v
                                     // lowers the divisor to 255 - v, so the channel reaches full
                                     // 255 early. For example, with v = 100 the divisor is 155 and
                                     // the exponent is 0.7, so an input of 155 maps to 255. A
                                     // negative v keeps the divisor at 255 and gives an exponent
                                     // above 1 (0.7^-1 ≈ 1.43), which darkens the channel instead.
-                                    base_r = 255 * (Math.Pow((base_r / (255 - base1)), mid));
-                                    base_g = 255 * (Math.Pow((base_g / (255 - base2)), high));
-                                    base_b = 255 * (Math.Pow((base_b / (255 - base3)), shadow));
+                                    base_r = 255 * (Math.Pow((base_r / (255 - amount_r)), exp_r));
+                                    base_g = 255 * (Math.Pow((base_g / (255 - amount_g)), exp_g));
+                                    base_b = 255 * (Math.Pow((base_b / (255 - amount_b)), exp_b));
                                     // The ratio can exceed 1 once the divisor falls below 255, so
                                     // the result is capped here before the byte cast.
                                     if (base_r > 255) base_r = 255;
@@ -233,20 +233,20 @@ namespace pelveTix
                                     // the first branch runs with a factor of 1. Because own - min
                                     // is at most 200, the divisor is at least 55 and never zero.
                                     // It is also a double, so 255 / ... is not integer division.
-                                    if (base1 <= base2 && base1 <= base3)
+                                    if (amount_r <= amount_g && amount_r <= amount_b)
                                     {
-                                        base_g = (255 / (255 - base2 + base1)) * base_g;
-                                        base_b = (255 / (255 - base3 + base1)) * base_b;
+                                        base_g = (255 / (255 - amount_g + amount_r)) * base_g;
+                                        base_b = (255 / (255 - amount_b + amount_r)) * base_b;
                                     }
-                                    if (base2 < base1 && base2 <= base3)
+                                    if (amount_g < amount_r && amount_g <= amount_b)
                                     {
-                                        base_r = (255 / (255 - base1 + base2)) * base_r;
-                                        base_b = (255 / (255 - base3 + base2)) * base_b;
+                                        base_r = (255 / (255 - amount_r + amount_g)) * base_r;
+                                        base_b = (255 / (255 - amount_b + amount_g)) * base_b;
                                     }
-                                    if (base3 < base1 && base3 < base2)
+                                    if (amount_b < amount_r && amount_b < amount_g)
                                     {
-                                        base_r = (255 / (255 - base1 + base3)) * base_r;
-                                        base_g = (255 / (255 - base2 + base3)) * base_g;
+                                        base_r = (255 / (255 - amount_r + amount_b)) * base_r;
+                                        base_g = (255 / (255 - amount_g + amount_b)) * base_g;
                                     }
                                     if (base_r > 255) base_r = 255;
                                     if (base_g > 255) base_g = 255;
@@ -259,9 +259,9 @@ namespace pelveTix
                                 px.B = (byte)base_b;
                                 break;
                             case 1://Mid
-                                base1 = base1 / 100;
-                                base2 = base2 / 100;
-                                base3 = base3 / 100;
+                                amount_r = amount_r / 100;
+                                amount_g = amount_g / 100;
+                                amount_b = amount_b / 100;
                                 if (Amount5 != true)
                                 {
                                     // Midtones: the exponent is 0.5^(v/100). With v = 100 the
@@ -269,9 +269,9 @@ namespace pelveTix
                                     // both the input and the result stay within 0..1 before
                                     // scaling, the endpoints 0 and 255 are fixed and no clamp is
                                     // needed.
-                                    r = Math.Pow(0.5, base1);
-                                    g = Math.Pow(0.5, base2);
-                                    b = Math.Pow(0.5, base3);
+                                    r = Math.Pow(0.5, amount_r);
+                                    g = Math.Pow(0.5, amount_g);
+                                    b = Math.Pow(0.5, amount_b);
                                     base_r = 255 * Math.Pow((base_r / 255), r);
                                     base_g = 255 * Math.Pow((base_g / 255), g);
                                     base_b = 255 * Math.Pow((base_b / 255), b);
@@ -283,29 +283,29 @@ namespace pelveTix
                                     // opposite direction. The three steps run one after another on
                                     // the already adjusted values, so their order affects the
                                     // result. A zero value skips that step completely.
-                                    if (base1 != 0)
+                                    if (amount_r != 0)
                                     {
-                                        r = Math.Pow(0.6, base1);
-                                        g = Math.Pow(0.6, (-1 * base1 / 2));
-                                        b = Math.Pow(0.6, (-1 * base1 / 2));
+                                        r = Math.Pow(0.6, amount_r);
+                                        g = Math.Pow(0.6, (-1 * amount_r / 2));
+                                        b = Math.Pow(0.6, (-1 * amount_r / 2));
                                         base_r = 255 * Math.Pow((base_r / 255), r);
                                         base_g = 255 * Math.Pow((base_g / 255), g);
                                         base_b = 255 * Math.Pow((base_b / 255), b);
                                     }
-                                    if (base2 != 0)
+                                    if (amount_g != 0)
                                     {
-                                        r = Math.Pow(0.6, (-1 * base2 / 2));
-                                        g = Math.Pow(0.6, base2);
-                                        b = Math.Pow(0.6, (-1 * base2 / 2));
+                                        r = Math.Pow(0.6, (-1 * amount_g / 2));
+                                        g = Math.Pow(0.6, amount_g);
+                                        b = Math.Pow(0.6, (-1 * amount_g / 2));
                                         base_r = 255 * (Math.Pow((base_r / 255), r));
                                         base_g = 255 * (Math.Pow((base_g / 255), g));
                                         base_b = 255 * (Math.Pow((base_b / 255), b));
                                     }
-                                    if (base3 != 0)
+                                    if (amount_b != 0)
                                     {
-                                        r = Math.Pow(0.6, (-1 * base3 / 2));
-                                        g = Math.Pow(0.6, (-1 * base3 / 2));
-                                        b = Math.Pow(0.6, base3);
+                                        r = Math.Pow(0.6, (-1 * amount_b / 2));
+                                        g = Math.Pow(0.6, (-1 * amount_b / 2));
+                                        b = Math.Pow(0.6, amount_b);
                                         base_r = 255 * (Math.Pow((base_r / 255), r));
                                         base_g = 255 * (Math.Pow((base_g / 255), g));
                                         base_b = 255 * (Math.Pow((base_b / 255), b));
@@ -323,41 +323,41 @@ namespace pelveTix
                                     // 100 gives an exponent of 0.7 (lighter), and v = -100 gives
                                     // an exponent of 3 (much darker). Because the curve is a power
                                     // of x/255, black stays 0 and white stays 255.
-                                    param_r = (base1 >= 0) ? 0.7 : 3;
-                                    param_g = (base2 >= 0) ? 0.7 : 3;
-                                    param_b = (base3 >= 0) ? 0.7 : 3;
-                                    if (base1 < 0) base1 = -base1;
-                                    if (base2 < 0) base2 = -base2;
-                                    if (base3 < 0) base3 = -base3;
-                                    mid = Math.Pow(param_r, base1 / 100);
-                                    high = Math.Pow(param_g, base2 / 100);
-                                    shadow = Math.Pow(param_b, base3 / 100);
-                                    base_r = 255 * Math.Pow((base_r / 255), mid);
-                                    base_g = 255 * Math.Pow((base_g / 255), high);
-                                    base_b = 255 * Math.Pow((base_b / 255), shadow);
+                                    param_r = (amount_r >= 0) ? 0.7 : 3;
+                                    param_g = (amount_g >= 0) ? 0.7 : 3;
+                                    param_b = (amount_b >= 0) ? 0.7 : 3;
+                                    if (amount_r < 0) amount_r = -amount_r;
+                                    if (amount_g < 0) amount_g = -amount_g;
+                                    if (amount_b < 0) amount_b = -amount_b;
+                                    exp_r = Math.Pow(param_r, amount_r / 100);
+                                    exp_g = Math.Pow(param_g, amount_g / 100);
+                                    exp_b = Math.Pow(param_b, amount_b / 100);
+                                    base_r = 255 * Math.Pow((base_r / 255), exp_r);
+                                    base_g = 255 * Math.Pow((base_g / 255), exp_g);
+                                    base_b = 255 * Math.Pow((base_b / 255), exp_b);
                                 }
                                 else
                                 {
                                     // Shadows with luminosity is the mirror case: the largest
                                     // slider value is the reference. Each other channel is shifted
                                     // down by (max - own) and then stretched back to the 0..255
-                                    // range. For example, with base1 = 100 and base2 = 0, green
+                                    // range. For example, with amount_r = 100 and amount_g = 0, green
                                     // 100 becomes 0 and green 255 stays 255. The tie rules again
                                     // select exactly one branch.
-                                    if (base1 >= base2 & base1 >= base3)
+                                    if (amount_r >= amount_g & amount_r >= amount_b)
                                     {
-                                        base_g = (255 / (255 - base1 + base2)) * (base_g - base1 + base2);
-                                        base_b = (255 / (255 - base1 + base3)) * (base_b - base1 + base3);
+                                        base_g = (255 / (255 - amount_r + amount_g)) * (base_g - amount_r + amount_g);
+                                        base_b = (255 / (255 - amount_r + amount_b)) * (base_b - amount_r + amount_b);
                                     }
-                                    if (base2 > base1 & base2 >= base3)
+                                    if (amount_g > amount_r & amount_g >= amount_b)
                                     {
-                                        base_r = (255 / (255 - base2 + base1)) * (base_r - base2 + base1);
-                                        base_b = (255 / (255 - base2 + base3)) * (base_b - base2 + base3);
+                                        base_r = (255 / (255 - amount_g + amount_r)) * (base_r - amount_g + amount_r);
+                                        base_b = (255 / (255 - amount_g + amount_b)) * (base_b - amount_g + amount_b);
                                     }
-                                    if (base3 > base1 & base3 > base2)
+                                    if (amount_b > amount_r & amount_b > amount_g)
                                     {
-                                        base_r = (255 / (255 - base3 + base1)) * (base_r - base3 + base1);
-                                        base_g = (255 / (255 - base3 + base2)) * (base_g - base3 + base2);
+                                        base_r = (255 / (255 - amount_b + amount_r)) * (base_r - amount_b + amount_r);
+                                        base_g = (255 / (255 - amount_b + amount_g)) * (base_g - amount_b + amount_g);
                                     }
                                     // The shift can push dark values below zero, and a negative
                                     // double must not reach the byte cast. The upper end cannot
