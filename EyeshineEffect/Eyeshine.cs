@@ -239,20 +239,20 @@ namespace EyeshineEffect
 				for (int x = rect.Left; x < rect.Right; x++)
 				{
 					// get pixels
-					ColorBgra lowRes = *srcPtr;
+					ColorBgra srcColor = *srcPtr;
 					// Read the blurred pixel before this same slot is overwritten further down.
-					ColorBgra highRes = *dstPtr;
+					ColorBgra blurColor = *dstPtr;
 
-					byte r1 = lowRes.R;
-					byte g1 = lowRes.G;
-					byte b1 = lowRes.B;
-					byte a1 = lowRes.A;
+					byte r1 = srcColor.R;
+					byte g1 = srcColor.G;
+					byte b1 = srcColor.B;
+					byte a1 = srcColor.A;
 
-					double lowBri = (r1 + g1 + (double)b1) / 3;
+					double srcBri = (r1 + g1 + (double)b1) / 3;
 
 					double mask;
 
-					HsvColor inputHsv = HsvColor.FromColor(lowRes.ToColor());
+					HsvColor inputHsv = HsvColor.FromColor(srcColor.ToColor());
 
 					int inputHue = inputHsv.Hue;
 				
@@ -275,12 +275,12 @@ namespace EyeshineEffect
 					// instead of cutting off.
 					if (inputHue >= 360 - hueRange - glassRange && inputHue < 360 - hueRange)
 					{
-						mask = (inputHue - (360 - hueRange - (glassRange + 1))) / (float)(glassRange);
+						mask = (inputHue - (360 - hueRange - (glassRange + 1))) / glassRange;
 					}
 
 					if (inputHue > hueRange && inputHue <= hueRange + glassRange)
 					{
-						mask = -(inputHue - hueRange - (glassRange)) / (float)(glassRange);
+						mask = -(inputHue - hueRange - (glassRange)) / glassRange;
 					}
 
 					if (inputHue > hueRange + glassRange && inputHue < 360 - hueRange - glassRange)
@@ -297,12 +297,12 @@ namespace EyeshineEffect
 					double briMask = 1.0f;
 					// Brightness.
 
-					if (lowBri >= baseBri && lowBri < baseBri + 25)
+					if (srcBri >= baseBri && srcBri < baseBri + 25)
 					{
-						briMask = (lowBri - baseBri) / 25.0;
+						briMask = (srcBri - baseBri) / 25.0;
 					}
 
-					if (lowBri < baseBri)
+					if (srcBri < baseBri)
 					{
 						briMask = 0.0f;
 					}
@@ -314,12 +314,12 @@ namespace EyeshineEffect
 
 					// Independently of colour, very bright pixels are treated too, ramping from an
 					// average of 210 to full at 220.
-					if (lowBri > sourceLow && lowBri < sourceLow + 10)
+					if (srcBri > sourceLow && srcBri < sourceLow + 10)
 					{
-						srcMask = (lowBri - sourceLow) / 10;
+						srcMask = (srcBri - sourceLow) / 10;
 					}
 
-					if (lowBri >= sourceLow + 10)
+					if (srcBri >= sourceLow + 10)
 					{
 						srcMask = 1.0f;
 					}
@@ -331,12 +331,12 @@ namespace EyeshineEffect
 					}
 
 
-					double coolBri = (highRes.R + highRes.G + highRes.B) / 3.0;
+					double blurBri = (blurColor.R + blurColor.G + blurColor.B) / 3.0;
 
-					// coolBri is at most 255, so the index stays within 0 to 2550.
-					int coolBriInt = (int)(coolBri * 10);
+					// blurBri is at most 255, so the index stays within 0 to 2550.
+					int blurBriInt = (int)(blurBri * 10);
 
-					double newBri = values[coolBriInt] * 0.1;
+					double newBri = values[blurBriInt] * 0.1;
 
 					// mask 0 keeps the original channel, and mask 1 replaces it with the toned
 					// blurred brightness, giving a grey.
@@ -345,9 +345,9 @@ namespace EyeshineEffect
 					b1 = (byte)Utility.Lerp(b1, newBri, mask);
 
 					// Alpha is taken from the source, unchanged.
-					lowRes = ColorBgra.FromBgra(b1, g1, r1, a1);
+					srcColor = ColorBgra.FromBgra(b1, g1, r1, a1);
 
-					*dstPtr = lowRes;
+					*dstPtr = srcColor;
 
 					++srcPtr;
 					++dstPtr;
