@@ -52,8 +52,7 @@ namespace jalbevio.effects.gradientblocks
         {
             get
             {
-                string name = "Gradient Blocks";
-                return name;
+                return "Gradient Blocks";
             }
         }
 
@@ -187,9 +186,7 @@ namespace jalbevio.effects.gradientblocks
 
             ColorBgra c5 = ColorBgraBlender.Blend(c2, c3, ((float)(x - cellRect.Left)) / cellRect.Width);
 
-            ColorBgra c6 = ColorBgraBlender.Blend(c4, c5, ((float)(y - cellRect.Top)) / cellRect.Height);
-
-            return c6;
+            return ColorBgraBlender.Blend(c4, c5, ((float)(y - cellRect.Top)) / cellRect.Height);
         }
 
         /// <summary>
@@ -207,9 +204,7 @@ namespace jalbevio.effects.gradientblocks
 
             ColorBgra c5 = ColorBgra.Lerp(c2, c3, ((float)(x - cellRect.Left)) / cellRect.Width);
 
-            ColorBgra c6 = ColorBgra.Lerp(c4, c5, ((float)(y - cellRect.Top)) / cellRect.Height);
-
-            return c6;
+            return ColorBgra.Lerp(c4, c5, ((float)(y - cellRect.Top)) / cellRect.Height);
         }
 
         /// <summary>
@@ -222,9 +217,7 @@ namespace jalbevio.effects.gradientblocks
             int modY = y % cellHeight;
 
             Point p = new Point(x - modX, y - modY);
-            Rectangle r = new Rectangle(p, new Size(cellWidth, cellHeight));
-
-            return r;
+            return new Rectangle(p, new Size(cellWidth, cellHeight));
         }
 
     }
