@@ -232,10 +232,10 @@ namespace CircleTextEffect
             // Maps the center control's range -1..1 onto 0..1 of the canvas, so -1 is the left or
             // top edge, 0 the middle and 1 the right or bottom edge. Example: First = 0.5 on an
             // 800-wide image gives (1.5 / 2) * 800 = 600.
-            double d1 = (Amount6.First + 1) / 2.0;
-            double d2 = (Amount6.Second + 1) / 2.0;
-    		int centerX = (int)Math.Round(d1 * dstWidth);
-    		int centerY = (int)Math.Round(d2 * dstHeight);
+            double fracX = (Amount6.First + 1) / 2.0;
+            double fracY = (Amount6.Second + 1) / 2.0;
+    		int centerX = (int)Math.Round(fracX * dstWidth);
+    		int centerY = (int)Math.Round(fracY * dstHeight);
     		
             // All glyphs are drawn through GDI+ onto the destination surface, clipped to the
             // current region of interest, so each call paints only its own rectangle even though
@@ -331,7 +331,7 @@ namespace CircleTextEffect
 			   			// Clockwise places the glyph above the center at distance Radius, centered
 			   			// on its measured width and height; finer adjustment shifts it sideways
 			   			// along the tangent in pixels.
-			   			g.DrawString(st[length - i - 1], fo, br, (int)(Amount11 - stringSize.Width / 2), (int)(-stringSize.Height / 2 - Amount8));
+			   			g.DrawString(st[length - i - 1], fo, br, Amount11 - stringSize.Width / 2, -stringSize.Height / 2 - Amount8);
 			   		}
 			   		else
 			   		{
@@ -343,7 +343,7 @@ namespace CircleTextEffect
 		   				g.RotateTransform(angle);
 			   			// Here the glyph sits below the center, with +Radius instead of -Radius,
 			   			// so the text runs along the inner side of the circle.
-			   			g.DrawString(st[length - i - 1], fo, br, (int)(Amount11 - stringSize.Width / 2), (int)(-stringSize.Height / 2 + Amount8));
+			   			g.DrawString(st[length - i - 1], fo, br, Amount11 - stringSize.Width / 2, -stringSize.Height / 2 + Amount8);
 			   		}
     		   }
     		   fo.Dispose();
