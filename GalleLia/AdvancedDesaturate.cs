@@ -41,9 +41,9 @@ namespace GalleLia
             ControlInfo configUI = CreateDefaultConfigUI(props);
             foreach (PropertyName prop in new PropertyName[] { PropertyName.Red, PropertyName.Green, PropertyName.Blue })
             {
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)12, 0.1);
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)6, 0.01);
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)9, 0.1);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.UpDownIncrement, 0.1);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.SliderSmallChange, 0.01);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.SliderLargeChange, 0.1);
             }
             return configUI;
         }
