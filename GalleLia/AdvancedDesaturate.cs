@@ -65,9 +65,9 @@ namespace GalleLia
             // at its own level. For example, weights 0.3, 0.6 and 0.1 give 9830, 19661 and 3277.
             sum = (256.0 * 128.0) / sum;
 
-            this.red = (int)((double)red * sum + 0.5);
-            this.green = (int)((double)green * sum + 0.5);
-            this.blue = (int)((double)blue * sum + 0.5);
+            this.red = (int)(red * sum + 0.5);
+            this.green = (int)(green * sum + 0.5);
+            this.blue = (int)(blue * sum + 0.5);
 
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
