@@ -106,7 +106,7 @@ namespace RotateTextEffect
             installedFonts.Dispose();
             // Choices are the installed families; index zero, the first installed family, is the
             // default.
-            props.Add(new StaticListChoiceProperty(PropertyNames.Amount9, (object[])fontFamilies , 0, false));
+            props.Add(new StaticListChoiceProperty(PropertyNames.Amount9, fontFamilies , 0, false));
             props.Add(new Int32Property(PropertyNames.Amount10, 20, 8, 288));
             props.Add(new Int32Property(PropertyNames.Amount11, 0, 0, 288));
             props.Add(new BooleanProperty(PropertyNames.Amount12, false));
@@ -213,7 +213,7 @@ namespace RotateTextEffect
             Rectangle selection = this.EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
 
             ColorBgra col = this.EnvironmentParameters.PrimaryColor;
-            SolidBrush brush = new SolidBrush(Color.FromArgb((int)col.A, (int)col.R, (int)col.G, (int)col.B));
+            SolidBrush brush = new SolidBrush(Color.FromArgb(col.A, col.R, col.G, col.B));
 
             int width = selection.Right - selection.Left;
             int height = selection.Bottom - selection.Top;
@@ -221,8 +221,8 @@ namespace RotateTextEffect
             // = 300.
             double percent1_X = (Amount14.First + 1.0) / 2.0;
             double percent1_Y = (Amount14.Second + 1.0) / 2.0;
-            int x0 = selection.Left + (int)Math.Round(percent1_X * (double)width);
-            int y0 = selection.Top + (int)Math.Round(percent1_Y * (double)height);
+            int x0 = selection.Left + (int)Math.Round(percent1_X * width);
+            int y0 = selection.Top + (int)Math.Round(percent1_Y * height);
 
             // The graphics object draws into the destination surface, so the text must go on after
             // the source pixels are copied.
@@ -289,7 +289,7 @@ namespace RotateTextEffect
 
             // These coordinates are in the translated and rotated frame, measured from the centre
             // point. An empty string draws nothing, but its line still keeps its slot.
-            g.DrawString(Amount1, font, brush, (int)Amount2, 0);
+            g.DrawString(Amount1, font, brush, Amount2, 0);
             g.DrawString(Amount3, font, brush, Amount4, line_h);
             g.DrawString(Amount5, font, brush, Amount6, 2 * line_h);
             g.DrawString(Amount7, font, brush, Amount8, 3 * line_h);
