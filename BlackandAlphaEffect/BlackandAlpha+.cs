@@ -200,9 +200,9 @@ namespace BlackandAlphaEffect
                         // 1000 gives 0 to 255 and the byte cast cannot wrap. For example,
                         // (100,150,200) gives 29900 + 88050 + 22800 = 140750, and 140750 / 1000 =
                         // 140.
-                        int R = 299 * (int)currentPixel.R;
-                        int G = 587 * (int)currentPixel.G;
-                        int B = 114 * (int)currentPixel.B;
+                        int R = 299 * currentPixel.R;
+                        int G = 587 * currentPixel.G;
+                        int B = 114 * currentPixel.B;
                         int sum = (R + G + B) / 1000;
 
                         currentPixel.A = (byte)sum;
@@ -211,9 +211,9 @@ namespace BlackandAlphaEffect
       
                         // These channel writes are overwritten below by the slider colour. Only
                         // the alpha computed above survives.
-                        currentPixel.R = (byte)(255);
-                        currentPixel.G = (byte)(255);
-                        currentPixel.B = (byte)(255);
+                        currentPixel.R = 255;
+                        currentPixel.G = 255;
+                        currentPixel.B = 255;
                        
                        
        
@@ -228,18 +228,18 @@ namespace BlackandAlphaEffect
                     {
 
                       
-                        int R = 299 * (int)currentPixel.R;
-                        int G = 587 * (int)currentPixel.G;
-                        int B = 114 * (int)currentPixel.B;
+                        int R = 299 * currentPixel.R;
+                        int G = 587 * currentPixel.G;
+                        int B = 114 * currentPixel.B;
                         int sum = (R + G + B) / 1000;
 
                         // Black becomes fully opaque and white fully transparent. The
                         // (100,150,200) example with luma 140 gets alpha 255 - 140 = 115.
                         currentPixel.A = (byte)(255 - sum);
 
-                        currentPixel.R = (byte)(0);
-                        currentPixel.G = (byte)(0);
-                        currentPixel.B = (byte)(0);
+                        currentPixel.R = 0;
+                        currentPixel.G = 0;
+                        currentPixel.B = 0;
                     
                
                        
