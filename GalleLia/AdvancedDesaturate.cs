@@ -41,9 +41,9 @@ namespace GalleLia
             ControlInfo configUI = CreateDefaultConfigUI(props);
             foreach (PropertyName prop in new PropertyName[] { PropertyName.Red, PropertyName.Green, PropertyName.Blue })
             {
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)12, 0.1);
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)6, 0.01);
-                configUI.SetPropertyControlValue(prop, (ControlInfoPropertyNames)9, 0.1);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.UpDownIncrement, 0.1);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.SliderSmallChange, 0.01);
+                configUI.SetPropertyControlValue(prop, ControlInfoPropertyNames.SliderLargeChange, 0.1);
             }
             return configUI;
         }
@@ -65,9 +65,9 @@ namespace GalleLia
             // at its own level. For example, weights 0.3, 0.6 and 0.1 give 9830, 19661 and 3277.
             sum = (256.0 * 128.0) / sum;
 
-            this.red = (int)((double)red * sum + 0.5);
-            this.green = (int)((double)green * sum + 0.5);
-            this.blue = (int)((double)blue * sum + 0.5);
+            this.red = (int)(red * sum + 0.5);
+            this.green = (int)(green * sum + 0.5);
+            this.blue = (int)(blue * sum + 0.5);
 
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
