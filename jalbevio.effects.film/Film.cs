@@ -17,8 +17,7 @@ namespace jalbevio.effects.film
         {
             get
             {
-                string vers = "Film";
-                return vers;
+                return "Film";
             }
         }
 
@@ -200,10 +199,10 @@ namespace jalbevio.effects.film
 
         protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
         {
-            Grain = (double)newToken.GetProperty<DoubleProperty>(PropertyNames.Grain).Value;
-            GrainAngle = (double)newToken.GetProperty<DoubleProperty>(PropertyNames.GrainAngle).Value;
-            Discoloration = (double)newToken.GetProperty<DoubleProperty>(PropertyNames.Discoloration).Value;
-            Distortion = (double)newToken.GetProperty<DoubleProperty>(PropertyNames.Distortion).Value;
+            Grain = newToken.GetProperty<DoubleProperty>(PropertyNames.Grain).Value;
+            GrainAngle = newToken.GetProperty<DoubleProperty>(PropertyNames.GrainAngle).Value;
+            Discoloration = newToken.GetProperty<DoubleProperty>(PropertyNames.Discoloration).Value;
+            Distortion = newToken.GetProperty<DoubleProperty>(PropertyNames.Distortion).Value;
             Offset = newToken.GetProperty<DoubleVectorProperty>(PropertyNames.Offset).Value;
 
             // Forces OnRender to discard the cached grain overlay, since grain strength or angle
