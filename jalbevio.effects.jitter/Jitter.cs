@@ -38,8 +38,7 @@ namespace jalbevio.effects.jitter {
 
         public static string StaticName {
             get {
-                string name = "Jitter";
-                return name;
+                return "Jitter";
             }
         }
 
