@@ -93,11 +93,11 @@ namespace LandscapeEffect {
 
         protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs) {
             Amount1 = (Pair<double, double>)newToken.GetProperty(PropertyNames.Amount1).Value;
-            Amount2 = (int)newToken.GetProperty<Int32Property>(PropertyNames.Amount2).Value;
-			Amount3 = (int)newToken.GetProperty<Int32Property>(PropertyNames.Amount3).Value;
-			Amount4 = (int)newToken.GetProperty<Int32Property>(PropertyNames.Amount4).Value;
-			Amount5 = (int)newToken.GetProperty<Int32Property>(PropertyNames.Amount5).Value;
-            Amount6 = (int)newToken.GetProperty<Int32Property>(PropertyNames.Amount6).Value;
+            Amount2 = newToken.GetProperty<Int32Property>(PropertyNames.Amount2).Value;
+			Amount3 = newToken.GetProperty<Int32Property>(PropertyNames.Amount3).Value;
+			Amount4 = newToken.GetProperty<Int32Property>(PropertyNames.Amount4).Value;
+			Amount5 = newToken.GetProperty<Int32Property>(PropertyNames.Amount5).Value;
+            Amount6 = newToken.GetProperty<Int32Property>(PropertyNames.Amount6).Value;
 
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
         }
@@ -125,7 +125,7 @@ namespace LandscapeEffect {
 			// spans the whole selection across every render call.
 			Rectangle roi = EnvironmentParameters.GetSelection(src.Bounds).GetBoundsInt();
 
-			ColorBgra red = ColorBgra.FromBgr(255, 128, 0);
+			ColorBgra blue = ColorBgra.FromBgr(255, 128, 0);
 			ColorBgra green = ColorBgra.FromBgr(0, 128, 0);
 
 			// Amount1.Second runs from -1 to 1 and maps to roi.Top..roi.Bottom; for a 400-pixel
@@ -152,9 +152,9 @@ namespace LandscapeEffect {
 					// scaled by Amount2; half way down with Amount2 = 50 that is 127.5 * 0.5,
 					// truncated to 63. The y < horizonY test also keeps the divisor from being zero.
 					if (y < horizonY)
-						red.A = (byte)(int)((255 - (255 * (double)(y - roi.Top)) / (horizonY - roi.Top)) * ((double)Amount2 / 100));
+						blue.A = (byte)(int)((255 - (255 * (double)(y - roi.Top)) / (horizonY - roi.Top)) * ((double)Amount2 / 100));
 					else
-						red.A = 0;
+						blue.A = 0;
 
 					// Grass tint alpha rises from zero at the horizon to full at roi.Bottom,
 					// scaled by Amount3. The y > horizonY test keeps the divisor roi.Bottom -
@@ -164,28 +164,27 @@ namespace LandscapeEffect {
 					else
 						green.A = 0;
 
-					// After the blur pass dst holds the blurred pixel and src the original, so
-					// these names are swapped: cSrc is blurred, cBlur is original. The sum below
-					// is original + (original - blurred) * Amount4/100, an unsharp mask; with
+					// After the blur pass dst holds the blurred pixel and src the original. The sum
+					// below is original + (original - blurred) * Amount4/100, an unsharp mask; with
 					// Amount4 = 100, original 120 and blurred 100 give 140.
-					ColorBgra cSrc = *dstPtr;
-					ColorBgra cBlur = *srcPtr;
-					double red2 = cBlur.R + ((((double)cBlur.R - (double)cSrc.R)) * (Amount4 / 100.0));
-					double green2 = cBlur.G + ((((double)cBlur.G - (double)cSrc.G)) * (Amount4 / 100.0));
-					double blue2 = cBlur.B + ((((double)cBlur.B - (double)cSrc.B)) * (Amount4 / 100.0));
-					cSrc.R = Utility.ClampToByte(red2);
-					cSrc.G = Utility.ClampToByte(green2);
-					cSrc.B = Utility.ClampToByte(blue2);
-					*dstPtr = saturationOp.Apply(cSrc);
-					*dstPtr = multiplyOp.Apply(*dstPtr, red);
+					ColorBgra cBlur = *dstPtr;
+					ColorBgra cSrc = *srcPtr;
+					double red2 = cSrc.R + ((((double)cSrc.R - (double)cBlur.R)) * (Amount4 / 100.0));
+					double green2 = cSrc.G + ((((double)cSrc.G - (double)cBlur.G)) * (Amount4 / 100.0));
+					double blue2 = cSrc.B + ((((double)cSrc.B - (double)cBlur.B)) * (Amount4 / 100.0));
+					cBlur.R = Utility.ClampToByte(red2);
+					cBlur.G = Utility.ClampToByte(green2);
+					cBlur.B = Utility.ClampToByte(blue2);
+					*dstPtr = saturationOp.Apply(cBlur);
+					*dstPtr = multiplyOp.Apply(*dstPtr, blue);
 					*dstPtr = dodgeOp.Apply(*dstPtr, green);
 
 					// Masking
-					cSrc = *dstPtr;
+					cBlur = *dstPtr;
 					// Multiplying the pixel by itself at alpha Amount6 percent darkens it; 0
 					// leaves it unchanged and 100 gives a full self-multiply.
-					cSrc.A = (byte)(Amount6 * 255.0 / 100.0);
-					*dstPtr = multiplyOp.Apply(*dstPtr, cSrc);
+					cBlur.A = (byte)(Amount6 * 255.0 / 100.0);
+					*dstPtr = multiplyOp.Apply(*dstPtr, cBlur);
 
 					srcPtr++;
 					dstPtr++;
