@@ -117,16 +117,16 @@ namespace PerspectiveEffect
 
             configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.DisplayName, "Ratio1-Top or Left");
             configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderLargeChange, 0.25 );
-            configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, (double)0.05 );
-            configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, (double)0.01);
+            configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, 0.05 );
+            configUI.SetPropertyControlValue(PropertyNames.Amount1, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, 0.01);
             configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.DisplayName, "Ratio2-Bottom or Right");
             configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderLargeChange, 0.25);
-            configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, (double)0.05);
-            configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, (double)0.01);
+            configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, 0.05);
+            configUI.SetPropertyControlValue(PropertyNames.Amount2, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, 0.01);
             configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.DisplayName, "Ratio3-Hight or Width");
             configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderLargeChange, 0.25 );
-            configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, (double)0.05 );
-            configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, (double)0.01);
+            configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.SliderSmallChange, 0.05 );
+            configUI.SetPropertyControlValue(PropertyNames.Amount3, PaintDotNet.IndirectUI.ControlInfoPropertyNames.UpDownIncrement, 0.01);
             configUI.SetPropertyControlValue(PropertyNames.Amount4, PaintDotNet.IndirectUI.ControlInfoPropertyNames.DisplayName, "Vertical/Horizontal and Perspective/Trapezoid");
             PaintDotNet.IndirectUI.PropertyControlInfo Amount4Control = configUI.FindControlForPropertyName(PropertyNames.Amount4);
             Amount4Control.SetValueDisplayName(Amount4Options.Amount4Option1, "Vertical Perspective");
