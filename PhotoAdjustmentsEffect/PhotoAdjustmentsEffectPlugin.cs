@@ -150,9 +150,7 @@ namespace PhotoAdjustmentsEffect
         {
 
             // Change the effect's window title
-            string titleText = "ElvoZa's Photo Adjustments v1.1";
-
-            props[ControlInfoPropertyNames.WindowTitle].Value = titleText;
+            props[ControlInfoPropertyNames.WindowTitle].Value = "ElvoZa's Photo Adjustments v1.1";
             base.OnCustomizeConfigUIWindowProperties(props);
         }
 
