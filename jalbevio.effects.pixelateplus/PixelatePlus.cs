@@ -97,7 +97,7 @@ namespace jalbevio.effects.pixelateplus {
                 Rectangle renderRect = renderRects[k];
 
                 for (int y = renderRect.Top; y < renderRect.Bottom; ++y) {
-                    int boxtin = y + 1;
+                    int bandBottom = y + 1;
                     for (int x = renderRect.Left; x < renderRect.Right; ++x) {
                         Rectangle cellbox = GetCellBox(x, y, Width, Height);
                         // Clipping to the image bounds keeps the last partial cell in a row or
@@ -108,9 +108,9 @@ namespace jalbevio.effects.pixelateplus {
                         // The row band ends at the lower of the rectangle bottom and the cell
                         // bottom, so writes never leave this render rectangle; the last cell in
                         // each row sets the value used for the outer jump.
-                        boxtin = Math.Min(renderRect.Bottom, cellbox.Bottom);
+                        bandBottom = Math.Min(renderRect.Bottom, cellbox.Bottom);
 
-                        for (int y2 = y; y2 < boxtin; ++y2) {
+                        for (int y2 = y; y2 < bandBottom; ++y2) {
                             ColorBgra* p = DstArgs.Surface.GetPointAddressUnchecked(x, y2);
 
                             for (int x2 = x; x2 < mx; ++x2) {
@@ -125,7 +125,7 @@ namespace jalbevio.effects.pixelateplus {
                     }
                     // Skips the rows already filled by the cells in this band, so the next band
                     // starts at the row below the last cell bottom.
-                    y = boxtin - 1;
+                    y = bandBottom - 1;
                 }
             }
         }
@@ -183,8 +183,7 @@ namespace jalbevio.effects.pixelateplus {
             int remy = y % cellHeight;
 
             Point p = new Point(x - remx, y - remy);
-            Rectangle boxr = new Rectangle(p, new System.Drawing.Size(cellWidth, cellHeight));
-            return boxr;
+            return new Rectangle(p, new System.Drawing.Size(cellWidth, cellHeight));
         }
         #endregion
     }
