@@ -53,7 +53,7 @@ namespace PaintDotNet.Effects
             float yellow;
             float blackK;
 
-            byte x1 = 0;
+            byte alpha = 0;
 
             for (int y = rect.Top; y < rect.Bottom; ++y)
             {
@@ -100,14 +100,14 @@ namespace PaintDotNet.Effects
                         }
                         
                         // Amount1 is limited to 0..3 by the dialog; any other value would leave
-                        // x1, r, g and b from the previous pixel or from the normalised source.
+                        // alpha, r, g and b from the previous pixel or from the normalised source.
                         switch (Amount1)
                         {
 
                             case 0: //CYAN
                             
                             // colourise CMY
-                            x1 = (byte)(cyan * Amount2);                 // Amount is CMY simulated intensity
+                            alpha = (byte)(cyan * Amount2);                 // Amount is CMY simulated intensity
                             r = 0.0f;                    // let K change darkness
                             g = 255.0f;
                             b = 255.0f;                  
@@ -117,7 +117,7 @@ namespace PaintDotNet.Effects
                             case 1: //MAGENTA
                     
                             // colourise CMY
-                            x1 = (byte)(magenta * Amount2); // Amount is CMY simulated intensity
+                            alpha = (byte)(magenta * Amount2); // Amount is CMY simulated intensity
                             r = 255.0f;                    // let K change darkness
                             g = 0.0f;            
                             b = 255.0f;
@@ -127,7 +127,7 @@ namespace PaintDotNet.Effects
                             case 2: //YELLOW
                     
                             // colourise CMY
-                            x1 = (byte)(yellow * Amount2); // Amount is CMY simulated intensity
+                            alpha = (byte)(yellow * Amount2); // Amount is CMY simulated intensity
                             r = 255.0f;                    // let K change darkness
                             g = 255.0f;                    
                             b = 0.0f;                            
@@ -138,7 +138,7 @@ namespace PaintDotNet.Effects
                         
                             // Black ignores Amount2 and always scales K to the full 0..255 alpha
                             // range.
-                            x1 = (byte)(blackK * 255.0f); // black only
+                            alpha = (byte)(blackK * 255.0f); // black only
                             r = 0.0f;                    
                             g = 0.0f;                    
                             b = 0.0f;
@@ -151,7 +151,7 @@ namespace PaintDotNet.Effects
                                             Utility.ClampToByte(b),
                                             Utility.ClampToByte(g),
                                             Utility.ClampToByte(r),
-                                            Utility.ClampToByte((int)x1)
+                                            Utility.ClampToByte(alpha)
                                         );
                     }
                 }
