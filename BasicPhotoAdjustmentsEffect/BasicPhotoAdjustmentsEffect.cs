@@ -204,11 +204,11 @@ namespace BasicPhotoAdjustmentsEffect
             bool Gray = Amount3;
             bool Precise = Amount4;
 
-            double Amount5 = (double)this.Amount5;
-            double Amount6 = (double)this.Amount6;
-            double Amount7 = (double)this.Amount7;
-            double Amount8 = (double)this.Amount8;
-            double Amount9 = (double)this.Amount9;
+            double Amount5 = this.Amount5;
+            double Amount6 = this.Amount6;
+            double Amount7 = this.Amount7;
+            double Amount8 = this.Amount8;
+            double Amount9 = this.Amount9;
 
             if (Amount9 > 100)
             {
@@ -216,15 +216,15 @@ namespace BasicPhotoAdjustmentsEffect
                 // half reaches 4x. For example, 150 becomes 250, which is a factor of 2.5.
                 Amount9 = (Amount9 - 100) * 3 + 100;
             }
-            Amount9 = (double)Amount9 / 100;
+            Amount9 = Amount9 / 100;
 
             // This is the HSV amount, a relative change rather than a factor. 50 gives -0.5, and
             // 150 gives 0.5 × 3 = 1.5.
-            double Saturation2 = (double)this.Amount9 / 100 - 1;
-            if (Saturation2 > 0)
-                Saturation2 *= 3;
+            double HsvSaturation = (double)this.Amount9 / 100 - 1;
+            if (HsvSaturation > 0)
+                HsvSaturation *= 3;
 
-            bool Saturation3 = Amount10;
+            bool UseHsv = Amount10;
 
             double Brightness = Amount5;
             Brightness += 100.0;
@@ -399,16 +399,16 @@ namespace BasicPhotoAdjustmentsEffect
                         }
                         // The table output divided by the input average gives a multiplier.
                         // AmplifiedColor applies that multiplier equally to all channels.
-                        double Con = (double)Contrast[(int)avg] / (double)avg;
+                        double Con = Contrast[(int)avg] / avg;
                         AmplifiedColor(LumR, LumG, LumB, Con, out LumR, out LumG, out LumB);
                     }
 
                     // Saturation + HSV Saturation
                     if (Amount9 != 1)
                     {
-                        if (Saturation3)
+                        if (UseHsv)
                         {
-                            HSVSaturate(LumR, LumG, LumB, Saturation2, out LumR, out LumG, out LumB);
+                            HSVSaturate(LumR, LumG, LumB, HsvSaturation, out LumR, out LumG, out LumB);
                         }
                         else
                         {
