@@ -133,27 +133,25 @@ namespace BlackAndWhiteConverter
             double redOut, greenOut, blueOut;
 
             double brightness;
-            double contrast;
+            double toneExponent;
             double percentage;
-            double adjust;
+            double contrastExponent;
             double p;
 
             ColorBgra Q;
 
             bool useTint = Amount8;
 
-            bool intensityOnly = Amount9;
+            bool hueSatOnly = Amount9;
 
-            double white = (double)Amount3;
-            double black = (double)Amount4;
-            double tone = (double)Amount5;
-            double contrast2 = (double)Amount6;
-
-            double Mult = white;
+            double white = Amount3;
+            double black = Amount4;
+            double tone = Amount5;
+            double contrast = Amount6;
 
             // ---- Contrast/Brightness Function ---- 
 
-            double cbMult = Mult + 100;
+            double cbMult = white + 100;
             cbMult /= 100;
 
             // ---- End Contrast/Brightness Function ----
@@ -189,7 +187,7 @@ namespace BlackAndWhiteConverter
             if (redOut == greenOut && greenOut == blueOut) { useTint = false; } // no tint possible set it to off
             if (useTint)
             {
-                if (intensityOnly)
+                if (hueSatOnly)
                 {
                     // Hue and saturation only: the tint is scaled so its largest channel is 100,
                     // e.g. (200,100,50) becomes (100,50,25).
@@ -227,29 +225,29 @@ namespace BlackAndWhiteConverter
             {
                 // Tone works as a gamma exponent: tone 50 gives 0.5 and brightens, and tone -50
                 // gives 2 and darkens.
-                contrast = 1 - (tone / 100);
-                if (tone < 0) { contrast = 1 / (1 - ((-tone) / 100)); }
+                toneExponent = 1 - (tone / 100);
+                if (tone < 0) { toneExponent = 1 / (1 - ((-tone) / 100)); }
                 percentage = z;
-                if (tone != 0) { percentage = 2550 * Math.Pow((double)percentage / 2550, contrast); }
+                if (tone != 0) { percentage = 2550 * Math.Pow(percentage / 2550, toneExponent); }
                 // Contrast 50 gives exponent 2 and steepens an S-curve around the midpoint 1275.
                 // Contrast -50 gives 0.5 and flattens it.
-                adjust = 1 / (1 - (contrast2 / 100));
-                if (contrast2 < 0) { adjust = 1 - ((-contrast2) / 100); }
-                if (contrast2 != 0)
+                contrastExponent = 1 / (1 - (contrast / 100));
+                if (contrast < 0) { contrastExponent = 1 - ((-contrast) / 100); }
+                if (contrast != 0)
                 {
                     if (percentage < 1275)
                     {
-                        percentage = 1275 * Math.Pow(percentage / 1275, adjust);
+                        percentage = 1275 * Math.Pow(percentage / 1275, contrastExponent);
                     }
                     else
                     {
-                        percentage = 2550 - (1275 * Math.Pow((2550 - percentage) / 1275, adjust));
+                        percentage = 2550 - (1275 * Math.Pow((2550 - percentage) / 1275, contrastExponent));
                     }
                 }
                 adjustments[z] = (int)percentage;
             }
 
-            int[] grayVals = new int[2551];
+            int[] grayValsR = new int[2551];
             for (int x = 0; x < 2551; x++)
             {
                 double gval = x;
@@ -264,7 +262,7 @@ namespace BlackAndWhiteConverter
                 {
                     gval = (gval - grayScale) * highLightMultiplierR + redOut;
                 }
-                grayVals[x] = (int)Math.Round(gval, 0);
+                grayValsR[x] = (int)Math.Round(gval, 0);
             }
 
             int[] grayValsG = new int[2551];
@@ -325,7 +323,7 @@ namespace BlackAndWhiteConverter
                     // stays within 0 to 255. For example, weights (255,0,0) give exactly r.
                     percentage = (red + green + blue) / 3;
 
-                    double todo;
+                    double blackFactor;
                     percentage /= brightness;
 
                     if (black != 0)
@@ -333,8 +331,8 @@ namespace BlackAndWhiteConverter
                         // The darkening scales with distance from 255. Black 100 pushes 0 to
                         // -164.5, which is clamped, while 255 never moves. Negative values lift
                         // the shadows.
-                        todo = (255 - percentage) / (255 - black);
-                        percentage -= todo * black;
+                        blackFactor = (255 - percentage) / (255 - black);
+                        percentage -= blackFactor * black;
                         if (percentage < 0) percentage = 0;
                     }
 
@@ -353,14 +351,14 @@ namespace BlackAndWhiteConverter
                     // index is in range.
                     p = percentage * 10;
 
-                    if (tone != 0 || contrast2 != 0)
+                    if (tone != 0 || contrast != 0)
                     {
                         p = adjustments[(int)p];
                     }
 
                     if (useTint)
                     {
-                        redOut = grayVals[(int)p];
+                        redOut = grayValsR[(int)p];
                         greenOut = grayValsG[(int)p];
                         blueOut = grayValsB[(int)p];
                     }
