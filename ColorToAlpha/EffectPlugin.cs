@@ -40,8 +40,8 @@ namespace ColorToAlpha
 		}
 		private GaussianBlurEffect blurEffect;
 		private PropertyBasedEffectConfigToken blurToken;
-		private Surface tempSurface;
-		private RenderArgs temp;
+		private Surface maskSurface;
+		private RenderArgs maskArgs;
 		/// <summary>
 		/// Set by OnSetRenderInfo so the next Render rebuilds the cached feather mask for the new
 		/// settings.
@@ -102,23 +102,23 @@ namespace ColorToAlpha
 					{
 						// A cached mask from earlier settings is discarded so the mask cannot go
 						// stale.
-						if (this.changed && this.tempSurface != null)
+						if (this.changed && this.maskSurface != null)
 						{
-							this.tempSurface.Dispose();
-							this.tempSurface = null;
+							this.maskSurface.Dispose();
+							this.maskSurface = null;
 						}
-						if (this.tempSurface == null)
+						if (this.maskSurface == null)
 						{
 							// The mask is built over every scan of the selection, not just this call's
 							// rois, because the blur reads neighbouring pixels outside each roi.
 							Rectangle[] rectangleArray = region.GetRegionScansInt();
-							this.tempSurface = new Surface(srcArgs.Size);
-							this.temp = new RenderArgs(this.tempSurface);
-							this.RenderAlpha(parameters, this.tempSurface, srcArgs, rectangleArray, 0, rectangleArray.Length);
+							this.maskSurface = new Surface(srcArgs.Size);
+							this.maskArgs = new RenderArgs(this.maskSurface);
+							this.RenderAlpha(parameters, this.maskSurface, srcArgs, rectangleArray, 0, rectangleArray.Length);
 							this.changed = false;
 							// The blur reads the mask surface and writes into the destination, which
 							// the loop below then rewrites.
-							blurEffect.SetRenderInfo(blurToken, dstArgs, this.temp);
+							blurEffect.SetRenderInfo(blurToken, dstArgs, this.maskArgs);
 						}
 					}
 					blurEffect.Render(rois, startIndex, length);
@@ -152,11 +152,7 @@ namespace ColorToAlpha
 								{
 									A = (byte)(255 - A);
 								}
-								var Red = R;
-								var Blue = B;
-								var Green = G;
-								var Alpha = A;
-								dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+								dstpixel = ColorBgra.FromBgra(B, G, R, A);
 								*pixelPtr = dstpixel;
 								pixelPtr++;
 							}
@@ -206,7 +202,7 @@ namespace ColorToAlpha
 								float hdist = hueto - huefrom;
 								// The range may wrap past 0. For 300..60, hdist = -240 + 360 = 120
 								// degrees.
-								if (hueto < huefrom) hdist += 360; ;
+								if (hueto < huefrom) hdist += 360;
 								float htolerance = tolerance;
 								// The hue tolerance (0..255 scale) is capped at half the hue gap
 								// outside the range. hdist 60 gives 150 degrees * 255/360 =
@@ -226,68 +222,67 @@ namespace ColorToAlpha
 								var xh3 = 360 - h;
 								// Adding 0.9 and testing > 0 makes the comparison inclusive for
 								// integer values: x - y + 0.9 > 0 holds exactly when x >= y.
-								var hmin0 = hueto + s1 - h1 + (float)1 - (float)0.1;
+								var hmin0 = hueto + s1 - h1 + 1f - 0.1f;
 								float smin = 0;
 								if (hmin0 > 0) smin = 1;
 								// hmin1 and hmax1 are signed distances inside the upper and lower
 								// bounds, in degrees. In the wrapped case, xh1 - xh3 = h - huefrom
 								// and xh3 - xh2 = hueto - h.
-								var hmin1 = (hueto - h + (float)1 - (float)0.1) * (1 - Switch) + (xh1 - xh3 + (float)1 - (float)0.1) * Switch;
+								var hmin1 = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
 								float hmin2 = 0;
 								if (hmin1 > 0) hmin2 = 1;
-								var hmax1 = (h - huefrom + (float)1 - (float)0.1) * (1 - Switch) + (xh3 - xh2 + (float)1 - (float)0.1) * Switch;
+								var hmax1 = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
 								float hmax2 = 0;
 								if (hmax1 > 0) hmax2 = 1;
-								var hsvck1 = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+								var hsvck = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
 
-								var smin1 = satto - s + (float)1 - (float)0.1;
+								var smin1 = satto - s + 1f - 0.1f;
 								float smin2 = 0;
 								if (smin1 > 0) smin2 = 1;
-								var smax1 = s - satfrom + (float)1 - (float)0.1;
+								var smax1 = s - satfrom + 1f - 0.1f;
 								float smax2 = 0;
 								if (smax1 > 0) smax2 = 1;
-								var bnessmin1 = bnessto - v + (float)1 - (float)0.1;
+								var bnessmin1 = bnessto - v + 1f - 0.1f;
 								float bnessmin2 = 0;
 								if (bnessmin1 > 0) bnessmin2 = 1;
-								var bnessmax1 = v - bnessfrom + (float)1 - (float)0.1;
+								var bnessmax1 = v - bnessfrom + 1f - 0.1f;
 								float bnessmax2 = 0;
 								if (bnessmax1 > 0) bnessmax2 = 1;
 
-								var hsvck = hsvck1;
 								var sckmax = smin2 * smax2;
 								var bnessckmax = bnessmin2 * bnessmax2;
 								// The degree distance is rescaled to the 0..255 tolerance scale,
 								// wrapping around the hue circle when the tolerance band crosses 0
 								// or 359.
 								var Valueh1Min = hmin1 * 255 / 360;
-								if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + (float)0.1 - 360) * 255 / 360;
-								if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + (float)0.1 + 360) * 255 / 360;
+								if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + 0.1f - 360) * 255 / 360;
+								if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + 0.1f + 360) * 255 / 360;
 
 								// Outside the range, the distance is turned into a ramp of 1 -
 								// (distance / tolerance) * itrance. Inside, the 0/1 range test is
 								// used. The 0.01 keeps tolerance 0 from dividing by zero and makes
 								// any outside distance drop far below zero.
-								float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
+								float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + 0.01f); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
 								var Valueh1Max = hmax1 * 255 / 360;
-								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
-								if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + (float)0.1 + 360) * 255 / 360;
+								if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + 0.1f - 360) * 255 / 360;
+								if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + 0.1f + 360) * 255 / 360;
 
-								float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
+								float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + 0.01f); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
 								var Openh1 = Math.Max(Openh1Min, Openh1Max);
 								// With the hue check off, hue puts no limit on the match.
 								if (!hueck) Openh1 = 1;
 
 								var Values1Max = smax1 * 255 / 100;
-								float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + (float)0.01); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
+								float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + 0.01f); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
 								var Values1Min = smin1 * 255 / 100;
-								float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + (float)0.01); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
+								float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + 0.01f); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
 								// The criteria are multiplied, so every enabled check has to
 								// match.
 								var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
 								if (!satck) Opens1 = Openh1;
 
-								float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + (float)0.01); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
-								float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + (float)0.01); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
+								float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + 0.01f); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
+								float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + 0.01f); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
 								var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
 								if (!bnessck) Opens0 = Opens1;
 
@@ -307,11 +302,7 @@ namespace ColorToAlpha
 									burn = alp;
 								}
 								if (Reverse) burn = 255 - burn;
-								var Red = R;
-								var Blue = B;
-								var Green = G;
-								var Alpha = Utility.ClampToByte(burn);
-								dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+								dstpixel = ColorBgra.FromBgra(B, G, R, Utility.ClampToByte(burn));
 								*pixelPtr = dstpixel;
 								pixelPtr++;
 							}
@@ -362,7 +353,7 @@ namespace ColorToAlpha
 						var v = srcpixel.GetIntensityByte();
 						if (hueto > 359) hueto = 359;
 						float hdist = hueto - huefrom;
-						if (hueto < huefrom) hdist += 360; ;
+						if (hueto < huefrom) hdist += 360;
 						float htolerance = tolerance;
 						if (tolerance > (((360 - hdist) / 2) * 255 / 360)) htolerance = ((360 - hdist) / 2) * 255 / 360;
 						float Switch = 0;
@@ -374,55 +365,54 @@ namespace ColorToAlpha
 						var xh1 = 360 - huefrom;
 						var xh2 = 360 - hueto;
 						var xh3 = 360 - h;
-						var hmin0 = hueto + s1 - h1 + (float)1 - (float)0.1;
+						var hmin0 = hueto + s1 - h1 + 1f - 0.1f;
 						float smin = 0;
 						if (hmin0 > 0) smin = 1;
-						var hmin1 = (hueto - h + (float)1 - (float)0.1) * (1 - Switch) + (xh1 - xh3 + (float)1 - (float)0.1) * Switch;
+						var hmin1 = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
 						float hmin2 = 0;
 						if (hmin1 > 0) hmin2 = 1;
-						var hmax1 = (h - huefrom + (float)1 - (float)0.1) * (1 - Switch) + (xh3 - xh2 + (float)1 - (float)0.1) * Switch;
+						var hmax1 = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
 						float hmax2 = 0;
 						if (hmax1 > 0) hmax2 = 1;
-						var hsvck1 = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+						var hsvck = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
 
-						var smin1 = satto - s + (float)1 - (float)0.1;
+						var smin1 = satto - s + 1f - 0.1f;
 						float smin2 = 0;
 						if (smin1 > 0) smin2 = 1;
-						var smax1 = s - satfrom + (float)1 - (float)0.1;
+						var smax1 = s - satfrom + 1f - 0.1f;
 						float smax2 = 0;
 						if (smax1 > 0) smax2 = 1;
-						var bnessmin1 = bnessto - v + (float)1 - (float)0.1;
+						var bnessmin1 = bnessto - v + 1f - 0.1f;
 						float bnessmin2 = 0;
 						if (bnessmin1 > 0) bnessmin2 = 1;
-						var bnessmax1 = v - bnessfrom + (float)1 - (float)0.1;
+						var bnessmax1 = v - bnessfrom + 1f - 0.1f;
 						float bnessmax2 = 0;
 						if (bnessmax1 > 0) bnessmax2 = 1;
 
-						var hsvck = hsvck1;
 						var sckmax = smin2 * smax2;
 						var bnessckmax = bnessmin2 * bnessmax2;
 						var Valueh1Min = hmin1 * 255 / 360;
-						if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + (float)0.1 - 360) * 255 / 360;
-						if (hmin1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + (float)0.1 + 360) * 255 / 360;
+						if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + 0.1f - 360) * 255 / 360;
+						if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + 0.1f + 360) * 255 / 360;
 
-						float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + (float)0.01); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
+						float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + 0.01f); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
 						var Valueh1Max = hmax1 * 255 / 360;
-						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + (float)0.1 - 360) * 255 / 360;
-						if (hmax1 - 1 + (float)0.1 + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + (float)0.1 + 360) * 255 / 360;
+						if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + 0.1f - 360) * 255 / 360;
+						if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + 0.1f + 360) * 255 / 360;
 
-						float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + (float)0.01); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
+						float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + 0.01f); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
 						var Openh1 = Math.Max(Openh1Min, Openh1Max);
 						if (!hueck) Openh1 = 1;
 						var Values1Max = smax1 * 255 / 100;
 
-						float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + (float)0.01); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
+						float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + 0.01f); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
 						var Values1Min = smin1 * 255 / 100;
-						float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + (float)0.01); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
+						float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + 0.01f); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
 						var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
 						if (!satck) Opens1 = Openh1;
 
-						float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + (float)0.01); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
-						float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + (float)0.01); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
+						float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + 0.01f); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
+						float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + 0.01f); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
 						var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
 						if (!bnessck) Opens0 = Opens1;
 
@@ -432,11 +422,8 @@ namespace ColorToAlpha
 						if (Override) A = 255;
 						var burn = A * OH;
 
-						var Red = Utility.ClampToByte(burn);
-						var Blue = Red;
-						var Green = Red;
-						byte Alpha = 255;
-						var dstpixel = ColorBgra.FromBgra(Blue, Green, Red, Alpha);
+						var gray = Utility.ClampToByte(burn);
+						var dstpixel = ColorBgra.FromBgra(gray, gray, gray, 255);
 						*pixelPtr = dstpixel;
 						pixelPtr++;
 
