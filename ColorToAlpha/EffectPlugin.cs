@@ -134,10 +134,10 @@ namespace ColorToAlpha
 								// The mask is gray with R = G = B, so the blurred red channel is
 								// taken as the alpha value.
 								var A = dstpixel.R;
-								var b = srcArgs.Surface[j, k];
-								var R = b.R;
-								var G = b.G;
-								var B = b.B;
+								var srcpixel = srcArgs.Surface[j, k];
+								var R = srcpixel.R;
+								var G = srcpixel.G;
+								var B = srcpixel.B;
 								var alp = (byte)alpha;
 								// BaseAlpha acts as a lower bound on alpha, and zero disables it.
 								// The bound is applied after the blur so feathering cannot pull a
@@ -211,86 +211,86 @@ namespace ColorToAlpha
 								float Switch = 0;
 								if (huefrom > hueto) Switch = 1;
 								// In the wrapped case, hues are rotated so the range starts at 0.
-								// For 300..60, s1 = 60, the range becomes 0..120, h 30 becomes 90
-								// (inside) and h 200 becomes 260 (outside).
-								int s1 = (int)((360 - huefrom) * Switch);
-								var h1 = h;
-								h1 += s1;
-								while (h1 > 359) h1 = h1 - 360;
+								// For 300..60, hueShift = 60, the range becomes 0..120, h 30 becomes
+								// 90 (inside) and h 200 becomes 260 (outside).
+								int hueShift = (int)((360 - huefrom) * Switch);
+								var hueShifted = h;
+								hueShifted += hueShift;
+								while (hueShifted > 359) hueShifted = hueShifted - 360;
 								var xh1 = 360 - huefrom;
 								var xh2 = 360 - hueto;
 								var xh3 = 360 - h;
 								// Adding 0.9 and testing > 0 makes the comparison inclusive for
 								// integer values: x - y + 0.9 > 0 holds exactly when x >= y.
-								var hmin0 = hueto + s1 - h1 + 1f - 0.1f;
-								float smin = 0;
-								if (hmin0 > 0) smin = 1;
-								// hmin1 and hmax1 are signed distances inside the upper and lower
-								// bounds, in degrees. In the wrapped case, xh1 - xh3 = h - huefrom
+								var hueToDistWrapped = hueto + hueShift - hueShifted + 1f - 0.1f;
+								float hueInRangeWrapped = 0;
+								if (hueToDistWrapped > 0) hueInRangeWrapped = 1;
+								// hueToDist and hueFromDist are signed distances inside the upper and
+								// lower bounds, in degrees. In the wrapped case, xh1 - xh3 = h - huefrom
 								// and xh3 - xh2 = hueto - h.
-								var hmin1 = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
-								float hmin2 = 0;
-								if (hmin1 > 0) hmin2 = 1;
-								var hmax1 = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
-								float hmax2 = 0;
-								if (hmax1 > 0) hmax2 = 1;
-								var hsvck = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+								var hueToDist = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
+								float hueBelowTo = 0;
+								if (hueToDist > 0) hueBelowTo = 1;
+								var hueFromDist = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
+								float hueAboveFrom = 0;
+								if (hueFromDist > 0) hueAboveFrom = 1;
+								var hueInRange = (hueInRangeWrapped * Switch) + (hueBelowTo * hueAboveFrom * (1 - Switch));
 
-								var smin1 = satto - s + 1f - 0.1f;
-								float smin2 = 0;
-								if (smin1 > 0) smin2 = 1;
-								var smax1 = s - satfrom + 1f - 0.1f;
-								float smax2 = 0;
-								if (smax1 > 0) smax2 = 1;
-								var bnessmin1 = bnessto - v + 1f - 0.1f;
-								float bnessmin2 = 0;
-								if (bnessmin1 > 0) bnessmin2 = 1;
-								var bnessmax1 = v - bnessfrom + 1f - 0.1f;
-								float bnessmax2 = 0;
-								if (bnessmax1 > 0) bnessmax2 = 1;
+								var satToDist = satto - s + 1f - 0.1f;
+								float satBelowTo = 0;
+								if (satToDist > 0) satBelowTo = 1;
+								var satFromDist = s - satfrom + 1f - 0.1f;
+								float satAboveFrom = 0;
+								if (satFromDist > 0) satAboveFrom = 1;
+								var bnessToDist = bnessto - v + 1f - 0.1f;
+								float bnessBelowTo = 0;
+								if (bnessToDist > 0) bnessBelowTo = 1;
+								var bnessFromDist = v - bnessfrom + 1f - 0.1f;
+								float bnessAboveFrom = 0;
+								if (bnessFromDist > 0) bnessAboveFrom = 1;
 
-								var sckmax = smin2 * smax2;
-								var bnessckmax = bnessmin2 * bnessmax2;
+								var satInRange = satBelowTo * satAboveFrom;
+								var bnessInRange = bnessBelowTo * bnessAboveFrom;
 								// The degree distance is rescaled to the 0..255 tolerance scale,
 								// wrapping around the hue circle when the tolerance band crosses 0
 								// or 359.
-								var Valueh1Min = hmin1 * 255 / 360;
-								if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + 0.1f - 360) * 255 / 360;
-								if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + 0.1f + 360) * 255 / 360;
+								var hueToScaled = hueToDist * 255 / 360;
+								if (hueToDist - 1 + 0.1f + htolerance * 360 / 255 > 359) hueToScaled = (hueToDist - 1 + 0.1f - 360) * 255 / 360;
+								if (hueToDist - 1 + 0.1f + htolerance * 360 / 255 < 0) hueToScaled = (hueToDist - 1 + 0.1f + 360) * 255 / 360;
 
 								// Outside the range, the distance is turned into a ramp of 1 -
 								// (distance / tolerance) * itrance. Inside, the 0/1 range test is
 								// used. The 0.01 keeps tolerance 0 from dividing by zero and makes
 								// any outside distance drop far below zero.
-								float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + 0.01f); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
-								var Valueh1Max = hmax1 * 255 / 360;
-								if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + 0.1f - 360) * 255 / 360;
-								if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + 0.1f + 360) * 255 / 360;
+								float huePastTo = 0; if (hueToScaled < 0) huePastTo = 1; float hueToRatio = -hueToScaled / (htolerance + 0.01f); float hueToRamp = 1 - hueToRatio * itrance; float hueToScore = hueToRamp * huePastTo + hueInRange * (1 - huePastTo);
+								var hueFromScaled = hueFromDist * 255 / 360;
+								if (hueFromDist - 1 + 0.1f + htolerance * 360 / 255 > 359) hueFromScaled = (hueFromDist - 1 + 0.1f - 360) * 255 / 360;
+								if (hueFromDist - 1 + 0.1f + htolerance * 360 / 255 < 0) hueFromScaled = (hueFromDist - 1 + 0.1f + 360) * 255 / 360;
 
-								float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + 0.01f); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
-								var Openh1 = Math.Max(Openh1Min, Openh1Max);
+								float huePastFrom = 0; if (hueFromScaled < 0) huePastFrom = 1; float hueFromRatio = -hueFromScaled / (htolerance + 0.01f); float hueFromRamp = 1 - hueFromRatio * itrance; float hueFromScore = hueFromRamp * huePastFrom + hueInRange * (1 - huePastFrom);
+								var hueScore = Math.Max(hueToScore, hueFromScore);
 								// With the hue check off, hue puts no limit on the match.
-								if (!hueck) Openh1 = 1;
+								if (!hueck) hueScore = 1;
 
-								var Values1Max = smax1 * 255 / 100;
-								float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + 0.01f); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
-								var Values1Min = smin1 * 255 / 100;
-								float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + 0.01f); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
+								var satFromScaled = satFromDist * 255 / 100;
+								float satPastFrom = 0; if (satFromScaled < 0) satPastFrom = 1; float satFromRatio = -satFromScaled / (tolerance + 0.01f); float satFromRamp = 1 - satFromRatio * itrance; float satFromScore = satFromRamp * satPastFrom + satInRange * (1 - satPastFrom);
+								var satToScaled = satToDist * 255 / 100;
+								float satPastTo = 0; if (satToScaled < 0) satPastTo = 1; float satToRatio = -satToScaled / (tolerance + 0.01f); float satToRamp = 1 - satToRatio * itrance; float satToScore = satToRamp * satPastTo + satInRange * (1 - satPastTo);
 								// The criteria are multiplied, so every enabled check has to
 								// match.
-								var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
-								if (!satck) Opens1 = Openh1;
+								var hueSatScore = Math.Max(satToScore, satFromScore) * hueScore;
+								if (!satck) hueSatScore = hueScore;
 
-								float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + 0.01f); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
-								float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + 0.01f); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
-								var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
-								if (!bnessck) Opens0 = Opens1;
+								float bnessPastFrom = 0; if (bnessFromDist < 0) bnessPastFrom = 1; float bnessFromRatio = -bnessFromDist / (tolerance + 0.01f); float bnessFromRamp = 1 - bnessFromRatio * itrance; float bnessFromScore = bnessFromRamp * bnessPastFrom + bnessInRange * (1 - bnessPastFrom);
+								float bnessPastTo = 0; if (bnessToDist < 0) bnessPastTo = 1; float bnessToRatio = -bnessToDist / (tolerance + 0.01f); float bnessToRamp = 1 - bnessToRatio * itrance; float bnessToScore = bnessToRamp * bnessPastTo + bnessInRange * (1 - bnessPastTo);
+								var score = Math.Max(bnessFromScore, bnessToScore) * hueSatScore;
+								if (!bnessck) score = hueSatScore;
 
 								// Scores in (0, 1] pass through unchanged. A score of 0 or below
 								// ends at no less than the floor 1 - itrance; BaseAlpha 51 gives
 								// 0.2.
-								var O = (float)Math.Ceiling(Opens0);
-								var OH = Opens0 + (1 - itrance) * (1 - O);
+								var O = (float)Math.Ceiling(score);
+								var OH = score + (1 - itrance) * (1 - O);
 								if (OH < 1 - itrance) OH = 1 - itrance;
 								// The option to ignore existing transparency treats the source as
 								// fully opaque.
@@ -358,66 +358,66 @@ namespace ColorToAlpha
 						if (tolerance > (((360 - hdist) / 2) * 255 / 360)) htolerance = ((360 - hdist) / 2) * 255 / 360;
 						float Switch = 0;
 						if (huefrom > hueto) Switch = 1;
-						int s1 = (int)((360 - huefrom) * Switch);
-						var h1 = h;
-						h1 += s1;
-						while (h1 > 359) h1 = h1 - 360;
+						int hueShift = (int)((360 - huefrom) * Switch);
+						var hueShifted = h;
+						hueShifted += hueShift;
+						while (hueShifted > 359) hueShifted = hueShifted - 360;
 						var xh1 = 360 - huefrom;
 						var xh2 = 360 - hueto;
 						var xh3 = 360 - h;
-						var hmin0 = hueto + s1 - h1 + 1f - 0.1f;
-						float smin = 0;
-						if (hmin0 > 0) smin = 1;
-						var hmin1 = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
-						float hmin2 = 0;
-						if (hmin1 > 0) hmin2 = 1;
-						var hmax1 = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
-						float hmax2 = 0;
-						if (hmax1 > 0) hmax2 = 1;
-						var hsvck = (smin * Switch) + (hmin2 * hmax2 * (1 - Switch));
+						var hueToDistWrapped = hueto + hueShift - hueShifted + 1f - 0.1f;
+						float hueInRangeWrapped = 0;
+						if (hueToDistWrapped > 0) hueInRangeWrapped = 1;
+						var hueToDist = (hueto - h + 1f - 0.1f) * (1 - Switch) + (xh1 - xh3 + 1f - 0.1f) * Switch;
+						float hueBelowTo = 0;
+						if (hueToDist > 0) hueBelowTo = 1;
+						var hueFromDist = (h - huefrom + 1f - 0.1f) * (1 - Switch) + (xh3 - xh2 + 1f - 0.1f) * Switch;
+						float hueAboveFrom = 0;
+						if (hueFromDist > 0) hueAboveFrom = 1;
+						var hueInRange = (hueInRangeWrapped * Switch) + (hueBelowTo * hueAboveFrom * (1 - Switch));
 
-						var smin1 = satto - s + 1f - 0.1f;
-						float smin2 = 0;
-						if (smin1 > 0) smin2 = 1;
-						var smax1 = s - satfrom + 1f - 0.1f;
-						float smax2 = 0;
-						if (smax1 > 0) smax2 = 1;
-						var bnessmin1 = bnessto - v + 1f - 0.1f;
-						float bnessmin2 = 0;
-						if (bnessmin1 > 0) bnessmin2 = 1;
-						var bnessmax1 = v - bnessfrom + 1f - 0.1f;
-						float bnessmax2 = 0;
-						if (bnessmax1 > 0) bnessmax2 = 1;
+						var satToDist = satto - s + 1f - 0.1f;
+						float satBelowTo = 0;
+						if (satToDist > 0) satBelowTo = 1;
+						var satFromDist = s - satfrom + 1f - 0.1f;
+						float satAboveFrom = 0;
+						if (satFromDist > 0) satAboveFrom = 1;
+						var bnessToDist = bnessto - v + 1f - 0.1f;
+						float bnessBelowTo = 0;
+						if (bnessToDist > 0) bnessBelowTo = 1;
+						var bnessFromDist = v - bnessfrom + 1f - 0.1f;
+						float bnessAboveFrom = 0;
+						if (bnessFromDist > 0) bnessAboveFrom = 1;
 
-						var sckmax = smin2 * smax2;
-						var bnessckmax = bnessmin2 * bnessmax2;
-						var Valueh1Min = hmin1 * 255 / 360;
-						if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Min = (hmin1 - 1 + 0.1f - 360) * 255 / 360;
-						if (hmin1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Min = (hmin1 - 1 + 0.1f + 360) * 255 / 360;
+						var satInRange = satBelowTo * satAboveFrom;
+						var bnessInRange = bnessBelowTo * bnessAboveFrom;
+						var hueToScaled = hueToDist * 255 / 360;
+						if (hueToDist - 1 + 0.1f + htolerance * 360 / 255 > 359) hueToScaled = (hueToDist - 1 + 0.1f - 360) * 255 / 360;
+						if (hueToDist - 1 + 0.1f + htolerance * 360 / 255 < 0) hueToScaled = (hueToDist - 1 + 0.1f + 360) * 255 / 360;
 
-						float sopen1 = 0; if (Valueh1Min < 0) sopen1 = 1; float Valueh1Minb = -Valueh1Min / (htolerance + 0.01f); float Scoredhminb = 1 - Valueh1Minb * itrance; float Openh1Min = Scoredhminb * sopen1 + hsvck * (1 - sopen1);
-						var Valueh1Max = hmax1 * 255 / 360;
-						if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 > 359) Valueh1Max = (hmax1 - 1 + 0.1f - 360) * 255 / 360;
-						if (hmax1 - 1 + 0.1f + htolerance * 360 / 255 < 0) Valueh1Max = (hmax1 - 1 + 0.1f + 360) * 255 / 360;
+						float huePastTo = 0; if (hueToScaled < 0) huePastTo = 1; float hueToRatio = -hueToScaled / (htolerance + 0.01f); float hueToRamp = 1 - hueToRatio * itrance; float hueToScore = hueToRamp * huePastTo + hueInRange * (1 - huePastTo);
+						var hueFromScaled = hueFromDist * 255 / 360;
+						if (hueFromDist - 1 + 0.1f + htolerance * 360 / 255 > 359) hueFromScaled = (hueFromDist - 1 + 0.1f - 360) * 255 / 360;
+						if (hueFromDist - 1 + 0.1f + htolerance * 360 / 255 < 0) hueFromScaled = (hueFromDist - 1 + 0.1f + 360) * 255 / 360;
 
-						float sopen = 0; if (Valueh1Max < 0) sopen = 1; float Valueh1Maxb = -Valueh1Max / (htolerance + 0.01f); float Scoredhmaxb = 1 - Valueh1Maxb * itrance; float Openh1Max = Scoredhmaxb * sopen + hsvck * (1 - sopen);
-						var Openh1 = Math.Max(Openh1Min, Openh1Max);
-						if (!hueck) Openh1 = 1;
-						var Values1Max = smax1 * 255 / 100;
+						float huePastFrom = 0; if (hueFromScaled < 0) huePastFrom = 1; float hueFromRatio = -hueFromScaled / (htolerance + 0.01f); float hueFromRamp = 1 - hueFromRatio * itrance; float hueFromScore = hueFromRamp * huePastFrom + hueInRange * (1 - huePastFrom);
+						var hueScore = Math.Max(hueToScore, hueFromScore);
+						if (!hueck) hueScore = 1;
+						var satFromScaled = satFromDist * 255 / 100;
 
-						float Schecked = 0; if (Values1Max < 0) Schecked = 1; float SValue1Max = -Values1Max / (tolerance + 0.01f); float SValue1Max1 = 1 - SValue1Max * itrance; float Opens1Max = SValue1Max1 * Schecked + sckmax * (1 - Schecked);
-						var Values1Min = smin1 * 255 / 100;
-						float FSchecked = 0; if (Values1Min < 0) FSchecked = 1; float FSValue1Min = -Values1Min / (tolerance + 0.01f); float FSValue1Min1 = 1 - FSValue1Min * itrance; float Opens1Min = FSValue1Min1 * FSchecked + sckmax * (1 - FSchecked);
-						var Opens1 = Math.Max(Opens1Min, Opens1Max) * Openh1;
-						if (!satck) Opens1 = Openh1;
+						float satPastFrom = 0; if (satFromScaled < 0) satPastFrom = 1; float satFromRatio = -satFromScaled / (tolerance + 0.01f); float satFromRamp = 1 - satFromRatio * itrance; float satFromScore = satFromRamp * satPastFrom + satInRange * (1 - satPastFrom);
+						var satToScaled = satToDist * 255 / 100;
+						float satPastTo = 0; if (satToScaled < 0) satPastTo = 1; float satToRatio = -satToScaled / (tolerance + 0.01f); float satToRamp = 1 - satToRatio * itrance; float satToScore = satToRamp * satPastTo + satInRange * (1 - satPastTo);
+						var hueSatScore = Math.Max(satToScore, satFromScore) * hueScore;
+						if (!satck) hueSatScore = hueScore;
 
-						float FBChecked = 0; if (bnessmax1 < 0) FBChecked = 1; float FBValue = -bnessmax1 / (tolerance + 0.01f); float FBValueH = 1 - FBValue * itrance; float Opensbnessmini = FBValueH * FBChecked + bnessckmax * (1 - FBChecked);
-						float FBchecked0 = 0; if (bnessmin1 < 0) FBchecked0 = 1; float FBValue0 = -bnessmin1 / (tolerance + 0.01f); float FBValue10 = 1 - FBValue0 * itrance; float Opensbnessmin0 = FBValue10 * FBchecked0 + bnessckmax * (1 - FBchecked0);
-						var Opens0 = Math.Max(Opensbnessmini, Opensbnessmin0) * Opens1;
-						if (!bnessck) Opens0 = Opens1;
+						float bnessPastFrom = 0; if (bnessFromDist < 0) bnessPastFrom = 1; float bnessFromRatio = -bnessFromDist / (tolerance + 0.01f); float bnessFromRamp = 1 - bnessFromRatio * itrance; float bnessFromScore = bnessFromRamp * bnessPastFrom + bnessInRange * (1 - bnessPastFrom);
+						float bnessPastTo = 0; if (bnessToDist < 0) bnessPastTo = 1; float bnessToRatio = -bnessToDist / (tolerance + 0.01f); float bnessToRamp = 1 - bnessToRatio * itrance; float bnessToScore = bnessToRamp * bnessPastTo + bnessInRange * (1 - bnessPastTo);
+						var score = Math.Max(bnessFromScore, bnessToScore) * hueSatScore;
+						if (!bnessck) score = hueSatScore;
 
-						var O = (float)Math.Ceiling(Opens0);
-						var OH = Opens0 + (1 - itrance) * (1 - O);
+						var O = (float)Math.Ceiling(score);
+						var OH = score + (1 - itrance) * (1 - O);
 						if (OH < 1 - itrance) OH = 1 - itrance;
 						if (Override) A = 255;
 						var burn = A * OH;
