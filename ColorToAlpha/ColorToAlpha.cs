@@ -90,15 +90,15 @@ namespace ColorToAlpha
     protected override void InitDialogFromToken(EffectConfigToken effectToken)
     {
       EffectPluginConfigToken token = (EffectPluginConfigToken)effectToken;
-      this.huefromUpDown.Value = (decimal)token.huefrom;
-      this.huetoUpDown.Value = (decimal)token.hueto;
-      this.satfromUpDown.Value = (decimal)token.satfrom;
-      this.sattoUpDown.Value = (decimal)token.satto;
-      this.bnessfromUpDown.Value = (decimal)token.bnessfrom;
-      this.bnesstoUpDown.Value = (decimal)token.bnessto;
-      this.FeatherUpDown.Value = (decimal)token.Feather;
-      this.ToleranceUpDown.Value = (decimal)token.Tolerance;
-      this.BaseAlphaUpDown.Value = (decimal)token.BaseAlpha;
+      this.huefromUpDown.Value = token.huefrom;
+      this.huetoUpDown.Value = token.hueto;
+      this.satfromUpDown.Value = token.satfrom;
+      this.sattoUpDown.Value = token.satto;
+      this.bnessfromUpDown.Value = token.bnessfrom;
+      this.bnesstoUpDown.Value = token.bnessto;
+      this.FeatherUpDown.Value = token.Feather;
+      this.ToleranceUpDown.Value = token.Tolerance;
+      this.BaseAlphaUpDown.Value = token.BaseAlpha;
       this.Invert.Checked = token.Invert;
       this.Ovrride.Checked = token.Ovrride;
       this.Huebox.Checked = token.Huebox;
@@ -721,7 +721,7 @@ namespace ColorToAlpha
       this.buttonReview.UseVisualStyleBackColor = true;
       this.buttonReview.Click += new System.EventHandler(this.buttonReview_Click);
       this.buttonReview.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonReview_Click);
-      this.buttonReview.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonReview_Click1);
+      this.buttonReview.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonReview_MouseUp);
       // 
       // checkBoxReview
       // 
@@ -845,21 +845,21 @@ namespace ColorToAlpha
       // Gradient values run 0..255 and the hue box shows degrees 0..360, using integer math. For
       // example, 128 * 360 / 255 = 180. The inequality check stops the two controls from updating
       // each other in an endless loop.
-      if ((sender == huefrom) && ((decimal)(huefrom.Value * 360 / 255) != huefromUpDown.Value))
+      if ((sender == huefrom) && (huefrom.Value * 360 / 255 != huefromUpDown.Value))
       {
-        huefromUpDown.Value = (decimal)(huefrom.Value * 360 / 255);
+        huefromUpDown.Value = huefrom.Value * 360 / 255;
         FinishTokenUpdate();
       }
-      if ((sender == hueto) && ((decimal)(hueto.Value * 360 / 255) != huetoUpDown.Value))
+      if ((sender == hueto) && (hueto.Value * 360 / 255 != huetoUpDown.Value))
       {
-        huetoUpDown.Value = (decimal)(hueto.Value * 360 / 255);
+        huetoUpDown.Value = hueto.Value * 360 / 255;
         FinishTokenUpdate();
       }
       if (sender == satfrom)
       {
-        if ((decimal)(satfrom.Value * 100 / 255) != satfromUpDown.Value)
+        if (satfrom.Value * 100 / 255 != satfromUpDown.Value)
         {
-          satfromUpDown.Value = (decimal)(satfrom.Value * 100 / 255);
+          satfromUpDown.Value = satfrom.Value * 100 / 255;
           FinishTokenUpdate();
         }
         // This keeps the saturation range ordered as from <= to. Moving one nub past the other
@@ -872,9 +872,9 @@ namespace ColorToAlpha
       }
       if (sender == satto)
       {
-        if ((decimal)(satto.Value * 100 / 255) != sattoUpDown.Value)
+        if (satto.Value * 100 / 255 != sattoUpDown.Value)
         {
-          sattoUpDown.Value = (decimal)(satto.Value * 100 / 255);
+          sattoUpDown.Value = satto.Value * 100 / 255;
           FinishTokenUpdate();
         }
         if (satto.Value < satfrom.Value)
@@ -887,9 +887,9 @@ namespace ColorToAlpha
       // It has the same from <= to rule as saturation.
       if (sender == bnessfrom)
       {
-        if ((decimal)bnessfrom.Value != bnessfromUpDown.Value)
+        if (bnessfrom.Value != bnessfromUpDown.Value)
         {
-          bnessfromUpDown.Value = (decimal)bnessfrom.Value;
+          bnessfromUpDown.Value = bnessfrom.Value;
           FinishTokenUpdate();
         }
         if (bnessfrom.Value > bnessto.Value)
@@ -900,9 +900,9 @@ namespace ColorToAlpha
       }
       if (sender == bnessto)
       {
-        if ((decimal)bnessto.Value != bnesstoUpDown.Value)
+        if (bnessto.Value != bnesstoUpDown.Value)
         {
-          bnesstoUpDown.Value = (decimal)bnessto.Value;
+          bnesstoUpDown.Value = bnessto.Value;
           FinishTokenUpdate();
         }
         if (bnessto.Value < bnessfrom.Value)
@@ -914,7 +914,7 @@ namespace ColorToAlpha
     }
     private void huefromUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)(huefrom.Value * 360 / 255) != huefromUpDown.Value)
+      if (huefrom.Value * 360 / 255 != huefromUpDown.Value)
       {
         // The reverse mapping truncates. For example, 181 degrees gives 255 * 181 / 360 = 128,
         // which shows as 180 again. The box can therefore snap to a nearby degree value.
@@ -924,7 +924,7 @@ namespace ColorToAlpha
     }
     private void huetoUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)(hueto.Value * 360 / 255) != huetoUpDown.Value)
+      if (hueto.Value * 360 / 255 != huetoUpDown.Value)
       {
         hueto.Value = (int)(255 * huetoUpDown.Value) / 360;
         FinishTokenUpdate();
@@ -938,7 +938,7 @@ namespace ColorToAlpha
     }
     private void satfromUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)(satfrom.Value * 100 / 255) != satfromUpDown.Value)
+      if (satfrom.Value * 100 / 255 != satfromUpDown.Value)
       {
         // Rounded up, so the gradient handler's truncating 100 / 255 gives the typed value
         // back: 1 becomes 3, shown as 1 (truncated, 2 would show as 0).
@@ -948,7 +948,7 @@ namespace ColorToAlpha
     }
     private void sattoUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)(satto.Value * 100 / 255) != sattoUpDown.Value)
+      if (satto.Value * 100 / 255 != sattoUpDown.Value)
       {
         satto.Value = (int)Math.Ceiling(255 * sattoUpDown.Value / 100);
         FinishTokenUpdate();
@@ -962,7 +962,7 @@ namespace ColorToAlpha
     }
     private void bnessfromUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)bnessfrom.Value != bnessfromUpDown.Value)
+      if (bnessfrom.Value != bnessfromUpDown.Value)
       {
         bnessfrom.Value = (int)bnessfromUpDown.Value;
         FinishTokenUpdate();
@@ -970,7 +970,7 @@ namespace ColorToAlpha
     }
     private void bnesstoUpDown_ValueChanged(object sender, EventArgs e) 
     {
-      if ((decimal)bnessto.Value != bnesstoUpDown.Value)
+      if (bnessto.Value != bnesstoUpDown.Value)
       {
         bnessto.Value = (int)bnesstoUpDown.Value;
         FinishTokenUpdate();
@@ -1042,9 +1042,9 @@ namespace ColorToAlpha
     /// </summary>
     private void Feather_Scroll(object sender, EventArgs e)
     {
-      if ((decimal)Feather.Value != FeatherUpDown.Value)
+      if (Feather.Value != FeatherUpDown.Value)
       {
-        FeatherUpDown.Value = (decimal)Feather.Value;
+        FeatherUpDown.Value = Feather.Value;
         FinishTokenUpdate();
       }
     }
@@ -1058,9 +1058,9 @@ namespace ColorToAlpha
     }
     private void Tolerance_Scroll(object sender, EventArgs e)
     {
-      if ((decimal)Tolerance.Value != ToleranceUpDown.Value)
+      if (Tolerance.Value != ToleranceUpDown.Value)
       {
-        ToleranceUpDown.Value = (decimal)Tolerance.Value;
+        ToleranceUpDown.Value = Tolerance.Value;
         FinishTokenUpdate();
       }
     }
@@ -1074,9 +1074,9 @@ namespace ColorToAlpha
     }
     private void BaseAlpha_Scroll(object sender, EventArgs e)
     {
-      if ((decimal)BaseAlpha.Value != BaseAlphaUpDown.Value)
+      if (BaseAlpha.Value != BaseAlphaUpDown.Value)
       {
-        BaseAlphaUpDown.Value = (decimal)BaseAlpha.Value;
+        BaseAlphaUpDown.Value = BaseAlpha.Value;
         FinishTokenUpdate();
       }
     }
@@ -1185,7 +1185,7 @@ namespace ColorToAlpha
     /// On MouseUp, checkreview goes back to true. Focus then moves to OK, and the preview returns
     /// to normal.
     /// </summary>
-    private void buttonReview_Click1(object sender, EventArgs e)
+    private void buttonReview_MouseUp(object sender, EventArgs e)
     {
       checkBoxReview.Checked = true;
       buttonOK.Focus();
