@@ -289,20 +289,20 @@ namespace ColorToAlpha
 								// Scores in (0, 1] pass through unchanged. A score of 0 or below
 								// ends at no less than the floor 1 - itrance; BaseAlpha 51 gives
 								// 0.2.
-								var O = (float)Math.Ceiling(score);
-								var OH = score + (1 - itrance) * (1 - O);
-								if (OH < 1 - itrance) OH = 1 - itrance;
+								var scoreCeiling = (float)Math.Ceiling(score);
+								var alphaFactor = score + (1 - itrance) * (1 - scoreCeiling);
+								if (alphaFactor < 1 - itrance) alphaFactor = 1 - itrance;
 								// The option to ignore existing transparency treats the source as
 								// fully opaque.
 								if (Override) A = 255;
-								var burn = A * OH;
+								var newAlpha = A * alphaFactor;
 								var alp = (byte)alpha;
-								if (alp > 0 && burn < alp)
+								if (alp > 0 && newAlpha < alp)
 								{
-									burn = alp;
+									newAlpha = alp;
 								}
-								if (Reverse) burn = 255 - burn;
-								dstpixel = ColorBgra.FromBgra(B, G, R, Utility.ClampToByte(burn));
+								if (Reverse) newAlpha = 255 - newAlpha;
+								dstpixel = ColorBgra.FromBgra(B, G, R, Utility.ClampToByte(newAlpha));
 								*pixelPtr = dstpixel;
 								pixelPtr++;
 							}
@@ -416,13 +416,13 @@ namespace ColorToAlpha
 						var score = Math.Max(bnessFromScore, bnessToScore) * hueSatScore;
 						if (!bnessck) score = hueSatScore;
 
-						var O = (float)Math.Ceiling(score);
-						var OH = score + (1 - itrance) * (1 - O);
-						if (OH < 1 - itrance) OH = 1 - itrance;
+						var scoreCeiling = (float)Math.Ceiling(score);
+						var alphaFactor = score + (1 - itrance) * (1 - scoreCeiling);
+						if (alphaFactor < 1 - itrance) alphaFactor = 1 - itrance;
 						if (Override) A = 255;
-						var burn = A * OH;
+						var newAlpha = A * alphaFactor;
 
-						var gray = Utility.ClampToByte(burn);
+						var gray = Utility.ClampToByte(newAlpha);
 						var dstpixel = ColorBgra.FromBgra(gray, gray, gray, 255);
 						*pixelPtr = dstpixel;
 						pixelPtr++;
