@@ -27,22 +27,22 @@ namespace LanviVio.Norvitra.Effects {
             Point[] pts = etoken.PointOffsets;
             
             for (int i = startIndex; i < startIndex + length; i++) {
-                Rectangle rect2 = rois[i];
+                Rectangle rect = rois[i];
                 
-                for (int j = rect2.Top; j < rect2.Bottom; j++) {
+                for (int j = rect.Top; j < rect.Bottom; j++) {
                     ColorBgra* pF;
-                    pF = dst.GetPointAddressUnchecked(rect2.Left, j);
+                    pF = dst.GetPointAddressUnchecked(rect.Left, j);
                     
-                    for (int k = rect2.Left; k < rect2.Right; k++) {
+                    for (int k = rect.Left; k < rect.Right; k++) {
                         
                         int blue = 0;
                         int green = 0;
                         int red = 0;
                         int alpha = 0;
                         
-                        int num = 0;
+                        int count = 0;
                         
-                        double num2 = 0.0;
+                        double scale = 0.0;
                         
                         foreach (Point p in pts) {
                             
@@ -56,17 +56,17 @@ namespace LanviVio.Norvitra.Effects {
                                 green += pixel.G;
                                 red += pixel.R;
                                 alpha += pixel.A;
-                                num++;
+                                count++;
                             }
                         }
                         
                         // If no offset lands inside the image, or PointOffsets is empty, the
                         // source pixel is copied unchanged.
-                        if (num > 0) {
+                        if (count > 0) {
                             // Rounds away from zero: a sum of 3 over 2 samples gives 1.5, stored
                             // as 2. A mean never exceeds 255, so the byte cast fits.
-                            num2 = 1.0 / (double)num;
-                            *(pF++) = ColorBgra.FromBgra((byte)Math.Round((double)blue * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)green * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)red * num2, MidpointRounding.AwayFromZero), (byte)Math.Round((double)alpha * num2, MidpointRounding.AwayFromZero));
+                            scale = 1.0 / count;
+                            *(pF++) = ColorBgra.FromBgra((byte)Math.Round(blue * scale, MidpointRounding.AwayFromZero), (byte)Math.Round(green * scale, MidpointRounding.AwayFromZero), (byte)Math.Round(red * scale, MidpointRounding.AwayFromZero), (byte)Math.Round(alpha * scale, MidpointRounding.AwayFromZero));
                         }
                         else {
                             (*pF).Bgra = src.GetPoint(k, j).Bgra;
