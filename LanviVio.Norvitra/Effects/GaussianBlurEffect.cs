@@ -80,25 +80,25 @@ namespace LanviVio.Norvitra.Effects {
 			
 			// Fills both halves symmetrically. The center tap is at i == radiusInt with weight 1.
 			for(int i = 0; i <= radiusInt; ++i) {
-				double num52 = radiusInt - i;
-				num52 *= num52;
+				double distance = radiusInt - i;
+				distance *= distance;
 				
-				double num53 = Math.Exp(num52 * dividend);
-				values[i] = num53;
-				values[output.Length - i - 1] = num53;
+				double weight = Math.Exp(distance * dividend);
+				values[i] = weight;
+				values[output.Length - i - 1] = weight;
 			}
 			
-			double num55 = 0.0;
+			double sum = 0.0;
 			for(int i = 0; i < outputLength; i++) {
-				num55 += values[i];
+				sum += values[i];
 			}
 			
 			// Fixed-point weights are scaled so the taps sum to about 2^20. Truncation and
 			// rounding make the total inexact.
-			int num56 = (int) (1048576.0 / num55);
+			int scale = (int) (1048576.0 / sum);
 			
 			for(int i = 0; i <= radiusInt; i++) {
-				output[i] = (int) (values[i] * num56 + 0.5);
+				output[i] = (int) (values[i] * scale + 0.5);
 				output[output.Length - i - 1] = output[i];
 			}
 			
