@@ -100,15 +100,15 @@ namespace LanviVio.Norvitra.Effects
 			this.intensityThresholdFactors = new int[256];
 			// With threshold 15 the step is 6.4: level 10 gives 191, level 39 gives 5, and from
 			// level 40 on the factor is clamped to 0.
-			double num = 96.0 / ((double)this.threshold);
+			double step = 96.0 / this.threshold;
 			for (int i = 0; i < 256; i++)
 			{
-				int num3 = (int)Math.Round(255 - (i * num), MidpointRounding.AwayFromZero);
-				if (num3 < 0)
+				int factor = (int)Math.Round(255 - (i * step), MidpointRounding.AwayFromZero);
+				if (factor < 0)
 				{
-					num3 = 0;
+					factor = 0;
 				}
-				this.intensityThresholdFactors[i] = num3;
+				this.intensityThresholdFactors[i] = factor;
 			}
 		}
 
