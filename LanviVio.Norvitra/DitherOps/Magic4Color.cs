@@ -26,11 +26,11 @@ namespace LanviVio.Norvitra.DitherOps
 						// or 255; alpha is copied unchanged.
 						for (int m = 0; m < 3; m++)
 						{
-							int num2 = (*pointAddress)[m];
+							int value = (*pointAddress)[m];
 							// The threshold comes from a 4x4 matrix tiled by row j and column
 							// rect.Left + k, so the tiling is aligned to the image, not the
 							// rectangle.
-							if (num2 >= s_BayerPattern[j & 3][(rect.Left + k) & 3])
+							if (value >= s_BayerPattern[j & 3][(rect.Left + k) & 3])
 							{
 								bgra[m] = 255;
 							}
