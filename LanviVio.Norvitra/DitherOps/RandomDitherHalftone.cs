@@ -66,8 +66,7 @@ namespace LanviVio.Norvitra.DitherOps
         {
             double r1 = threadRand.NextDouble();
             double r2 = threadRand.NextDouble();
-            double g = 0.5 + (r1 - r2) * 0.5;
-            return g;
+            return 0.5 + (r1 - r2) * 0.5;
         }
     }
 }
