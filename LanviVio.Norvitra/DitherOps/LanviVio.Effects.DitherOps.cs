@@ -27,26 +27,26 @@ namespace LanviVio.Norvitra.DitherOps
 
                 for (int i = rect.Top; i < rect.Bottom; ++i)
                 {
-                    ColorBgra* src_index = srcArgs.Surface.GetPointAddress(rect.Left, i);   // cur pixel pointer
-                    ColorBgra* dst_index = dstArgs.Surface.GetPointAddress(rect.Left, i);   // cur pixel pointer
+                    ColorBgra* srcPtr = srcArgs.Surface.GetPointAddress(rect.Left, i);   // cur pixel pointer
+                    ColorBgra* dstPtr = dstArgs.Surface.GetPointAddress(rect.Left, i);   // cur pixel pointer
 
                     for (int j = 0; j < rect.Width; ++j)
                     {
-                        int lum = LuminosityCalcs.GetLuminosityByte(*src_index);
+                        int lum = LuminosityCalcs.GetLuminosityByte(*srcPtr);
 
                         // i & 3 and (rect.Left + j) & 3 wrap the image coordinates onto the 4×4
                         // tile. Luminosity at or above the threshold gives the secondary color, and
                         // below it gives the primary color.
                         if (lum >= s_BayerPattern[i & 3][(rect.Left + j) & 3])
                         {
-                            dst_index->Bgra = secondaryColor;
+                            dstPtr->Bgra = secondaryColor;
                         }
                         else
                         {
-                            dst_index->Bgra = primaryColor;
+                            dstPtr->Bgra = primaryColor;
                         }
-                        src_index++;
-                        dst_index++;
+                        srcPtr++;
+                        dstPtr++;
                     }
                 }
             }
