@@ -20,8 +20,7 @@ namespace LanviVio.Norvitra.DitherOps
 					ColorBgra* bgraPtr = dstArgs.Surface.GetPointAddress(rect.Left, j);
 					for (int k = 0; k < rect.Width; k++)
 					{
-						ColorBgra bgra;
-						bgra = new ColorBgra();
+						ColorBgra bgra = new ColorBgra();
 						// Only indices 0..2 (colour channels) are thresholded, so each becomes 0
 						// or 255; alpha is copied unchanged.
 						for (int m = 0; m < 3; m++)
