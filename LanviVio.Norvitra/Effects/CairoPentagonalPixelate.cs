@@ -102,10 +102,10 @@ namespace LanviVio.Norvitra.Effects
 			double x2 = tx - ixOut;
 			double y2 = ty - iyOut;
 
-			// For non-negative cells cf1 is 1 when exactly one index is odd. Those checkerboard
+			// For non-negative cells parity is 1 when exactly one index is odd. Those checkerboard
 			// cells are mirrored in x, so seeds of adjacent cells line up.
-			double cf1 = (ixOut % 2.0) + (iyOut % 2.0);
-			if (cf1 == 1) {
+			double parity = (ixOut % 2.0) + (iyOut % 2.0);
+			if (parity == 1) {
 				x2 = 1.0 - x2;
 			}
 
@@ -146,7 +146,7 @@ namespace LanviVio.Norvitra.Effects
 			}
 
 			// Undoes the mirroring so the seed is in the cell's normal coordinates.
-			if (cf1 == 1) {
+			if (parity == 1) {
 				mx = 1.0 - mx;
 			}
 
