@@ -221,7 +221,7 @@ namespace LanviVio.Norvitra.Effects
                 // Skips the compiler-made instance field "value__", leaving only the enum members.
                 if ((fi.Attributes & FieldAttributes.SpecialName) == 0)
                 {
-                    object name = Enum.ToObject(enumType, fi.GetRawConstantValue());
+                    object value = Enum.ToObject(enumType, fi.GetRawConstantValue());
 
                     string description;
                     DescriptionAttribute[] descriptionAttr = fi.GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false) as System.ComponentModel.DescriptionAttribute[];
@@ -230,7 +230,7 @@ namespace LanviVio.Norvitra.Effects
                     else
                         description = fi.Name;
 
-                    propertyControlInfo.SetValueDisplayName(name, description);
+                    propertyControlInfo.SetValueDisplayName(value, description);
 
                     // Falls back to the full description, e.g. Red gives "Red" in both lists.
                     string shortDescription = description;
@@ -239,7 +239,7 @@ namespace LanviVio.Norvitra.Effects
                         shortDescription = shortDescAttr[0].Description;
 
                     // The cast assumes enumType is Channel; any other enum would throw here.
-                    shortDescriptions[(Channel)name] = shortDescription;
+                    shortDescriptions[(Channel)value] = shortDescription;
                 }
             }
         }
