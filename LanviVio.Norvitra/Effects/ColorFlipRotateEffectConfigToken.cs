@@ -87,9 +87,7 @@ namespace LanviVio.Norvitra.Effects
 
         protected UnaryPixelOp MakeUop()
         {
-            UnaryPixelOp uop = new Norvitra.PixelOps.ColorFlipRotate(mappings[mappingIndex], inverts[invertIndex]);
-
-            return uop;
+            return new Norvitra.PixelOps.ColorFlipRotate(mappings[mappingIndex], inverts[invertIndex]);
         }
 
         // used to look up only 3 letters
