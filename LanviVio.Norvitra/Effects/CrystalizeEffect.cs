@@ -173,7 +173,7 @@ namespace LanviVio.Norvitra.Effects
             Surface dst = this.DstArgs.Surface;
 
             ColorBgra c = ColorBgra.Black;
-            double scale = (double)size;
+            double scale = size;
             double oneOverSize = 1.0 / size;
             CellData cd = new CellData();
             cd.distanceMetric = this.distanceMetric;
@@ -184,7 +184,7 @@ namespace LanviVio.Norvitra.Effects
             int totalAASamples = aaPoints.Count;
             // The average is a multiply by 1/count. The byte casts below truncate, so 255 * 3
             // samples * (1/3) can give 254.
-            double scaleAASum = 1.0 / (double)(aaPoints.Count);
+            double scaleAASum = 1.0 / aaPoints.Count;
 
             for (int i = startIndex; i < (startIndex + length); ++i)
             {
@@ -344,18 +344,18 @@ namespace LanviVio.Norvitra.Effects
             double y;
             // Negative cell indices wrap to large uint values, so cells left of or above zero
             // still hash to distinct keys.
-            uint x_2 = Hash2D((uint)xi, (uint)yi);
-            x_2 += cd.seed;
-            uint Id = x_2;
+            uint hash = Hash2D((uint)xi, (uint)yi);
+            hash += cd.seed;
+            uint Id = hash;
 
             // The first hash gives x. One linear congruential step on it gives y, so one hash
             // yields both coordinates.
-            x = (x_2 + 0.5) * seedFactor;
-            x_2 = 1402024253u * x_2 + 586950981u;
-            y = (x_2 + 0.5) * seedFactor;
+            x = (hash + 0.5) * seedFactor;
+            hash = 1402024253u * hash + 586950981u;
+            y = (hash + 0.5) * seedFactor;
 
-            double cx = (double)xi + x;
-            double cy = (double)yi + y;
+            double cx = xi + x;
+            double cy = yi + y;
             double dx = cx - atX;
             double dy = cy - atY;
             double result = 0;
