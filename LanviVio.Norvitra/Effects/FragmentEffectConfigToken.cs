@@ -99,7 +99,7 @@ namespace LanviVio.Norvitra.Effects
         {
             // A pointCount of 0 yields an empty array; a negative count fails when the array is
             // allocated.
-            double angleStep = (Math.PI * 2) / (double)this.pointCount;
+            double angleStep = (Math.PI * 2) / this.pointCount;
             double offsetAngle = this.pointAngleOffset * angleStep;
             this.pointOffsets = new System.Drawing.Point[this.pointCount];
 
