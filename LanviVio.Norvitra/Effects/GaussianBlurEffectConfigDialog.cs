@@ -79,7 +79,7 @@ namespace LanviVio.Norvitra.Effects
             this.radiusTrackBar.TabIndex = 18;
             this.radiusTrackBar.TickStyle = System.Windows.Forms.TickStyle.None;
             this.radiusTrackBar.Value = 1;
-            this.radiusTrackBar.ValueChanged += new System.EventHandler(this.distanceTrackBar_ValueChanged);
+            this.radiusTrackBar.ValueChanged += new System.EventHandler(this.radiusTrackBar_ValueChanged);
             // 
             // radiusUpDown
             // 
@@ -104,7 +104,7 @@ namespace LanviVio.Norvitra.Effects
             0,
             0,
             0});
-            this.radiusUpDown.ValueChanged += new System.EventHandler(this.distanceUpDown_ValueChanged);
+            this.radiusUpDown.ValueChanged += new System.EventHandler(this.radiusUpDown_ValueChanged);
             // 
             // GaussianBlurEffectConfigDialog
             // 
@@ -162,7 +162,7 @@ namespace LanviVio.Norvitra.Effects
             base.FinishTokenUpdate();
         }
 
-        private void distanceUpDown_ValueChanged(object sender, System.EventArgs e)
+        private void radiusUpDown_ValueChanged(object sender, System.EventArgs e)
         {
             // The track bar follows the spin box's whole part (1 at least, its minimum).
             this.radiusTrackBar.Value = Math.Max(this.radiusTrackBar.Minimum, (int)this.radiusUpDown.Value);
@@ -171,12 +171,12 @@ namespace LanviVio.Norvitra.Effects
             this.Update();
         }
 
-        private void distanceTrackBar_ValueChanged(object sender, System.EventArgs e)
+        private void radiusTrackBar_ValueChanged(object sender, System.EventArgs e)
         {
             // A track bar move to another whole number replaces the spin value, so 4.25 becomes 5.
             if (Math.Max(this.radiusTrackBar.Minimum, (int)this.radiusUpDown.Value) != radiusTrackBar.Value)
             {
-                this.radiusUpDown.Value = (decimal)this.radiusTrackBar.Value;
+                this.radiusUpDown.Value = this.radiusTrackBar.Value;
                 this.Update();
                 base.FinishTokenUpdate();
             }
