@@ -94,10 +94,10 @@ namespace LanviVio.Norvitra.Effects
 			// both lattices coincide.
 			gridOffset = (1.0 - gridOffset) * 0.5;
 
-			double x = newToken.GetProperty<DoubleProperty>(PropertyName.Distort2).Value;
+			double distort2 = newToken.GetProperty<DoubleProperty>(PropertyName.Distort2).Value;
 			// Distort2 0 gives sqrt 3, so yOff is half a row; Distort2 1 removes the vertical
 			// shift.
-			gridAspect = (1.0 - x) * Math.Sqrt(3);
+			gridAspect = (1.0 - distort2) * Math.Sqrt(3);
 
 			sizeR = 1.0 / size;
 
