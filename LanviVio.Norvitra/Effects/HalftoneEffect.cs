@@ -165,7 +165,7 @@ namespace LanviVio.Norvitra.Effects
 
             angle = newToken
                 .GetProperty<DoubleProperty>(PropertyName.Angle)
-                .Value; ;
+                .Value;
             
             quality = newToken
                 .GetProperty<Int32Property>(PropertyName.Quality)
