@@ -43,8 +43,8 @@ namespace LanviVio.Norvitra.Effects
             {
                 // Example: with baseRadius 100, a point 30 from the origin samples 70 out along
                 // the same angle.
-                double dl = baseRadius - Math.Sqrt((double)dh);
-                double circleTheta = Math.Atan2((double)dstY, (double)dstX);
+                double dl = baseRadius - Math.Sqrt(dh);
+                double circleTheta = Math.Atan2(dstY, dstX);
                 results.X = Math.Cos(circleTheta) * dl;
                 results.Y = Math.Sin(circleTheta) * dl;
             }
