@@ -145,9 +145,9 @@ namespace LanviVio.Norvitra.Effects
         protected override TransformResults InverseTransform(double x, double y)
         {
             // Position of the point projected onto the wave axis, that is, sin·x + cos·y.
-            double ex_tmp = x * rot_21 + y * rot_22;
+            double axisPosition = x * rot_21 + y * rot_22;
 
-            double d = ex_tmp * t + phase;
+            double d = axisPosition * t + phase;
 
             double a = Math.Sin(d) * amplitude;
 
