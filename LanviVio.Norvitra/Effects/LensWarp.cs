@@ -78,9 +78,7 @@ namespace LanviVio.Norvitra.Effects
 			// rRefraction is about 0.667.
 			this.refractionIndex = token.Amount1 / 50d;
 			this.refractionIndex++;
-			this.rRefraction = (double)(1.0 / this.refractionIndex);
-
-			Surface sfc = srcArgs.Surface;
+			this.rRefraction = 1.0 / this.refractionIndex;
 
 			Rectangle r = EnvironmentParameters.GetSelection(srcArgs.Surface.Bounds).GetBoundsInt();
 			this.icentreX = (r.Width * centreX) + r.Left;
