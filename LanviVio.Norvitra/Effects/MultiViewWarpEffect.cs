@@ -115,9 +115,8 @@ namespace LanviVio.Norvitra.Effects
       // and y are negative.
       double cu = size * Math.Floor(x * sizeR) + size2;
       double cv = size * Math.Floor(y * sizeR) + size2;
-      double amt = shift;
-      double dx = (cu - x) * amt;
-      double dy = (cv - y) * amt;
+      double dx = (cu - x) * shift;
+      double dy = (cv - y) * shift;
 
       return new TransformResults(x - dx, y - dy);
     }
