@@ -101,11 +101,11 @@ namespace LanviVio.Norvitra.Effects {
 					}
 				if (toto > 0)
 					{
-					totb = totb= totb / toto;	
-					totg = totg = totg / toto;	
-					totr = totr = totr / toto;}
+					totb = totb / toto;	
+					totg = totg / toto;	
+					totr = totr / toto;}
 				// Alpha is the plain mean over all lines, transparent ones included.
-				tota = tota = tota / totc;
+				tota = tota / totc;
 				return ColorBgra.FromBgra((byte)totb, (byte)totg, (byte)totr, (byte)tota);
 				}
 			else if (effectBlendMode == SplinterEffectConfigToken.EffectBlendMode.Lighten) 
@@ -156,9 +156,9 @@ namespace LanviVio.Norvitra.Effects {
 					ColorBgra bgra = *src.GetPointAddress(pt.X,pt.Y);
 					if (bgra.A> 0)
 					{
-						totr = totr + bgra.B*bgra.A;
+						totb = totb + bgra.B*bgra.A;
 						totg = totg + bgra.G*bgra.A;
-						totb = totb + bgra.R*bgra.A;
+						totr = totr + bgra.R*bgra.A;
 						toto = toto + bgra.A;
 					}
 					k++;
@@ -166,9 +166,9 @@ namespace LanviVio.Norvitra.Effects {
 				}
 			}
 
-			totr = totr/toti;
-			totg = totg/toti;
 			totb = totb/toti;
+			totg = totg/toti;
+			totr = totr/toti;
 
 			// rather than dividing the sums of alphas by 255, we want to normalise based on the proportion
 			// of alpha, relative to the number of pixels. E.g. imagine two lines of 244 pixels, perfectly opaque
@@ -176,11 +176,7 @@ namespace LanviVio.Norvitra.Effects {
 			// no problems if both lines are the same length and fully in the image.....
 
 			tota = toto/k;
-			int totrr = (int)totr;
-			int totgg = (int)totg;
-			int totbb = (int)totb;
-			int totaa = (int)tota;
-			return ColorBgra.FromBgra((byte)totrr, (byte)totgg, (byte)totbb, (byte)totaa);
+			return ColorBgra.FromBgra((byte)totb, (byte)totg, (byte)totr, (byte)tota);
 		}
 
 		/// <summary>
@@ -200,18 +196,18 @@ namespace LanviVio.Norvitra.Effects {
 				ColorBgra bgra = src.GetPointUnchecked(pt.X,pt.Y);
 				if (bgra.A> 0)
 				{
-					totr = totr + bgra.B*bgra.A;
+					totb = totb + bgra.B*bgra.A;
 					totg = totg + bgra.G*bgra.A;
-					totb = totb + bgra.R*bgra.A;
+					totr = totr + bgra.R*bgra.A;
 					toto = toto + bgra.A;
 				}
 				k++;
 				toti = toti+bgra.A;		
 			}
 
-			totr = totr/toti;
-			totg = totg/toti;
 			totb = totb/toti;
+			totg = totg/toti;
+			totr = totr/toti;
 
 			// rather than dividing the sums of alphas by 255, we want to normalise based on the proportion
 			// of alpha, relative to the number of pixels. E.g. imagine two lines of 244 pixels, perfectly opaque
@@ -219,11 +215,7 @@ namespace LanviVio.Norvitra.Effects {
 			// no problems if both lines are the same length and fully in the image.....
 
 			tota = toto/k;
-			int totrr = (int)totr;
-			int totgg = (int)totg;
-			int totbb = (int)totb;
-			int totaa = (int)tota;
-			return ColorBgra.FromBgra((byte)totrr, (byte)totgg, (byte)totbb, (byte)totaa);
+			return ColorBgra.FromBgra((byte)totb, (byte)totg, (byte)totr, (byte)tota);
 		}
 	}
 }
