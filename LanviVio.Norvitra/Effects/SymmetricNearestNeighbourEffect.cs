@@ -184,9 +184,7 @@ namespace LanviVio.Norvitra.Effects {
 			int dR = colA.R - colB.R;
 		
 			
-			int col = dB*dB + dG*dG + dR*dR;
-		
-			return col;
+			return dB*dB + dG*dG + dR*dR;
 		}	 
 	}
 }
