@@ -14,7 +14,7 @@ namespace LanviVio.Norvitra.Effects
 		: EffectConfigDialog
 	{
 		private static bool HistogramScaleLog = false;
-		private static bool HistogrmAsCumulative = false;
+		private static bool HistogramAsCumulative = false;
 		uint ignore;
 		Histogram histogram;
 
@@ -52,7 +52,7 @@ namespace LanviVio.Norvitra.Effects
 				histogramControl1.ScaleType = HistogramScaleType.Logarithmic;
 			}
 
-			if (HistogrmAsCumulative)
+			if (HistogramAsCumulative)
 			{
 				histogramControl1.DisplayType = HistogramDisplayType.Cumulative;
 			}
