@@ -202,21 +202,21 @@ namespace LanviVio.Norvitra.Effects
 
       // Holds aaLevel squared, the number of samples; a step of 1 / (n + 1) keeps every v strictly
       // inside 0..1.
-      int aaSquareRoot = aaLevel * aaLevel;
+      int aaSampleCount = aaLevel * aaLevel;
       // Example for aaLevel 2: step 0.2 gives offsets (-0.1,-0.3), (0.3,-0.1), (-0.3,0.1),
       // (0.1,0.3), a rotated grid inside the pixel.
-      double aaStepSize = 1.0 / (aaSquareRoot + 1.0);
-      List<PointF> ret2 = new List<PointF>(aaSquareRoot);
+      double aaStepSize = 1.0 / (aaSampleCount + 1.0);
+      List<PointF> points = new List<PointF>(aaSampleCount);
 
-      for (int i = 1; i <= aaSquareRoot; ++i)
+      for (int i = 1; i <= aaSampleCount; ++i)
       {
         double v = i * aaStepSize;
         double u = v * aaLevel;
         // Keeps only the fractional part, so u sweeps 0..1 aaLevel times while v sweeps once.
         u -= (int)u;
-        ret2.Add(new PointF((float)(u - .5), (float)(v - .5)));
+        points.Add(new PointF((float)(u - .5), (float)(v - .5)));
       }
-      return ret2;
+      return points;
     }
 
     /// <summary>
