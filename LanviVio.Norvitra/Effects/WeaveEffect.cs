@@ -44,7 +44,7 @@ namespace LanviVio.Norvitra.Effects
 
         protected override void OnSetRenderInfo(PropertyBasedEffectConfigToken newToken, RenderArgs dstArgs, RenderArgs srcArgs)
         {
-            int widt = newToken.GetProperty<Int32Property>(PropertyName.Size).Value;
+            int width = newToken.GetProperty<Int32Property>(PropertyName.Size).Value;
             float ang = (float)newToken.GetProperty<DoubleProperty>(PropertyName.Angle).Value;
 
             base.OnSetRenderInfo(newToken, dstArgs, srcArgs);
@@ -62,7 +62,7 @@ namespace LanviVio.Norvitra.Effects
                 // dst already holds. The clip keeps pixels outside the selection unchanged.
                 gfx.Clear(Color.Transparent);
                 gfx.DrawImageUnscaled(srcArgs.Bitmap, 0, 0);
-                using (TextureBrush brush = CreateWeaveBrush(widt, Color.Black))
+                using (TextureBrush brush = CreateWeaveBrush(width, Color.Black))
                 {
                     // This rotates the tile pattern, not the rectangle, so the whole selection
                     // bounds are still filled.
