@@ -41,8 +41,7 @@ namespace LanviVio.Norvitra.Effects
             Color white = baseColor.ToColor();
             // A new op is built from this colour on each call; the base token decides when that
             // call happens.
-            UnaryPixelOp uop = new WhiteBalance(white);
-            return uop;
+            return new WhiteBalance(white);
         }
 
         #endregion
