@@ -88,16 +88,16 @@ namespace LanviVio.Norvitra.Effects {
 			int index = 0;
 			UnaryPixelOp op;
 			ColorFlipRotateEffectConfigToken token = new ColorFlipRotateEffectConfigToken();
-			// Outer x is the row (Mapping, 0..5) and inner y the column (Invert, 0..7), so index
-			// runs row-major like GetButtonNumberFromLocation.
-			for (int x = 0; x < 6; x++) {
-				for (int y = 0; y < 8; y++) {
+			// The outer loop is the row (Mapping, 0..5) and the inner one the column (Invert, 0..7),
+			// so index runs row-major like GetButtonNumberFromLocation.
+			for (int row = 0; row < 6; row++) {
+				for (int column = 0; column < 8; column++) {
 					// Slot 0 keeps the unmodified base thumbnail instead of applying Mapping 0,
 					// Invert 0.
 					if (index > 0) {
 						Surface surface = thumbnails[0].Clone();
-						token.Mapping = x;
-						token.Invert = y;
+						token.Mapping = row;
+						token.Invert = column;
 						op = token.Uop;
 						op.Apply(surface, surface.Bounds);						
 						this.thumbnails[index] = surface;
@@ -136,9 +136,9 @@ namespace LanviVio.Norvitra.Effects {
 		private void DrawButtons(PaintEventArgs e) {
 			ButtonRenderer buttonRender = new ButtonRenderer();
 			int currentButton = 0;
-			for (int x = 0; x < 6; x++) {
-				for (int y = 0; y < 8; y++) {
-					Rectangle buttonRectangle = new Rectangle(y * this.buttonSize, x * this.buttonSize, this.buttonSize, this.buttonSize);
+			for (int row = 0; row < 6; row++) {
+				for (int column = 0; column < 8; column++) {
+					Rectangle buttonRectangle = new Rectangle(column * this.buttonSize, row * this.buttonSize, this.buttonSize, this.buttonSize);
 					if (buttonRectangle.IntersectsWith(e.ClipRectangle)) {						
 						ButtonState buttonState = ButtonState.Normal;
 						if (currentButton == this.pressedButton) {
@@ -165,12 +165,12 @@ namespace LanviVio.Norvitra.Effects {
 				int xAdjust = this.thumbnailOffset + (this.thumbnailSize - surface.Size.Width) / 2;
 				int yAdjust = this.thumbnailOffset + (this.thumbnailSize - surface.Size.Height) / 2;
 				int index = 0;
-				for (int x = 0; x < 6; x++) {
-					for (int y = 0; y < 8; y++) {						
+				for (int row = 0; row < 6; row++) {
+					for (int column = 0; column < 8; column++) {						
 						// Assumes every slot is filled, which CreatePreviewThumbnails does for all
 						// 48 once slot 0 is set.
 						using (Bitmap bitmap = this.thumbnails[index].CreateAliasedBitmap()) {
-							g.DrawImageUnscaled(bitmap, y * this.buttonSize + xAdjust, x * this.buttonSize + yAdjust);
+							g.DrawImageUnscaled(bitmap, column * this.buttonSize + xAdjust, row * this.buttonSize + yAdjust);
 						}
 						index++;
 					}
@@ -229,7 +229,7 @@ namespace LanviVio.Norvitra.Effects {
 		protected override void OnMouseDown(MouseEventArgs e) {
 			base.OnMouseDown(e);
 			this.tracking = true;
-			// Stored but never read in the shown code.
+			// Stored but never read.
 			this.previousPressedButton = this.selectedButton;
 			this.pressedButton = this.GetButtonNumberFromLocation(e.Location);
 			if (this.pressedButton != this.selectedButton) {
@@ -267,11 +267,11 @@ namespace LanviVio.Norvitra.Effects {
 		}
 
 		private int GetButtonNumberFromLocation(Point location) {
-			int m = Math.Min(location.X / this.buttonSize, 7);
-			int n = Math.Min(location.Y / this.buttonSize, 5);
+			int column = Math.Min(location.X / this.buttonSize, 7);
+			int row = Math.Min(location.Y / this.buttonSize, 5);
 			// Column plus row times 8; the leftover pixels past the grid's right and bottom edges
 			// count as the last column and row, so the index stays within 0..47.
-			return m + n * 8;
+			return column + row * 8;
 		}
 
 		private void SetSelection(int selection) {
