@@ -33,8 +33,8 @@ namespace LanviVio.Norvitra.Effects
         {
             // The cast throws if the token is of another type; the token chooses which dither op
             // runs.
-            DitherOp callback = ((DitherEffectConfigToken)parameters).DitherOp;
-            callback.Render(this.EnvironmentParameters, dstArgs, srcArgs, rois, startIndex, length);
+            DitherOp ditherOp = ((DitherEffectConfigToken)parameters).DitherOp;
+            ditherOp.Render(this.EnvironmentParameters, dstArgs, srcArgs, rois, startIndex, length);
         }
     }
 }
