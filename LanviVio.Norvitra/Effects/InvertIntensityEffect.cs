@@ -24,8 +24,8 @@ namespace LanviVio.Norvitra.Effects
         public override void Render(EffectConfigToken parameters, RenderArgs dstArgs, RenderArgs srcArgs, Rectangle[] rois, int startIndex, int length)
         {
             // A new op is created on every call, so calls share no op state.
-            UnaryPixelOp lightness = new InvertIntensity();
-            lightness.Apply(dstArgs.Surface, srcArgs.Surface, rois, startIndex, length);
+            UnaryPixelOp op = new InvertIntensity();
+            op.Apply(dstArgs.Surface, srcArgs.Surface, rois, startIndex, length);
         }
     }
 }
