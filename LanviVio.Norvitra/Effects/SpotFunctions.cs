@@ -219,13 +219,9 @@ namespace LanviVio.Norvitra.Effects
                 x = (x < 0) ? 1 - (-x % 2) : (x % 2) - 1;
                 y = (y < 0) ? 1 - (-y % 2) : (y % 2) - 1;
 
-                double d = 0;
-
                 // The 0.9 weight on x stretches the diamond along x; the result stays within [0,
                 // 0.95].
-                d = (0.9 * Math.Abs(x) + Math.Abs(y)) * 0.5;
-
-                return d;
+                return (0.9 * Math.Abs(x) + Math.Abs(y)) * 0.5;
             }
         }
 
