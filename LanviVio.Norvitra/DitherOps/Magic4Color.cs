@@ -20,17 +20,16 @@ namespace LanviVio.Norvitra.DitherOps
 					ColorBgra* bgraPtr = dstArgs.Surface.GetPointAddress(rect.Left, j);
 					for (int k = 0; k < rect.Width; k++)
 					{
-						ColorBgra bgra;
-						bgra = new ColorBgra();
+						ColorBgra bgra = new ColorBgra();
 						// Only indices 0..2 (colour channels) are thresholded, so each becomes 0
 						// or 255; alpha is copied unchanged.
 						for (int m = 0; m < 3; m++)
 						{
-							int num2 = (*pointAddress)[m];
+							int value = (*pointAddress)[m];
 							// The threshold comes from a 4x4 matrix tiled by row j and column
 							// rect.Left + k, so the tiling is aligned to the image, not the
 							// rectangle.
-							if (num2 >= s_BayerPattern[j & 3][(rect.Left + k) & 3])
+							if (value >= s_BayerPattern[j & 3][(rect.Left + k) & 3])
 							{
 								bgra[m] = 255;
 							}
