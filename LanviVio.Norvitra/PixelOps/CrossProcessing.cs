@@ -109,14 +109,14 @@ internal class CrossProcessing : UnaryPixelOp {
             }
             if (minimum < 0.0) {
                 double intensity = 0.114 * b + 0.587 * g + 0.299 * r;
-                double d5 = intensity - minimum;
+                double spread = intensity - minimum;
                 // The factor intensity / (intensity - minimum) moves the lowest channel exactly to
                 // 0.
-                if (d5 > 0.0) {
-                    double num21 = intensity / d5;
-                    r = intensity + (r - intensity) * num21;
-                    g = intensity + (g - intensity) * num21;
-                    b = intensity + (b - intensity) * num21;
+                if (spread > 0.0) {
+                    double scale = intensity / spread;
+                    r = intensity + (r - intensity) * scale;
+                    g = intensity + (g - intensity) * scale;
+                    b = intensity + (b - intensity) * scale;
                 }
                 else {
                     r = 0.0;
@@ -134,10 +134,10 @@ internal class CrossProcessing : UnaryPixelOp {
                 double intensity = 0.114 * b + 0.587 * g + 0.299 * r;
                 // The recomputed intensity equals targetLum (at most 1), so with maximum > 1 the
                 // divisor is positive. The highest channel lands exactly on 1.
-                double d5 = (1.0 - intensity) / (maximum - intensity);
-                r = intensity + (r - intensity) * d5;
-                g = intensity + (g - intensity) * d5;
-                b = intensity + (b - intensity) * d5;
+                double scale = (1.0 - intensity) / (maximum - intensity);
+                r = intensity + (r - intensity) * scale;
+                g = intensity + (g - intensity) * scale;
+                b = intensity + (b - intensity) * scale;
             }
         }
         return ColorBgra.FromBgr(
@@ -167,8 +167,7 @@ internal class CrossProcessing : UnaryPixelOp {
     }
 
     public override ColorBgra Apply(ColorBgra color) {
-        ColorBgra c;
-        c=color;
+        ColorBgra c = color;
         c.B = this.CurveB[color.B];
         c.G = this.CurveG[color.G];
         c.R = this.CurveR[color.R];
