@@ -29,7 +29,7 @@ namespace LanviVio.Norvitra.PixelOps
         {
             byte value = 0;
             HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(color.R, color.G, color.B);
-            double hue = (double)hsv.Hue;
+            double hue = hsv.Hue;
             // Greys get hue 0, so they turn white whenever startLevel is 0.
             if (hue >= startLevel && hue <= endLevel)
                 value = 255;
@@ -47,7 +47,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(ptr->R, ptr->G, ptr->B);
-                double hue = (double)hsv.Hue;
+                double hue = hsv.Hue;
                 if (hue >= startLevel && hue <= endLevel)
                     value = 255;
 
@@ -65,7 +65,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 HiResHsvColor3 hsv = HiResHsvColor3.ToHsv(src->R, src->G, src->B);
-                double hue = (double)hsv.Hue;
+                double hue = hsv.Hue;
                 if (hue >= startLevel && hue <= endLevel)
                     value = 255;
 

@@ -28,7 +28,7 @@ namespace LanviVio.Norvitra.PixelOps
         {
             byte value = 0;
             ColorLab lab = ColorLab.FromColorBgra(color);
-            double L = (double)lab.L;
+            double L = lab.L;
             if (L >= startLevel && L <= endLevel)
                 value = 255;
 
@@ -45,7 +45,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*ptr);
-                double L = (double)lab.L;
+                double L = lab.L;
                 if (L >= startLevel && L <= endLevel)
                     value = 255;
 
@@ -63,7 +63,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*src);
-                double L = (double)lab.L;
+                double L = lab.L;
                 if (L >= startLevel && L <= endLevel)
                     value = 255;
 
@@ -107,7 +107,7 @@ namespace LanviVio.Norvitra.PixelOps
         {
             byte value = 0;
             ColorLab lab = ColorLab.FromColorBgra(color);
-            double a = (double)lab.a;
+            double a = lab.a;
             // The test is inclusive on both ends, so a range of 128 to 128 whitens only pixels
             // whose a is exactly 0.
             if (a >= startLevel && a <= endLevel)
@@ -122,7 +122,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*ptr);
-                double a = (double)lab.a;
+                double a = lab.a;
                 if (a >= startLevel && a <= endLevel)
                     value = 255;
 
@@ -140,7 +140,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*src);
-                double a = (double)lab.a;
+                double a = lab.a;
                 if (a >= startLevel && a <= endLevel)
                     value = 255;
 
@@ -177,7 +177,7 @@ namespace LanviVio.Norvitra.PixelOps
         {
             byte value = 0;
             ColorLab lab = ColorLab.FromColorBgra(color);
-            double b = (double)lab.b;
+            double b = lab.b;
             if (b >= startLevel && b <= endLevel)
                 value = 255;
 
@@ -190,7 +190,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*ptr);
-                double b = (double)lab.b;
+                double b = lab.b;
                 if (b >= startLevel && b <= endLevel)
                     value = 255;
 
@@ -208,7 +208,7 @@ namespace LanviVio.Norvitra.PixelOps
             {
                 byte value = 0;
                 ColorLab lab = ColorLab.FromColorBgra(*src);
-                double b = (double)lab.b;
+                double b = lab.b;
                 if (b >= startLevel && b <= endLevel)
                     value = 255;
 
