@@ -36,10 +36,10 @@ namespace LanviVio.Norvitra.PixelOps {
             filterFactorBlue *= 0.072186;
             // Weights the linear filter colour by Rec. 709 luminance and normalises so the three
             // factors sum to 1; a white filter then gives plain luminance. Density 0 yields white.
-            double sum = 1 / (filterFactorRed + filterFactorGreen + filterFactorBlue);
-            filterFactorRed *= sum;
-            filterFactorGreen *= sum;
-            filterFactorBlue *= sum;
+            double normaliser = 1 / (filterFactorRed + filterFactorGreen + filterFactorBlue);
+            filterFactorRed *= normaliser;
+            filterFactorGreen *= normaliser;
+            filterFactorBlue *= normaliser;
         }
 
         /// <summary>
@@ -52,11 +52,10 @@ namespace LanviVio.Norvitra.PixelOps {
             double sum = redValue + greenValue + blueValue;
             // Sum is linear light in 0..1; converted back to an sRGB level before scaling to a
             // byte.
-            double fixed16Value = LuminosityCalcs.Linear2SrgbLevelClamped(sum);
-            byte byteValue = ToByte(255 * fixed16Value);
+            double srgbLevel = LuminosityCalcs.Linear2SrgbLevelClamped(sum);
+            byte byteValue = ToByte(255 * srgbLevel);
             // Output is grey; only alpha is carried over from the source.
-            ColorBgra ret = ColorBgra.FromBgra(byteValue, byteValue, byteValue, color.A);
-            return ret;
+            return ColorBgra.FromBgra(byteValue, byteValue, byteValue, color.A);
         }
 
     
@@ -71,8 +70,8 @@ namespace LanviVio.Norvitra.PixelOps {
 			double greenValue = LuminosityCalcs.GetLinearIntensity(src->G) * filterFactorGreen;
 			double blueValue = LuminosityCalcs.GetLinearIntensity(src->B) * filterFactorBlue;
 			double sum = redValue + greenValue + blueValue;
-			double fixed16Value = LuminosityCalcs.Linear2SrgbLevelClamped(sum);
-            byte byteValue = ToByte(255 * fixed16Value);
+			double srgbLevel = LuminosityCalcs.Linear2SrgbLevelClamped(sum);
+            byte byteValue = ToByte(255 * srgbLevel);
             dst->R = byteValue;
             dst->G = byteValue;
             dst->B = byteValue;
