@@ -97,18 +97,18 @@ namespace LanviVio.Norvitra.PixelOps
             double invChroma = 1 / chroma;
             // Each channel is rescaled so min becomes 0 and max becomes 1: the fully saturated
             // colour of the same hue.
-            double hPortion = (r - min) * invChroma;
-            double sPortion = (g - min) * invChroma;
-            double lPortion = (b - min) * invChroma;
+            double rPortion = (r - min) * invChroma;
+            double gPortion = (g - min) * invChroma;
+            double bPortion = (b - min) * invChroma;
             // Weight is 1-(1-chroma)^2: chroma 0.2 gives 0.36 and chroma 0.8 gives 0.96. Moving
             // toward the saturated colour is scaled by this and by shift.
             double sModification = 1 - chroma;
             sModification *= sModification;
             sModification = 1 - sModification;
             double effect = sModification * shift;
-            double rNew = r + (effect * (hPortion - r));
-            double gNew = g + (effect * (sPortion - g));
-            double bNew = b + (effect * (lPortion - b));
+            double rNew = r + (effect * (rPortion - r));
+            double gNew = g + (effect * (gPortion - g));
+            double bNew = b + (effect * (bPortion - b));
             
             double originalLinearLuminosity = LuminosityCalcs.GetLinearLuminosity(color);
             double normalPreLinearR = LuminosityCalcs.GetLinearIntensity((byte)(0.5 + 255 * rNew));
@@ -137,13 +137,11 @@ namespace LanviVio.Norvitra.PixelOps
                 normalPreLinearG *= reflect;
                 normalPreLinearB *= reflect;
             }
-            int r3 = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearR) + 0.5);
-            int g3 = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearG) + 0.5);
-            int b3 = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearB) + 0.5);
+            int outR = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearR) + 0.5);
+            int outG = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearG) + 0.5);
+            int outB = (int)(255 * LuminosityCalcs.Linear2SrgbLevelClamped(normalPreLinearB) + 0.5);
 
-            ColorBgra dest3 = ColorBgra.FromBgraClamped(b3, g3, r3, color.A);
-
-            return dest3;
+            return ColorBgra.FromBgraClamped(outB, outG, outR, color.A);
         }
         
         public override unsafe void Apply(ColorBgra* dst, ColorBgra* src, int length)
@@ -200,7 +198,7 @@ namespace LanviVio.Norvitra.PixelOps
 
                     // Integer luminosity weights sum to 65535, in the same proportions as the
                     // double coefficients used elsewhere.
-                    int originalLinearLum = 3951 * linearIntensity[(int)((*src).B)] + 47002 * linearIntensity[(int)((*src).G)] + 14582 * linearIntensity[(int)((*src).R)];
+                    int originalLinearLum = 3951 * linearIntensity[(*src).B] + 47002 * linearIntensity[(*src).G] + 14582 * linearIntensity[(*src).R];
                     
                     // intB, intG and intR index the 256-entry table, so they must stay within
                     // 0..255 after rounding.
