@@ -21,11 +21,11 @@ namespace LanviVio.Norvitra.PixelOps {
 		public WhiteBalance(Color filterColor) {
 			double[] srcWP = this.srgb2xyz(ColorBgra.White);
 			double[] srcWPn = this.NormalizeWP(srcWP);
-			double[] rgbWP = this.xyz2cone(srcWPn);
+			double[] srcCone = this.xyz2cone(srcWPn);
 			double[] dstWP = this.srgb2xyz(ColorBgra.FromColor(filterColor));
 			double[] dstWPn = this.NormalizeWP(dstWP);
-			double[] srcRGB = this.xyz2cone(dstWPn);
-			double[] factors = this.CalcShiftFactors(rgbWP, srcRGB);
+			double[] dstCone = this.xyz2cone(dstWPn);
+			double[] factors = this.CalcShiftFactors(srcCone, dstCone);
 			this.adaptMatrix = this.CalcAdaptMatrix(factors);
 		}
 
@@ -106,20 +106,17 @@ namespace LanviVio.Norvitra.PixelOps {
 			double[] n = new double[3];
 			// Scales so Y becomes 1, leaving only chromaticity; e.g. (0.95, 1.0, 1.09) stays as
 			// is, while (0.475, 0.5, 0.545) becomes (0.95, 1.0, 1.09).
-			double invX = 1.0 / xyz[1];
-			n[0] = xyz[0] * invX;
-			n[1] = xyz[1] * invX;
-			n[2] = xyz[2] * invX;
+			double invY = 1.0 / xyz[1];
+			n[0] = xyz[0] * invY;
+			n[1] = xyz[1] * invY;
+			n[2] = xyz[2] * invY;
 			return n;
 		}
 
 		public override ColorBgra Apply(ColorBgra color) {
-			ColorBgra srcColor;
-
 			double[] src_xyz = this.srgb2xyz(color);
 		
-			double[] tmp_result = new double[3];
-			tmp_result = this.MatrixMult(adaptMatrix, src_xyz);
+			double[] tmp_result = this.MatrixMult(adaptMatrix, src_xyz);
 			
 			double[] output = this.xyz2srgb(tmp_result);
 
@@ -128,13 +125,11 @@ namespace LanviVio.Norvitra.PixelOps {
 			output = this.FixupGamut(output);
 
 			// Alpha is the source's, so transparency is kept.
-			srcColor = ColorBgra.FromBgra(
+			return ColorBgra.FromBgra(
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[2]) * 255, MidpointRounding.AwayFromZero)),
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[1]) * 255, MidpointRounding.AwayFromZero)),
 						(byte)(Math.Round(LuminosityCalcs.Linear2SrgbLevel(output[0]) * 255, MidpointRounding.AwayFromZero)),
 						color.A);
-
-			return srcColor;
 		}
 
 		/// <summary>
