@@ -8,7 +8,6 @@ namespace LanviVio.Norvitra {
 	public class EdEffectConfigDialog : EffectConfigDialog {
 
 		public EdEffectConfigDialog() {
-			Font captionFont = SystemFonts.CaptionFont;
 			var font = new Font("Segoe UI", 9, FontStyle.Regular, GraphicsUnit.Point, 0);
 			
 			// If Segoe UI is not installed, GDI+ substitutes another family and Name no longer

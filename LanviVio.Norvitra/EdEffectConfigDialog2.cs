@@ -22,8 +22,7 @@ namespace LanviVio.Norvitra
             // resize for Vista and Win7
             if (Environment.OSVersion.Version.Major >= 6)
             {
-                Font captionFont = SystemFonts.CaptionFont;
-                Font = captionFont;
+                Font = SystemFonts.CaptionFont;
             }
         }
 
@@ -93,9 +92,9 @@ namespace LanviVio.Norvitra
             BindingSource bs = sender as BindingSource;
             if (bs != null)
             {
-                EffectConfigToken dog = bs.Current as EffectConfigToken;
+                EffectConfigToken currentToken = bs.Current as EffectConfigToken;
                 // update with object contents, to refresh preview
-                TokenUpdate(dog);
+                TokenUpdate(currentToken);
             }
             // Runs even when the sender is not a BindingSource, so the base update happens on
             // every change.
