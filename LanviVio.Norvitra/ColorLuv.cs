@@ -61,9 +61,7 @@ namespace LanviVio.Norvitra
 			// make sure alpha has no influence on the calculations
 			color.A = 255;
 
-			ColorBgra blackColor = ColorBgra.Black;
-
-			if (color.Equals(blackColor))
+			if (color.Equals(ColorBgra.Black))
 				return new ColorLuv(0, 0, 0);
 
 			// Linearise color info
@@ -84,13 +82,11 @@ namespace LanviVio.Norvitra
 
 			// Below epsilon the linear branch kappa times Y keeps L proportional to luminance near
 			// black; at Y of 1 lightness is 116 minus 16, giving 100.
-			double yr = ((Y > epsilon) ? (116.0 * Math.Pow(Y, CUBEROOT) - 16.0) : (kappa * Y)); // Lightness
-			double uValue = (13.0 * yr * (tU - urDash));
-			double vValue = (13.0 * yr * (tV - vrDash));
+			double lightness = ((Y > epsilon) ? (116.0 * Math.Pow(Y, CUBEROOT) - 16.0) : (kappa * Y));
+			double uValue = (13.0 * lightness * (tU - urDash));
+			double vValue = (13.0 * lightness * (tV - vrDash));
 
-			ColorLuv LuvColor = new ColorLuv(yr, uValue, vValue);
-
-			return LuvColor;
+			return new ColorLuv(lightness, uValue, vValue);
 		}
 	}
 }
