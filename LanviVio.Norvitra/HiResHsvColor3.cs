@@ -76,17 +76,17 @@ namespace LanviVio.Norvitra
         /// </summary>
         public static HiResHsvColor3 ToHsv(int Red, int Green, int Blue)
         {
-            double M1, M2, C;
+            double min, max, C;
             double red, green, blue, hue;
 
             red = ((double)Red)/255.0;
             green = ((double)Green)/255.0;
             blue = ((double)Blue)/255.0;
 
-            M1 = Math.Min(Math.Min(red, green), blue);
-            M2 = Math.Max(Math.Max(red, green), blue);
-            double value = M2;
-            C = M2 - M1;
+            min = Math.Min(Math.Min(red, green), blue);
+            max = Math.Max(Math.Max(red, green), blue);
+            double value = max;
+            C = max - min;
 
             double saturation;
 
@@ -94,21 +94,21 @@ namespace LanviVio.Norvitra
 
             // Black and every grey have no defined hue. Giving them hue 0 and saturation 0 keeps
             // them inside the constructor's range checks.
-            if (M2 == 0 || C == 0)
+            if (max == 0 || C == 0)
             {
                 saturation = 0;
                 hue = 0;  // undefined
             }
             else
             {
-                saturation = C / (M2);
+                saturation = C / (max);
 
                 // Red is tested first, so when red ties for the maximum, the red formula is used.
-                if (red == M2)
+                if (red == max)
                 {
                     hue = ((green - blue) / C);
                 }
-                else if (green == M2)
+                else if (green == max)
                 {
                     hue = 2 + ((blue - red) / C);
                 }
@@ -160,7 +160,7 @@ namespace LanviVio.Norvitra
 
 
                 // get closest integer hue between 0 and 5
-                I = (int)Math.Floor((double)locHex);
+                I = (int)Math.Floor(locHex);
                 F = locHex - I;
                 P = value * (1 - saturation);
                 Q = value * (1 - saturation * F);
