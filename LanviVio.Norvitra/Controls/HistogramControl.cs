@@ -349,7 +349,7 @@ namespace LanviVio.Norvitra.Controls
                     // Empty bins go to the baseline because log10(0) is negative infinity.
                     if (val == 0)
                     {
-                        pts[i] = new PointF(Utility.Lerp(left, right, (float)i / entries), Utility.Lerp(bottom, top, (float)(0)));
+                        pts[i] = new PointF(Utility.Lerp(left, right, (float)i / entries), Utility.Lerp(bottom, top, 0f));
                     }
                     else
                     {
@@ -362,12 +362,12 @@ namespace LanviVio.Norvitra.Controls
             // colour. The outline is that colour darkened 30% toward black, and the fill has alpha
             // 76.
             ColorBgra pen = ColorBgra.Lerp(ColorBgra.White, color, intensity);
-            ColorBgra st = ColorBgra.Lerp(pen, ColorBgra.Black, intensity);
-            ColorBgra st2 = pen;
-            st2.A = (byte)(255 * intensity);
+            ColorBgra outlineColor = ColorBgra.Lerp(pen, ColorBgra.Black, intensity);
+            ColorBgra fillColor = pen;
+            fillColor.A = (byte)(255 * intensity);
 
-            using (Pen drawingPen = new Pen(st.ToColor(), 1.3f))
-            using (SolidBrush fillBrush = new SolidBrush(st2.ToColor()))
+            using (Pen drawingPen = new Pen(outlineColor.ToColor(), 1.3f))
+            using (SolidBrush fillBrush = new SolidBrush(fillColor.ToColor()))
             {
                 g.FillPolygon(fillBrush, pts, FillMode.Alternate);
                 g.DrawPolygon(drawingPen, pts);
