@@ -74,14 +74,12 @@ namespace LanviVio.Norvitra
             // ColorBgra.FromBgra takes blue first; each channel is clamped to 0..1, scaled by 255
             // and rounded half away from zero, for example 0.5 gives 127.5, which becomes 128.
             // Alpha passes through unchanged.
-            ColorBgra result = ColorBgra.FromBgra(
+            // Return the color
+            return ColorBgra.FromBgra(
             (byte)System.Math.Round(LuminosityCalcs.Linear2SrgbLevelClamped(b_pre) * 255.0, MidpointRounding.AwayFromZero),
             (byte)System.Math.Round(LuminosityCalcs.Linear2SrgbLevelClamped(g_pre) * 255.0, MidpointRounding.AwayFromZero),
             (byte)System.Math.Round(LuminosityCalcs.Linear2SrgbLevelClamped(r_pre) * 255.0, MidpointRounding.AwayFromZero),
             color.A);
-
-            // Return the color
-            return result;
         }
 	}
 }
