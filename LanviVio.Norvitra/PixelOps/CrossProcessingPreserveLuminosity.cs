@@ -16,7 +16,7 @@ namespace LanviVio.Norvitra.PixelOps
 
 		public override unsafe void Apply(ColorBgra* dst, ColorBgra* src, int length) {
 			// Runs exactly length times; zero or a negative length writes nothing.
-			while ((length = length - 1) >= 0) {
+			while (--length >= 0) {
 				// Taken before the curves overwrite the channels, because brightness is restored
 				// to this value at the end.
 				byte originalIntensity = (*src).GetIntensityByte();
@@ -55,7 +55,7 @@ namespace LanviVio.Norvitra.PixelOps
 		}
 
 		public override unsafe void Apply(ColorBgra* ptr, int length) {
-			while ((length = length - 1) >= 0) {
+			while (--length >= 0) {
 				byte originalIntensity = (*ptr).GetIntensityByte();
 				// Saved first because the in-place writes below overwrite the pixel, and the
 				// result must keep the source alpha.
