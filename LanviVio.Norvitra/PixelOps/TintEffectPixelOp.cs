@@ -103,15 +103,14 @@ namespace LanviVio.Norvitra.PixelOps
             interpolator.Add(0, 0, midCurveStrength);
             interpolator.Add(0.5, midLevel, fullCurveStrength);
             interpolator.Add(1, 1, topCurveStrength);
-            double[] createCurve = new Double[4096];
+            double[] curve = new Double[4096];
             for (int i = 0; i < 4096; i++)
             {
                 double linearLevel = i / 4095.0;
                 double gammaLevel = LuminosityCalcs.Linear2SrgbLevel(linearLevel);
-                double preLevel = interpolator.Interpolate(gammaLevel);
-                createCurve[i] = preLevel;
+                curve[i] = interpolator.Interpolate(gammaLevel);
             }
-            return createCurve;
+            return curve;
         }
         
         private RgbColorF[] GetNormalisedLuminosityCurves(double[] targetCurveR, double[] targetCurveG, double[] targetCurveB)
@@ -168,8 +167,7 @@ namespace LanviVio.Norvitra.PixelOps
                     linearIntensityR *= reflect;
                 }
             }
-            RgbColorF generatedColour = new RgbColorF(LuminosityCalcs.Linear2SrgbLevel(linearIntensityR), LuminosityCalcs.Linear2SrgbLevel(linearIntensityG), LuminosityCalcs.Linear2SrgbLevel(linearIntensityB));
-            return generatedColour;
+            return new RgbColorF(LuminosityCalcs.Linear2SrgbLevel(linearIntensityR), LuminosityCalcs.Linear2SrgbLevel(linearIntensityG), LuminosityCalcs.Linear2SrgbLevel(linearIntensityB));
         }
         
         public override ColorBgra Apply(ColorBgra color)
