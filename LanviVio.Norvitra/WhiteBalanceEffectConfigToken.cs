@@ -29,8 +29,7 @@ namespace LanviVio.Norvitra
 			HiResHsvColor3 hsvColor = new HiResHsvColor3(this.HueDouble, this.SaturationDouble, 1);
 			Color color = hsvColor.ToColor();
 
-			PaintDotNet.UnaryPixelOp newUop = new WhiteBalance(color);
-			return newUop;
+			return new WhiteBalance(color);
 		}
 	}
 }
