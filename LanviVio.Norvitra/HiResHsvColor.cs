@@ -86,12 +86,12 @@ namespace LanviVio.Norvitra
 
         public HiResHsvColor(int hue, int saturation, int value)
         {
-            if (hue < 0 || hue > 1536)
+            if (hue < MinHue || hue > MaxHue)
             {
                 throw new ArgumentOutOfRangeException("hue", "must be in the range [0, 1536]");
             }
 
-            if (value < 0 || value > 255)
+            if (value < MinValue || value > MaxValue)
             {
                 throw new ArgumentOutOfRangeException("value", "must be in the range [0, 255]");
             }
@@ -179,7 +179,7 @@ namespace LanviVio.Norvitra
             Hue *= 256;
             if (Hue < 0)
             {
-                Hue += 1536;
+                Hue += MaxHue;
             }
 
             return new HiResHsvColor((int)Math.Round(Hue), (int)Math.Round(Saturation * 255), (int)Math.Round(Value * 255));
@@ -207,7 +207,7 @@ namespace LanviVio.Norvitra
         public int[] ToRgbLevels()
         {
             double r = 0, g = 0, b = 0;
-            double effectiveHue = this.Hue % 1536;
+            double effectiveHue = this.Hue % MaxHue;
             double Saturation = ((double)this.Saturation) / 255;
             double Value = ((double)this.Value) / 255;
 
