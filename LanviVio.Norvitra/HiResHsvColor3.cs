@@ -79,9 +79,9 @@ namespace LanviVio.Norvitra
             double min, max, C;
             double red, green, blue, hue;
 
-            red = ((double)Red)/255.0;
-            green = ((double)Green)/255.0;
-            blue = ((double)Blue)/255.0;
+            red = Red/255.0;
+            green = Green/255.0;
+            blue = Blue/255.0;
 
             min = Math.Min(Math.Min(red, green), blue);
             max = Math.Max(Math.Max(red, green), blue);
