@@ -32,9 +32,9 @@ namespace LanviVio.Norvitra.UI
         /// This overload takes a member name rather than a value, for when the grid passes a
         /// string.
         /// </summary>
-        public static string GetEnumDescription(Type value, string name)
+        public static string GetEnumDescription(Type enumType, string name)
         {
-            FieldInfo fi = value.GetField(name);
+            FieldInfo fi = enumType.GetField(name);
             DescriptionAttribute[] attributes = (DescriptionAttribute[])fi.GetCustomAttributes(typeof(DescriptionAttribute), false);
 
             if (attributes.Length > 0)
@@ -47,9 +47,9 @@ namespace LanviVio.Norvitra.UI
         /// For each field, a description match is tried before a name match. If nothing matches,
         /// the input string itself is returned rather than an enum value.
         /// </summary>
-        public static object GetEnumValue(Type value, string description)
+        public static object GetEnumValue(Type enumType, string description)
         {
-            FieldInfo[] fields = value.GetFields();
+            FieldInfo[] fields = enumType.GetFields();
 
             foreach (FieldInfo fi in fields)
             {
