@@ -46,7 +46,7 @@ namespace LanviVio.Norvitra.UI
 				// repaint.
 				if (this.PointAngleOffset != value)
 				{
-					this.pointAngleOffset = (float)value / 100f;
+					this.pointAngleOffset = value / 100f;
 					Invalidate();
 				}
 			}
@@ -87,7 +87,7 @@ namespace LanviVio.Norvitra.UI
 
 			Rectangle r = Rectangle.Inflate(ClientRectangle, -1, -1);
 			int shortestSize = Math.Min(r.Width, r.Height);
-			double halfShortest = (double)shortestSize / 2d;
+			double halfShortest = shortestSize / 2d;
 			// An even size loses one more pixel than an odd one so the circle stays inside r. With
 			// 125 the half is floored to 62 and the diameter is 124; with 124 the half becomes 61
 			// and the diameter 122.
@@ -106,7 +106,7 @@ namespace LanviVio.Norvitra.UI
 			// With pointCount 0 the step is infinite, but the loop below then draws nothing.
 			double angleMultiplier = TWO_PI / pointCount;
 			// With 5 dots the step is 72 degrees, so offset 0.5 turns the first dot 36 degrees.
-			double angleOffset = (double)pointAngleOffset * angleMultiplier;
+			double angleOffset = pointAngleOffset * angleMultiplier;
 
 			double centreOffsetRange = halfShortest / 1.5; // heuristic
 			// With halfShortest 62, dots have radius 7 and sit about 41 pixels from the centre.

@@ -91,8 +91,8 @@ namespace LanviVio.Norvitra.UI {
 			// Hub is shifted back one pixel from the radius point to sit inside the inflated
 			// display area.
 			Point hubLocation = new Point(displayRectangle.X + (int)radius - 1, displayRectangle.Y + (int)radius - 1);
-			double angleStep = (Math.PI * 2) / (double)this.pointCount;
-			double offset = (double)this.pointAngleOffset * angleStep;
+			double angleStep = (Math.PI * 2) / this.pointCount;
+			double offset = this.pointAngleOffset * angleStep;
 			// Spokes are drawn at radius / 1.2 so the 3-pixel pen stays clear of the border.
 			double shortStep = radius / 1.2;
 			for (int i = 0; i < this.pointCount; i++) {
