@@ -43,8 +43,7 @@ public sealed class ColorBlindnessSimulatorEffect : PropertyBasedEffect
 	List<Property> props = new List<Property> ();
 	// The default choice is RedNone, matching the initial op.
 	props.Add (StaticListChoiceProperty.CreateForEnum<CBCategory> (PropertyNames.Category, CBCategory.RedNone, false));
-	PropertyCollection col = new PropertyCollection (props);
-	return col;
+	return new PropertyCollection (props);
 	#endregion
     }
 
