@@ -41,8 +41,7 @@ namespace LanviVio.Norvitra.PixelOps {
 			// MA, then the diagonal scale, then MA1; reversing the order gives a different matrix
 			// because matrix products do not commute.
 			double[][] tmpMatrix = this.MatrixMult(MA, scaleMatrix);
-			double[][] adaptMatrix = this.MatrixMult(tmpMatrix, MA1);
-			return adaptMatrix;
+			return this.MatrixMult(tmpMatrix, MA1);
 		}
 
 		/// <summary>
