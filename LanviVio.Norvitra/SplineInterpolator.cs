@@ -69,13 +69,11 @@ namespace LanviVio.Norvitra
 
 			double hSquared = h * h;
 
-			double y =
+			return
 				(inverseH) * values[lo] +
 				(inverseHm1) * values[hi] +
 				(((((inverseH) * (inverseH) * (inverseH)) - inverseH) * y2[lo]) +
 					((((inverseHm1) * (inverseHm1) * (inverseHm1)) - inverseHm1) * y2[hi])) * hSquared / 6.0;
-
-			return y;
 		}
 
 		private void PreCompute()
